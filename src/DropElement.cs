@@ -1,0 +1,106 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Collectable that can't be killed. It moves and swaps, but only reaching the collector removes
+/// it.
+/// </summary>
+public class DropElement : BaseGemObject
+{
+	private int _id;
+
+	public int id
+	{
+		get
+		{
+			return _id;
+		}
+		// Changing id swaps the sprite at once, since TextureName is Type followed by id.
+		set
+		{
+			_id = value;
+			SetImage();
+			imageGem.SetNativeSize();
+		}
+	}
+
+	public override string TextureName => Type + id;
+
+	public override void init(int Row, int Col, string Color = null, string Type = null)
+	{
+		base.init(Row, Col, Color, Type);
+		color = string.Empty;
+		_id = 0;
+		ObjectScore = 1000;
+		this.Type = "DropElement";
+		canMove = true;
+		canSwap = true;
+		canDestroyByBooster = false;
+		isImmortal = true;
+		soundDestroyedName = SoundManager.SOUND_DROP_COMPLETE;
+		imageGem.sprite = _board.spriteCollection.getAtlas("BaseGemObject").GetSprite("DropElement1");
+		imageGem.SetNativeSize();
+	}
+
+	/// <summary>
+	/// Only these three boosters can select it; all others are refused.
+	/// </summary>
+	public override bool CanSelectByBooster(string BoosterType)
+	{
+		if (BoosterType == "BoosterYellowRa" || BoosterType == "BoosterGreenHathor" || BoosterType == "BoosterOrangeIsida")
+		{
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Killed only when it stands on a collector cell and isMustBack agrees.
+	/// </summary>
+	public override bool JustKill(BaseGemObject[] param1)
+	{
+		return hasCollector() && isMustBack(param1);
+	}
+
+	/// <summary>
+	/// Null list or not in the list means true. In a swap pair it is true only if the other piece
+	/// is a combination.
+	/// </summary>
+	private bool isMustBack(BaseGemObject[] param1)
+	{
+		if (param1 != null)
+		{
+			int index = System.Array.IndexOf(param1, this);
+			if (index < 0)
+			{
+				return true;
+			}
+			// Treats param1 as a two-piece swap pair and picks the other slot.
+			int otherIndex = ((index != 0) ? 0 : 1);
+			if (_board._matchManager.isCombination(param1[otherIndex]))
+			{
+				return true;
+			}
+			return false;
+		}
+		return true;
+	}
+
+	public bool hasCollector()
+	{
+		if (_board.collector.Count > 0 && _board.collector.IndexOf(key) != -1)
+		{
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Turns off the destruction animation before the base settings are returned.
+	/// </summary>
+	public override SettingsAnimation getSettingAnimation()
+	{
+		settingAnimation.animation = false;
+		return base.getSettingAnimation();
+	}
+}

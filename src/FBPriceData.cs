@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Coin pack entry; the constants are the pack names looked up by getCoin, and their letter case
+/// must match exactly.
+/// </summary>
+public class FBPriceData {
+    public const string PACK1 = "coinspack1";
+    public const string PACK2 = "coinspack2";
+    public const string PACK3 = "coinspack3";
+    public const string PACK4 = "coinspack4";
+    public const string PACK5 = "coinspack5";
+    public const string PACK6 = "CoinsPack6";
+
+    public const string OFFER_PACK1 = "OfferPack1";
+
+    public const string OFFER_PACK3 = "OfferPack3";
+    public const string OFFER_PACK4 = "OfferPack4";
+    public const string MOBILE_PACK = "MobilePack";
+
+    public int coins;
+    public float price;
+    public int freeCoins;
+    public float oldPrice;
+    /// <summary>
+    /// Rate used to turn a mobile pack price into coins.
+    /// </summary>
+    public const float COURSE = 0.053392857f;
+    public string name;
+    public string sale;
+    public string pricepoint_id;
+    public float quantity;
+
+
+	public FBPriceData(int _coins, float _price, string _name, int _freeCoins = 0, string _sale = "") {
+        coins = _coins;
+        price = _price;
+        name = _name;
+        freeCoins = _freeCoins;
+        sale = _sale;
+        quantity = 1;
+    }
+
+    /// <summary>
+    /// Price as a percent of oldPrice, for example 4 over 5 gives "80"; oldPrice must be set, since
+    /// zero yields infinity or NaN.
+    /// </summary>
+    public string GetSale() {
+        return (price / oldPrice * 100).ToString();
+    }  
+
+
+
+    /// <summary>
+    /// A pack counts as an offer whenever it has a non-empty sale label.
+    /// </summary>
+    public bool isOffer() {
+        return !String.IsNullOrEmpty(sale);
+    }
+
+    /// <summary>
+    /// Maps pack names to switch cases; built lazily on the first call with a non-null name.
+    /// </summary>
+    private static Dictionary<string, int> hk;
+
+    /// <summary>
+    /// Returns the coin amount for a pack name; null, unknown names, or a mobile pack without a
+    /// positive price give 0.
+    /// </summary>
+    public static float getCoin(string packName, float price = 0)
+    {
+        if (packName != null)
+        {
+            if (hk == null)
+            {
+                Dictionary<string, int> dictionary = new Dictionary<string, int>(10);
+                dictionary.Add(PACK1, 0);
+                dictionary.Add(PACK2, 1);
+                dictionary.Add(PACK3, 2);
+                dictionary.Add(PACK4, 3);
+                dictionary.Add(PACK5, 4);
+                dictionary.Add(PACK6, 5);
+                dictionary.Add(OFFER_PACK1, 6);
+                dictionary.Add(OFFER_PACK3, 7);
+                dictionary.Add(OFFER_PACK4, 8);
+                dictionary.Add(MOBILE_PACK, 9);
+                hk = dictionary;
+            }
+            int value;
+            if (hk.TryGetValue(packName, out value))
+            {
+                switch (value)
+                {
+                    case 0:
+                        return 56f;
+                    case 1:
+                        return 100f;
+                    case 2:
+                        return 230f;
+                    case 3:
+                        return 470f;
+                    case 4:
+                        return 1180f;
+                    case 5:
+                        return 2300f;
+                    case 6:
+                        return 56f;
+                    case 7:
+                        return 200f;
+                    case 8:
+                        return 400f;
+                    case 9:
+                        // Coins scale with the price, for example 1.0 / 0.053392857 is about
+                        // 18.73, floored to 18.
+                        if (price > 0)
+                        {
+                            return Mathf.Floor(price / COURSE);
+                        }
+                        break;
+                }
+            }
+        }
+        return 0f;
+    }
+
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using Adic;
+
+/// <summary>
+/// A window with no behavior beyond BaseWindow.
+/// </summary>
+public class MailBox : BaseWindow 
+{
+	
+	
+}

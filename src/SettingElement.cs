@@ -1,0 +1,13 @@
+using Plugins.Localization.Scripts;
+
+/// <summary>
+/// An initial count, an interval and a maximum count.
+/// </summary>
+public class SettingElement
+{
+	public int initCount;
+
+	public int interval;
+
+	public int maxCount;
+}

@@ -1,0 +1,342 @@
+using DG.Tweening;
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Finds a possible move for the hint and, when none exists, reshuffles plain gems until one does.
+/// </summary>
+public class ShuffleManager
+{
+    private Board _board;
+    private GridElement[,] gemArray;
+    private List<BaseGemObject> _shuffleObjects;
+
+    public ShuffleManager(Board board)
+    {
+        this._board = board;
+        this.gemArray = _board.gemArray;
+    }
+
+    /// <summary>
+    /// Stops at the first cell that yields a move, so hintArray holds only that one move. It is
+    /// cleared first so a failed search leaves it empty.
+    /// </summary>
+    public bool lookForPossibles()
+    {
+        _board.hintArray.Clear();
+        // Re-read on every search because the board may have replaced its array since
+        // construction.
+        this.gemArray = this._board.gemArray;
+
+        for (int i = 0; i < _board.CurrentLevel.GetGridHeigth(); i++)
+        {
+            for (int j = 0; j < _board.CurrentLevel.GetGridWidth(); j++)
+            {
+                BaseGemObject gameObject = _board.getObject(i, j);
+                if (gameObject == null || gameObject.canMatch == false) continue;
+
+                if (possibleMatch(i, j, gameObject))
+                {
+                    return true;
+                }
+            }
+        }
+        return false;
+    }
+
+
+
+    /// <summary>
+    /// Each block is one shape, as row and column offsets from the gem at (row, col). mustHave is a
+    /// same-colour gem that is already in line, whiteDot is the cell the move swaps through, and
+    /// needOne lists the cells from which one more same-colour gem could slide into that gap.
+    /// </summary>
+    public bool possibleMatch(int row, int col, BaseGemObject gameObject)
+    {
+        // Horizontal gap: a gem two columns right, with the middle cell fed from above or below,
+        // e.g. at (4,4) it checks (4,6), gap (4,5), feeders (3,5) and (5,5).
+        int[,] mustHave1 = new int[1, 2] { { 0, 2 } };
+        int[,] needOne1 = new int[2, 2] { { -1, 1 }, { 1, 1 } };
+        int[,] whiteDot1 = new int[1, 2] { { 0, 1 } };
+        if (matchPattern(row, col, mustHave1, needOne1, whiteDot1))
+        {
+            return true;
+        }
+
+        int[,] mustHave2 = new int[1, 2] { { 2, 0 } };
+        int[,] needOne2 = new int[2, 2] { { 1, -1 }, { 1, 1 } };
+        int[,] whiteDot2 = new int[1, 2] { { 1, 0 } };
+        if (matchPattern(row, col, mustHave2, needOne2, whiteDot2))
+        {
+            return true;
+        }
+        // Two in a column with the gap above them. The feeder is two up, or diagonally up-left or
+        // up-right.
+        int[,] mustHave3 = new int[1, 2] { { 1, 0 } };
+        int[,] needOne3 = new int[3, 2] { { -2, 0 }, { -1, -1 }, { -1, 1 } };
+        int[,] whiteDot3 = new int[1, 2] { { -1, 0 } };
+        if (matchPattern(row, col, mustHave3, needOne3, whiteDot3))
+        {
+            return true;
+        }
+
+        int[,] mustHave4 = new int[1, 2] { { 1, 0 } };
+        int[,] needOne4 = new int[3, 2] { { 2, -1 }, { 2, 1 }, { 3, 0 } };
+        int[,] whiteDot4 = new int[1, 2] { { 2, 0 } };
+        if (matchPattern(row, col, mustHave4, needOne4, whiteDot4))
+        {
+            return true;
+        }
+
+        int[,] mustHave5 = new int[1, 2] { { 0, 1 } };
+        int[,] needOne5 = new int[3, 2] { { 0, -2 }, { -1, -1 }, { 1, -1 } };
+        int[,] whiteDot5 = new int[1, 2] { { 0, -1 } };
+        if (matchPattern(row, col, mustHave5, needOne5, whiteDot5))
+        {
+            return true;
+        }
+
+        int[,] mustHave6 = new int[1, 2] { { 0, 1 } };
+        int[,] needOne6 = new int[3, 2] { { -1, 2 }, { 1, 2 }, { 0, 3 } };
+        int[,] whiteDot6 = new int[1, 2] { { 0, 2 } };
+        if (matchPattern(row, col, mustHave6, needOne6, whiteDot6))
+        {
+            return true;
+        }
+
+
+        // The combo and match_5 checks run only when no colour pattern was found. They push two
+        // gems rather than three.
+        if (gameObject.isCombo())
+        {
+            BaseGemObject combo = gameObject.isNeighborCombo();
+            if (combo && !combo.isLiana)
+            {
+                _board.hintArray.Add(combo);
+                _board.hintArray.Add(gameObject);
+                return true;
+            }
+        }
+
+        // A match_5 counts as a move when a neighbouring colour gem exists, unless the match_5 is
+        // held by a liana.
+        if (gameObject.Type == "match_5" && !gameObject.isLiana)
+        {
+            BaseGemObject match5 = gameObject.isNeighborColor();
+            if (match5 != null)
+            {
+                _board.hintArray.Add(match5);
+                _board.hintArray.Add(gameObject);
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The gap must be movable, the mustHave cell must share the colour, and one needOne cell must
+    /// hold a movable gem of that colour. On success it pushes feeder, partner and origin into
+    /// hintArray, in that order.
+    /// </summary>
+    public bool matchPattern(int row, int col, int[,] mustHave, int[,] needOne, int[,] whiteDot)
+    {
+        string color = _board.gemArray[row, col].baseObject.color;
+        // A colourless origin can never start a match.
+        if (string.IsNullOrEmpty(color)) return false;
+        int i = 0;
+
+        // The unconditional break makes this an if on whiteDot[0]. Only the first gap cell is ever
+        // checked.
+        while (i < whiteDot.GetLength(0))
+        {
+            if (!matchSwap(row + whiteDot[i, 0], col + whiteDot[i, 1]))
+            {
+                return false;
+            }
+            break;
+        }
+
+        for (i = 0; i < mustHave.GetLength(0); i++)
+        {
+            if (!matchType(row + mustHave[i, 0], col + mustHave[i, 1], color))
+            {
+                return false;
+            }
+        }
+
+        for (i = 0; i < needOne.GetLength(0); i++)
+        {
+            if (matchType(row + needOne[i, 0], col + needOne[i, 1], color))
+            {
+                if (matchSwap(row + needOne[i, 0], col + needOne[i, 1]))
+                {
+
+                    _board.hintArray.Add(_board.gemArray[row + needOne[i, 0], col + needOne[i, 1]].baseObject);
+                    // Only mustHave[0] is recorded. Every pattern here has exactly one mustHave
+                    // entry.
+                    _board.hintArray.Add(_board.gemArray[row + mustHave[0, 0], col + mustHave[0, 1]].baseObject);
+                    _board.hintArray.Add(_board.gemArray[row, col].baseObject);
+                    return true;
+                }
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Off-board and empty cells count as no match, since getObject returns nothing there.
+    /// </summary>
+    public bool matchType(int row, int col, string type)
+    {
+        BaseGemObject gameObject = _board.getObject(row, col);
+        if (gameObject && gameObject.canMatch && !string.IsNullOrEmpty(gameObject.color) && gameObject.color == type)
+        {
+            return true;
+        }
+
+        else return false;
+    }
+
+    public bool matchSwap(int row, int col)
+    {
+        BaseGemObject gameObject = _board.getObject(row, col);
+
+        if (gameObject && gameObject.canMove)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Lifts the gems out with an animation, then retries random layouts while the accumulated
+    /// frame delta stays under one second. It returns false when none produced a move and leaves
+    /// the original layout in place.
+    /// </summary>
+    public bool UpdateBoard()
+    {
+        List<BaseGemObject> list;
+        _shuffleObjects = ShuffleObjects();
+        startAnimation();
+        // Runs before the shuffle loop so that at least three gems share a colour when some layout
+        // succeeds.
+        cheatColor();
+        for (float fTime = Time.deltaTime; fTime < 1f; fTime += Time.deltaTime)
+        {
+            list = ObjectUtil.Shuffle<BaseGemObject>(_shuffleObjects, true);
+
+            putObjects(_shuffleObjects, list);
+            if (lookForPossibles())
+            {
+                return true;
+            }
+            // Undoes the failed layout before the next try, so every attempt starts from the same
+            // positions.
+            putObjects(list, _shuffleObjects);
+        }
+        return false;
+    }
+    /// <summary>
+    /// Does nothing if any colour already appears three times. Otherwise it recolours the first
+    /// three gems at random, which does not promise they end up sharing one colour.
+    /// </summary>
+    public void cheatColor()
+    {
+
+        Dictionary<string, int> _dict = new Dictionary<string, int>();
+        foreach (var ob in _shuffleObjects)
+        {
+            if (_dict.ContainsKey(ob.color))
+                _dict[ob.color]++;
+            else
+                _dict.Add(ob.color, 1);
+
+            if (_dict[ob.color] >= 3)
+                return;
+        }
+        if (_shuffleObjects.Count >= 3)
+        {
+            for (int i = 0; i < 3; i++)
+                _shuffleObjects[i].ChangeColor(ColorManager.randomColor);
+        }
+        else Debug.Log("Мало фишек");
+    }
+    private void startAnimation()
+    {
+        Vector3 v = _board.offset.transform.localPosition;
+        foreach (BaseGemObject gameOb in _shuffleObjects)
+        {
+
+            DOTween.To(() => gameOb.transform.localPosition,
+                x => gameOb.transform.localPosition = x,
+                new Vector3(v.x + Random.Range(-100, 100), v.y + Random.Range(-100, 100))
+               , 1f);
+        }
+
+        // Fires after the 1 s scatter tween, so gems fly back to whatever cells the shuffle
+        // settled on.
+        Singleton<GameManager>.Instance.juggler.delayCall(this.ReturnToPlace, 1.2f);
+    }
+
+    /// <summary>
+    /// Gem i of param1 takes the cell whose key belongs to gem i of param2. Both lists are assumed
+    /// to be the same length.
+    /// </summary>
+    private void putObjects(List<BaseGemObject> param1, List<BaseGemObject> param2)
+    {
+        int i = 0;
+        List<int> list = new List<int>();
+
+        foreach (BaseGemObject gameObject in param2)
+        {
+            int item = gameObject.key;
+            list.Add(item);
+        }
+
+        for (; i < list.Count; i++)
+        {
+            BaseGemObject gameObject = param1[i];
+            RowColPoint rowColPoint = _board.getRowColByKey(list[i]);
+            gameObject.row = rowColPoint.row;
+            gameObject.col = rowColPoint.col;
+            _board.AddToGemArray(gameObject);
+        }
+    }
+
+    private void ReturnToPlace()
+    {
+        foreach (BaseGemObject gameOb in _shuffleObjects)
+        {
+            Vector3 pos = _board.gemArray[gameOb.row, gameOb.col].transform.localPosition;
+            gameOb.Motion(pos.x, pos.y);
+        }
+    }
+    /// <summary>
+    /// Only plain "Gem" objects free of liana are shuffled. Specials and blockers keep their cells.
+    /// </summary>
+    private List<BaseGemObject> ShuffleObjects()
+    {
+        List<BaseGemObject> list = new List<BaseGemObject>();
+        GridElement _ob;
+        GridElement[,] oArray = gemArray;
+
+        var iLen = oArray.GetLength(0);
+        var jLen = oArray.GetLength(1);
+        for (int i = 0; i < iLen; i++)
+        {
+            for (int j = 0; j < jLen; j++)
+            {
+                _ob = oArray[i, j];
+                if (_ob != null && _ob.baseObject != null && _ob.baseObject.Type == "Gem" && _ob.liana == null)
+                {
+                    list.Add(_ob.baseObject);
+                }
+
+            }
+        }
+
+        return list;
+    }
+}

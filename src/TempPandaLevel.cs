@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TempPandaLevel
+{
+    public int level;
+    public float exp;
+}
