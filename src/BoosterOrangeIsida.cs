@@ -81,7 +81,7 @@ public class BoosterOrangeIsida : BaseBooster
             _board.addEffect(fireBall.gameObject);
         }).OnComplete(() =>
         {
-            Destroy(fireBall.gameObject);
+            Object.Destroy(fireBall.gameObject);
             gridElement.Destructor(0);
         });
     }

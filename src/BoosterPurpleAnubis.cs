@@ -83,7 +83,7 @@ public class BoosterPurpleAnubis : BaseBooster
     /// </summary>
     public void onComplete(GameObject fireBall, GridElement grid, Color color)
     {
-        Destroy(fireBall.gameObject);
+        Object.Destroy(fireBall.gameObject);
         GameObject eff = _board.factory.CreateObject("FireBallDestroyed");
         eff.GetComponent<ParticleChangeColor>().changeColor(color);
         eff.transform.localPosition = grid.transform.localPosition;

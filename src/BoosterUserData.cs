@@ -10,7 +10,7 @@ public class BoosterUserData
 
     }
 
-    public BoosterUserData(string Name, int Level)
+    public BoosterUserData(string Name, int Level = 0)
     {
         name = Name;
         level = Level;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Tween.Easing;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -1,4 +1,3 @@
-using Plugins.Localization.Scripts;
 
 /// <summary>
 /// A position and a distance for a falling object, plus portal entry and exit data.

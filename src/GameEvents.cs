@@ -71,6 +71,7 @@ public class GameEvents
 
     //Juggler event
     public static string REMOVE_FROM_JUGGLER = "removeFromJuggler";
+    public static string ENTER_FRAME = "ENTER_FRAME";
 
     // Cassini
     public static string DRESS = "Dress";

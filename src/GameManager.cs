@@ -298,7 +298,7 @@ public class GameManager : Singleton<GameManager>
 
 			if(_level == null)
 				return 0;
-			int score = User.GetScore(_level.LevelID);
+			int score = (int)User.GetScore(_level.LevelID);
 
             return _level.GetStar(score);
 		}
@@ -311,7 +311,7 @@ public class GameManager : Singleton<GameManager>
 			
 			if(_level == null)
 				return 0;
-			int score = User.GetScore(_level.LevelID, _level.EpisodeID);
+			int score = (int)User.GetScore(_level.LevelID, _level.EpisodeID);
             return _level.GetStar(score);
         }
         

@@ -12,7 +12,7 @@ public class GameObjectFactoryData
     public object data;
     public string type;
 
-    public GameObjectFactoryData(int Row, int Col, string Type, string Color = null, object Data = null)
+    public GameObjectFactoryData(int Row, int Col, string Type = null, string Color = null, object Data = null)
     {
         row = Row;
         col = Col;

@@ -3,7 +3,6 @@ using Adic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using SimpleJSON;
 using DG.Tweening;
 
 /// <summary>
@@ -91,7 +90,7 @@ public class Map: MonoBehaviour, IPointerDownHandler {
         {
             // Only the first unrun map tutorial is shown, and it is marked run and saved before
             // creation so it never repeats.
-            if (userTutorials[i].type == UserTutorial.Type.MAP && !userTutorials[i].run)
+            if (userTutorials[i].type == TutorialType.Map && !userTutorials[i].run)
             {
                 userTutorials[i].run = true;
                 Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();

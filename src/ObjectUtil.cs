@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using System.Security.Cryptography; 
 using System.Linq;
 using TMPro;
-using UnityEngine.Rendering;
 
 
 public static class ObjectUtil {

@@ -101,7 +101,7 @@ public class PanelBoss : MonoBehaviour, ICollectObject, IPointerEnterHandler, IP
     {
         return life - damageProgress;
     }
-    public void makeDamage(int count)
+    public void makeDamage(int count = 1)
     {
         damage += count;
     }

@@ -1,4 +1,3 @@
-using Plugins.Localization.Scripts;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Plugins.Localization.Scripts;
 
 /// <summary>
 /// A board cell given by row and column.

@@ -1,4 +1,3 @@
-using Plugins.Localization.Scripts;
 
 /// <summary>
 /// An initial count, an interval and a maximum count.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Resources.Scripts;
 using DG.Tweening;
 using TMPro;
 using System;

@@ -1,0 +1,8 @@
+public enum GameState
+{
+	Load,
+	Map,
+	InGame,
+	Win,
+	WinBonus
+}

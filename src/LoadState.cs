@@ -1,0 +1,8 @@
+public enum LoadState
+{
+	None,
+	FBlogin,
+	ParseData,
+	Loading,
+	Map
+}
