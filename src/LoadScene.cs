@@ -76,6 +76,6 @@ public class LoadScene : MonoBehaviour
     public void OnPressPlay()
     {
         PlayButton.GetComponent<Button>().onClick.RemoveAllListeners();
-        factory.LoadScene("Map");
+        factory.LoadScene("Menu");
     }
 }

@@ -109,7 +109,7 @@ public class ProfileManager
 				GameManager.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.PROFILE_LOAD_FAIL, false, name);
 				return false;
 			}
-			userProfile = GameManager.Instance.saver.Load(currentProfile.profile + ".profile", new Profile(), true) as Profile;
+			userProfile = GameManager.Instance.saver.Load(currentProfile.profile + ".profile", new Profile(), false) as Profile;
 			userProfile.init(currentProfile.profile);
 		}
 		else

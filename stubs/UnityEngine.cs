@@ -209,7 +209,7 @@ namespace UnityEngine
             Building = was;
             g.activeSelf = src.activeSelf;
             map[src] = g; map[src.transform] = g.transform;
-            if (parent != null) { g.transform.parent = parent; parent.children.Add(g.transform); }
+            if (parent != null) { g.transform._parent = parent; parent.children.Add(g.transform); }
             foreach (var c in src.components)
             {
                 if (c is Transform) continue;
@@ -227,7 +227,7 @@ namespace UnityEngine
             if (s is RectTransform rs && d is RectTransform rd) { rd.sizeDelta = rs.sizeDelta; rd.pivot = rs.pivot; }
         }
 
-        internal static IEnumerable<FieldInfo> SerializedFields(Type t)
+        public static IEnumerable<FieldInfo> SerializedFields(Type t)
         {
             for (var x = t; x != null && x != typeof(MonoBehaviour) && x != typeof(Component) && x != typeof(Object); x = x.BaseType)
                 foreach (var f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -245,6 +245,7 @@ namespace UnityEngine
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             var t = v.GetType();
+            if (v is Events.UnityEventBase ue) return ue.CloneWith(x => x != null && map.TryGetValue(x, out var mx) ? (Object)mx : x);
             if (t.IsPrimitive || t.IsEnum || v is string || t.IsValueType || v is Delegate) return v;
             if (v is Array a)
             {
@@ -277,6 +278,9 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
+        static int lastId;
+        readonly int id = ++lastId;
+        public int GetInstanceID() => id;
         private string _name = "";
         public virtual string name { get => _name; set => _name = value; }
 
@@ -900,10 +904,43 @@ namespace UnityEngine.U2D
 
 namespace UnityEngine.Events
 {
+    using System.Reflection;
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
 
-    public abstract class UnityEventBase { }
+    /// <summary>
+    /// Listeners set in a scene (target object and method name, as the Inspector keeps them) are
+    /// persistent: they survive RemoveAllListeners and follow the copy when the object is instantiated.
+    /// </summary>
+    public abstract class UnityEventBase
+    {
+        internal class PersistentCall { public Object target; public string method; public object arg; public bool hasArg; }
+        internal List<PersistentCall> persistent = new List<PersistentCall>();
+        public void AddPersistentListener(Object target, string method) => persistent.Add(new PersistentCall { target = target, method = method });
+        public void AddPersistentListener(Object target, string method, object arg) => persistent.Add(new PersistentCall { target = target, method = method, arg = arg, hasArg = true });
+        internal void InvokePersistent(object[] args)
+        {
+            foreach (var p in persistent.ToList())
+            {
+                if (!p.target) continue;
+                var pass = p.hasArg ? new[] { p.arg } : args;
+                var m = p.target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                    .FirstOrDefault(mi => mi.Name == p.method && mi.GetParameters().Length == pass.Length)
+                    ?? p.target.GetType().GetMethod(p.method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+                if (m == null) { Engine.Log("No method " + p.method + " on " + p.target.GetType().Name); continue; }
+                m.Invoke(p.target, m.GetParameters().Length == 0 ? null : pass);
+            }
+        }
+        internal UnityEventBase CloneWith(Func<Object, Object> map)
+        {
+            var copy = (UnityEventBase)Activator.CreateInstance(GetType());
+            copy.persistent = persistent.Select(p => new PersistentCall { target = map(p.target), method = p.method, arg = p.arg, hasArg = p.hasArg }).ToList();
+            return copy;
+        }
+        protected abstract IEnumerable<Delegate> Runtime { get; }
+        public IEnumerable<string> Targets => persistent.Select(p => p.target?.GetType().Name + "." + p.method)
+            .Concat(Runtime.Select(c => c.Method.DeclaringType?.Name + "." + c.Method.Name));
+    }
 
     [Serializable]
     public class UnityEvent : UnityEventBase
@@ -912,8 +949,8 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction call) => calls.Add(call);
         public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
-        public void Invoke() { foreach (var c in calls.ToList()) c(); }
-        public IEnumerable<string> Targets => calls.Select(c => c.Method.DeclaringType?.Name + "." + c.Method.Name);
+        public void Invoke() { InvokePersistent(new object[0]); foreach (var c in calls.ToList()) c(); }
+        protected override IEnumerable<Delegate> Runtime => calls;
     }
 
     [Serializable]
@@ -923,8 +960,8 @@ namespace UnityEngine.Events
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
         public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
-        public void Invoke(T0 arg) { foreach (var c in calls.ToList()) c(arg); }
-        public IEnumerable<string> Targets => calls.Select(c => c.Method.DeclaringType?.Name + "." + c.Method.Name);
+        public void Invoke(T0 arg) { InvokePersistent(new object[] { arg }); foreach (var c in calls.ToList()) c(arg); }
+        protected override IEnumerable<Delegate> Runtime => calls;
     }
 }
 

@@ -1,0 +1,179 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using static Build;
+
+/// <summary>
+/// The scenes the scripts load, built as the Unity scenes would hold them: the context root, the
+/// objects the scripts look up or bind by name, each scene's main scripts with their Inspector
+/// references, buttons wired to their handlers, and the factories' prefab templates.
+/// </summary>
+public static partial class Scenes
+{
+    public const string First = "Main";
+
+    public static void Register()
+    {
+        Engine.Scenes[First] = () => Add<LoadSceneMain>("LoadSceneMain");
+        Engine.Scenes["Preloader"] = Preloader;
+        Engine.Scenes["Load"] = Load;
+        Engine.Scenes["Menu"] = Menu;
+    }
+
+    /// <summary>Starts the game: builds the first scene.</summary>
+    public static void Start()
+    {
+        Register();
+        Engine.LoadScene(First);
+    }
+
+    static void Preloader()
+    {
+        var canvas = Add<CanvasLoader>("Canvas");
+        var splash = Add<SplashScreenManager>("SplashScreen", canvas.transform);
+        splash.back = splash.gameObject.AddComponent<Image>();
+    }
+
+    static void Load()
+    {
+        Add<LoadContextRoot>("LoadContextRoot");
+        var manager = Obj("GameManager");
+        manager.AddComponent<SingletonGameObject>();
+        var game = Fill(manager.AddComponent<GameManager>());
+        game.saver = Add<SaveState>("GameSave", manager.transform);
+        Common();
+        var canvas = Obj("Canvas");
+        var load = Comp<LoadScene>("LoadScene", canvas.transform);
+        var play = Obj("PlayButton", load.transform, false);
+        play.AddComponent<Image>();
+        play.AddComponent<Button>().onClick.AddPersistentListener(load, "OnPressPlay");
+        load.PlayButton = play;
+        Fill(load);
+    }
+
+    static void Menu()
+    {
+        Add<MenuContextRoot>("MenuContextRoot");
+        Common();
+        var canvas = Obj("Canvas");
+        Obj("UI", canvas.transform);
+        var menu = Comp<MenuBottomPanel>("MenuBottomPanel", canvas.transform);
+        menu.StartButton = Btn(menu.transform, "StartMap", menu, "StartMap").gameObject;
+        menu.TipstButton = Btn(menu.transform, "Tips", menu, "Tips").gameObject;
+        menu.StatisticstButton = Btn(menu.transform, "Highscore", menu, "Highscore").gameObject;
+        menu.OptionstButton = Btn(menu.transform, "Options", menu, "Options").gameObject;
+        menu.ExitButton = Btn(menu.transform, "Exit", menu, "Exit").gameObject;
+        Btn(menu.transform, "ChangePlayer", menu, "ChangePlayer");
+        Fill(menu);
+    }
+
+    /// <summary>The services every scene binds by name, with their prefab lists.</summary>
+    static void Common()
+    {
+        if (GameObject.Find("GameSave") == null) Add<SaveState>("GameSave");
+        var factory = Add<FactoryPanel>("FactoryPopup");
+        factory.prefabs = Windows();
+        factory.objects = Objects();
+        factory.prefabAnimation = Animations();
+        factory.prefabSpineAnimation = Enumerable.Range(1, 5).Select(i => Template<Spine.Unity.SkeletonAnimation>("Splash" + i).gameObject).ToList();
+        var gems = Add<GameObjectFactory>("FactoryGameObject");
+        gems.prefabBaseGemObject = Gems();
+        var sound = Obj("SoundManager");
+        sound.AddComponent<AudioSource>();
+        sound.AddComponent<AudioSource>();
+        var manager = Fill(sound.AddComponent<SoundManager>());
+        var names = typeof(SoundManager).GetFields(BindingFlags.Public | BindingFlags.Static)
+            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(null)).ToList();
+        foreach (var booster in Boosters)
+            names.AddRange(new[] { "sound" + booster + "Activation", "sound" + booster + "Appeared" });
+        names.AddRange(Enumerable.Range(1, 5).Select(i => "soundSplash" + i));
+        Set(manager, "sounds", names.Where(n => n.StartsWith("sound")).Distinct().Select(n => new AudioClip { name = n }).ToList());
+        Set(manager, "musics", names.Where(n => n.StartsWith("music")).Distinct().Select(n => new AudioClip { name = n }).ToList());
+        Add<PopUpManager>("PopUpManager");
+        Add<SpriteAtlasCollection>("SpriteAtlasCollection");
+    }
+
+    public static readonly string[] Boosters = { "BoosterBlueOsiris", "BoosterGreenHathor", "BoosterOrangeIsida", "BoosterPurpleAnubis", "BoosterRedTot", "BoosterGrayGor", "BoosterYellowRa" };
+
+    /// <summary>A window template; each (button, handler) pair becomes a button calling that handler.</summary>
+    static GameObject Window<T>(string name, params string[] buttons) where T : BaseWindow
+    {
+        var w = Template<T>(name);
+        for (int i = 0; i + 1 < buttons.Length; i += 2)
+        {
+            if (buttons[i + 1] == "OnDeactivated") Btn(w.transform, buttons[i], w, "OnDeactivated", false);
+            else Btn(w.transform, buttons[i], w, buttons[i + 1]);
+        }
+        return w.gameObject;
+    }
+
+    /// <summary>FactoryPanel.prefabs: the windows and slots made with create&lt;T&gt;(name).</summary>
+    static List<GameObject> Windows()
+    {
+        var list = new List<GameObject>
+        {
+            Window<Loading>("Loading"),
+            Window<PanelCreateProfile>("PanelCreateProfile", "OK", "createProfile", "Cancel", "onCancel"),
+            Window<PanelProfiles>("PanelProfiles", "Create", "create", "Delete", "delete", "OK", "ok", "Close", "OnDeactivated"),
+            Window<PanelConfirmation>("PanelConfirmation", "OK", "onOk", "Cancel", "onCancel"),
+            Window<MessageBox>("PanelMessageBox", "OK", "OKButton"),
+            Window<GameModePanel>("GameMode", "Relax", "setRelax", "Casual", "setCasual", "Expert", "setExpert",
+                "CheckRelax", "setRelaxMode", "CheckCasual", "setCasualMode", "CheckExpert", "setExpertMode", "OK", "onOKClick"),
+            Window<ExitGame>("ExitGamePanel", "Exit", "ExitGameButton", "Continue", "OnDeactivated"),
+            Window<AchievmentsSmall>("AchievmentsSmall"),
+            Window<PanelAchievments>("Achievments", "Awards", "onClickAchivment", "Statistics", "onClickStatistics", "Menu", "OnDeactivated"),
+            Template<AchivmentsSlot>("AchievmentSlot").gameObject,
+            Template<StaticticsSlot>("StaticticsSlot").gameObject,
+        };
+        var slot = Template<ProfileSlot>("profileSlot");
+        slot.gameObject.AddComponent<Image>();
+        list.Add(slot.gameObject);
+        list.Add(Options("Options"));
+        list.Add(Options("OptionsInGame"));
+        var tips = Template<Tips>("Tips");
+        Btn(tips.transform, "Next", tips, "next");
+        Btn(tips.transform, "Prev", tips, "prev");
+        Btn(tips.transform, "Credits", tips, "onCredits");
+        Btn(tips.transform, "Exit", tips, "OnDeactivated", false);
+        tips.tipsSlots = Enumerable.Range(1, 14).Select(i =>
+        {
+            var page = Add<TipsSlot>("Page" + i, tips.transform);
+            page.gameObject.AddComponent<Image>();
+            page.id = i;
+            return page;
+        }).ToArray();
+        list.Add(tips.gameObject);
+        var awards = list.First(g => g.name == "Achievments").GetComponent<PanelAchievments>();
+        awards.achivmentPoints = Enumerable.Range(1, 13).Select(i => Obj("Point" + i, awards.AwardsGameObject.transform)).ToList();
+        list.AddRange(MoreWindows());
+        return list;
+    }
+
+    static GameObject Options(string name)
+    {
+        var options = Template<PanelOptions>(name);
+        Btn(options.transform, "Cursor", options, "onChangeCursor");
+        Btn(options.transform, "FullScreen", options, "onChangeFullScreen");
+        Btn(options.transform, "Relax", options, "setRelaxMode");
+        Btn(options.transform, "Casual", options, "setCasualMode");
+        Btn(options.transform, "Expert", options, "setExpertMode");
+        Btn(options.transform, "GameModeButton", options, "onGameMode");
+        Btn(options.transform, "Close", options, "onClose");
+        options.sliderMusic.onValueChanged.AddPersistentListener(options, "changeVolumeMusic");
+        options.sliderSound.onValueChanged.AddPersistentListener(options, "changeVolumeSound");
+        return options.gameObject;
+    }
+
+    static partial void AddMoreWindows(List<GameObject> list);
+    static partial void AddObjects(List<GameObject> list);
+    static partial void AddAnimations(List<GameObject> list);
+    static partial void AddGems(List<GameObject> list);
+
+    static List<GameObject> MoreWindows() { var l = new List<GameObject>(); AddMoreWindows(l); return l; }
+    static List<GameObject> Objects() { var l = new List<GameObject>(); AddObjects(l); return l; }
+    static List<GameObject> Animations() { var l = new List<GameObject>(); AddAnimations(l); return l; }
+    static List<GameObject> Gems() { var l = new List<GameObject>(); AddGems(l); return l; }
+}
