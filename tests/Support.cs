@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +24,26 @@ public abstract class GameTest : IDisposable
         var manager = new GameObject("GameManager").AddComponent<GameManager>();
         manager.saver = new GameObject("GameSave").AddComponent<SaveState>();
         return manager;
+    }
+
+    /// <summary>Builds the Load scene (where GameManager lives) and then scene <paramref name="name"/>, as the player does.</summary>
+    protected void StartAt(string name)
+    {
+        Scenes.Register();
+        Engine.LoadScene("Load");
+        Engine.RunFrames(2);
+        if (name != "Load") { Engine.LoadScene(name); Engine.RunFrames(2); }
+    }
+
+    /// <summary>Runs player commands, one a line, and returns what they printed.</summary>
+    protected string Play(params string[] commands) => string.Join("\n", commands.Select(Program.Run));
+
+    /// <summary>From the Menu with a fresh save folder, creates profile <paramref name="name"/>.</summary>
+    protected GameManager MenuWithProfile(string name = "Anna")
+    {
+        StartAt("Menu");
+        Play("type inputField " + name, "click OK");
+        return GameManager.Instance;
     }
 
     public void Dispose()
