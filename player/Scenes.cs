@@ -21,6 +21,11 @@ public static partial class Scenes
         Engine.Scenes["Preloader"] = Preloader;
         Engine.Scenes["Load"] = Load;
         Engine.Scenes["Menu"] = Menu;
+        Engine.Scenes["Map"] = Map;
+        Engine.Scenes["GameRoom"] = GameRoom;
+        Engine.Scenes["InGame"] = InGame;
+        Engine.Scenes["Comics"] = Comics;
+        Engine.Scenes["Credits"] = Credits;
     }
 
     /// <summary>Starts the game: builds the first scene.</summary>
@@ -37,6 +42,11 @@ public static partial class Scenes
         splash.back = splash.gameObject.AddComponent<Image>();
     }
 
+    /// <summary>
+    /// GameManager lives here and survives scene loads, and so do the services under it that keep
+    /// running across scenes (saves, the window factory, sound, the window queue): every scene
+    /// finds them by name.
+    /// </summary>
     static void Load()
     {
         Add<LoadContextRoot>("LoadContextRoot");
@@ -44,7 +54,7 @@ public static partial class Scenes
         manager.AddComponent<SingletonGameObject>();
         var game = Fill(manager.AddComponent<GameManager>());
         game.saver = Add<SaveState>("GameSave", manager.transform);
-        Common();
+        Common(manager.transform);
         var canvas = Obj("Canvas");
         var load = Comp<LoadScene>("LoadScene", canvas.transform);
         var play = Obj("PlayButton", load.transform, false);
@@ -70,29 +80,36 @@ public static partial class Scenes
         Fill(menu);
     }
 
-    /// <summary>The services every scene binds by name, with their prefab lists.</summary>
-    static void Common()
+    /// <summary>The services every scene binds by name, with their prefab lists; the persistent ones are made once, under <paramref name="persistent"/>.</summary>
+    static void Common(Transform persistent = null)
     {
-        if (GameObject.Find("GameSave") == null) Add<SaveState>("GameSave");
-        var factory = Add<FactoryPanel>("FactoryPopup");
-        factory.prefabs = Windows();
-        factory.objects = Objects();
-        factory.prefabAnimation = Animations();
-        factory.prefabSpineAnimation = Enumerable.Range(1, 5).Select(i => Template<Spine.Unity.SkeletonAnimation>("Splash" + i).gameObject).ToList();
-        var gems = Add<GameObjectFactory>("FactoryGameObject");
-        gems.prefabBaseGemObject = Gems();
-        var sound = Obj("SoundManager");
-        sound.AddComponent<AudioSource>();
-        sound.AddComponent<AudioSource>();
-        var manager = Fill(sound.AddComponent<SoundManager>());
-        var names = typeof(SoundManager).GetFields(BindingFlags.Public | BindingFlags.Static)
-            .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(null)).ToList();
-        foreach (var booster in Boosters)
-            names.AddRange(new[] { "sound" + booster + "Activation", "sound" + booster + "Appeared" });
-        names.AddRange(Enumerable.Range(1, 5).Select(i => "soundSplash" + i));
-        Set(manager, "sounds", names.Where(n => n.StartsWith("sound")).Distinct().Select(n => new AudioClip { name = n }).ToList());
-        Set(manager, "musics", names.Where(n => n.StartsWith("music")).Distinct().Select(n => new AudioClip { name = n }).ToList());
-        Add<PopUpManager>("PopUpManager");
+        if (GameObject.Find("FactoryPopup") == null)
+        {
+            var factory = Add<FactoryPanel>("FactoryPopup", persistent);
+            PersistentTemplates = persistent != null;
+            factory.prefabs = Windows();
+            factory.objects = Objects();
+            factory.prefabAnimation = Animations();
+            factory.prefabSpineAnimation = Enumerable.Range(1, 5).Select(i => Template<Spine.Unity.SkeletonAnimation>("Splash" + i).gameObject).ToList();
+            PersistentTemplates = false;
+        }
+        if (GameObject.Find("SoundManager") == null)
+        {
+            var sound = Obj("SoundManager", persistent);
+            sound.AddComponent<AudioSource>();
+            sound.AddComponent<AudioSource>();
+            var manager = Fill(sound.AddComponent<SoundManager>());
+            var names = typeof(SoundManager).GetFields(BindingFlags.Public | BindingFlags.Static)
+                .Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(null)).ToList();
+            foreach (var booster in Boosters)
+                names.AddRange(new[] { "sound" + booster + "Activation", "sound" + booster + "Appeared" });
+            names.AddRange(Enumerable.Range(1, 5).Select(i => "soundSplash" + i));
+            Set(manager, "sounds", names.Where(n => n.StartsWith("sound")).Distinct().Select(n => new AudioClip { name = n }).ToList());
+            Set(manager, "musics", names.Where(n => n.StartsWith("music")).Distinct().Select(n => new AudioClip { name = n }).ToList());
+        }
+        if (GameObject.Find("PopUpManager") == null) Add<PopUpManager>("PopUpManager", persistent);
+        if (GameObject.Find("GameSave") == null) Add<SaveState>("GameSave", persistent);
+        Add<GameObjectFactory>("FactoryGameObject").prefabBaseGemObject = Gems();
         Add<SpriteAtlasCollection>("SpriteAtlasCollection");
     }
 
@@ -167,13 +184,9 @@ public static partial class Scenes
         return options.gameObject;
     }
 
-    static partial void AddMoreWindows(List<GameObject> list);
-    static partial void AddObjects(List<GameObject> list);
-    static partial void AddAnimations(List<GameObject> list);
-    static partial void AddGems(List<GameObject> list);
-
-    static List<GameObject> MoreWindows() { var l = new List<GameObject>(); AddMoreWindows(l); return l; }
-    static List<GameObject> Objects() { var l = new List<GameObject>(); AddObjects(l); return l; }
-    static List<GameObject> Animations() { var l = new List<GameObject>(); AddAnimations(l); return l; }
-    static List<GameObject> Gems() { var l = new List<GameObject>(); AddGems(l); return l; }
+    static List<GameObject> MoreWindows() => MapWindows().Concat(RoomWindows()).Concat(InGameWindows()).ToList();
+    static List<GameObject> Objects() => MapObjects().Concat(RoomObjects()).Concat(InGameObjects())
+        .Concat(Enumerable.Range(0, 6).Select(ComicsPrefab)).ToList();
+    static List<GameObject> Animations() => InGameAnimations().ToList();
+    static List<GameObject> Gems() => GemPrefabs().ToList();
 }

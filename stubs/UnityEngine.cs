@@ -50,7 +50,7 @@ namespace UnityEngine
             Routines.RemoveAll(r => r.owner == null);
             ActiveScene = name;
             Building = true;
-            try { build(); } finally { Building = false; }
+            try { build(); } catch (Exception e) { LogError(e); } finally { Building = false; }
             foreach (var b in Behaviours.ToList())
                 if (!b.awoken && b.gameObject.activeInHierarchy && !b.gameObject.IsTemplate) Awake(b);
         }
@@ -82,6 +82,10 @@ namespace UnityEngine
             Time.time += Time.deltaTime; Time.fixedTime = Time.time; Time.frameCount++;
             FlushDestroyed();
         }
+
+        /// <summary>A component as Unity makes it: through its parameterless constructor, or without one when it has none.</summary>
+        internal static Component New(Type t) => (Component)(t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+            ? Activator.CreateInstance(t, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t));
 
         internal static void Guard(Action a)
         {
@@ -213,7 +217,7 @@ namespace UnityEngine
             foreach (var c in src.components)
             {
                 if (c is Transform) continue;
-                var nc = (Component)Activator.CreateInstance(c.GetType(), true);
+                var nc = New(c.GetType());
                 g.Attach(nc);
                 map[c] = nc;
             }
@@ -231,8 +235,18 @@ namespace UnityEngine
         {
             for (var x = t; x != null && x != typeof(MonoBehaviour) && x != typeof(Component) && x != typeof(Object); x = x.BaseType)
                 foreach (var f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)))
+                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && Serializable(f.FieldType, true))
                         yield return f;
+        }
+
+        /// <summary>What Unity's serializer keeps: values, strings, engine objects, [Serializable] records, and one-level lists and arrays of them.</summary>
+        static bool Serializable(Type t, bool outer)
+        {
+            if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || typeof(Events.UnityEventBase).IsAssignableFrom(t)) return true;
+            if (outer && t.IsArray && t.GetArrayRank() == 1) return Serializable(t.GetElementType(), false);
+            if (outer && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serializable(t.GetGenericArguments()[0], false);
+            return !t.IsGenericType && !t.IsArray && !t.IsAbstract && !t.IsInterface && !typeof(Delegate).IsAssignableFrom(t)
+                && t.IsSerializable && !typeof(IEnumerable).IsAssignableFrom(t);
         }
 
         static void CopyFields(object s, object d, Dictionary<object, object> map)
@@ -383,7 +397,7 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t)
         {
-            var c = (Component)Activator.CreateInstance(t, true);
+            var c = Engine.New(t);
             Attach(c);
             if (c is MonoBehaviour mb && !Engine.Building && activeInHierarchy && !IsTemplate) Engine.Awake(mb);
             return c;
