@@ -81,6 +81,15 @@ public static partial class Scenes
         return gems;
     }
 
+    /// <summary>A cut-out over a cell or a booster slot that passes presses on to what is under it.</summary>
+    static GameObject Hollow(string name)
+    {
+        var hollow = Template(name);
+        hollow.AddComponent<Image>();
+        hollow.AddComponent<MaskGameObject>();
+        return hollow;
+    }
+
     static IEnumerable<GameObject> InGameObjects()
     {
         var goals = Template<PanelGoals>("PanelGoals");
@@ -106,15 +115,17 @@ public static partial class Scenes
         slot.AddComponent<Image>();
         Fill(slot.AddComponent<BoosterInGameSlot>()).toolTip = boosters.toolTip = Add<PanelToolTip>("toolTip", boosters.transform);
         boosters.slotPrefab = slot;
-        boosters.boosterHint = Add<BoosterHint>("boosterHint", boosters.transform);
-        boosters.boosterHint.prefabMask = Template("HintMask");
+        boosters.boosterHint = Comp<BoosterHint>("boosterHint", boosters.transform);
+        boosters.boosterHint.prefabMask = Hollow("HintMask");
+        Fill(boosters.boosterHint);
         Fill(boosters);
         var timer = Template("PanelTimer").AddComponent<PanelTimer>();
         timer.toolTip = Add<PanelToolTip>("toolTip", timer.transform);
         Fill(timer);
         var view = Template("TutorialView").AddComponent<TutorialView>();
-        view.overlay = Add<OverlayMask>("overlay", view.transform);
-        view.overlay.prefabMask = Template("TutorialMask");
+        view.overlay = Comp<OverlayMask>("overlay", view.transform);
+        view.overlay.prefabMask = Hollow("TutorialMask");
+        Fill(view.overlay);
         Fill(view);
         var feathers = Template<FeathersIsida>("feathersright");
         var fire = Template("FireBall");
