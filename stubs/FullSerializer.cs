@@ -1,5 +1,6 @@
 // Stand-in for FullSerializer, handing the work on to Newtonsoft.Json: public fields, non-public
-// fields marked [SerializeField] and public auto-properties, never [NonSerialized]; enums by name.
+// fields marked [SerializeField] and public auto-properties, never [NonSerialized]; enums by name;
+// an object met twice is written once and referenced ($id/$ref), so it is one object again when read.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -71,7 +72,7 @@ namespace FullSerializer
             Converters = { new StringEnumConverter() },
             ConstructorHandling = ConstructorHandling.AllowNonPublicDefaultConstructor,
             ObjectCreationHandling = ObjectCreationHandling.Replace,
-            ReferenceLoopHandling = ReferenceLoopHandling.Ignore,
+            PreserveReferencesHandling = PreserveReferencesHandling.Objects,
         });
 
         public fsResult TrySerialize<T>(T instance, out fsData data)

@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests : GameTest
 {
     [Fact]
-    public void FirstSceneLeadsThroughTheSplashToThePlayButton()
+    public void FirstSceneLeadsThroughTheSplashAndPlayToTheMenu()
     {
         Scenes.Start();
         Engine.RunSeconds(10);
@@ -14,5 +14,9 @@ public class StartTests : GameTest
         Assert.NotNull(play);
         Assert.Contains("PlayButton [Image, Button -> LoadScene.OnPressPlay]", Program.Screen());
         Assert.Equal("No such object: NoSuchThing", Program.Run("click NoSuchThing"));
+        Play("click PlayButton", "wait 5");
+        Assert.Equal("Menu", Engine.ActiveScene);
+        Assert.True(System.IO.File.Exists(System.IO.Path.Combine(SaveDir, "profiles.data")));
+        Assert.NotNull(Object.FindObjectOfType<PanelCreateProfile>());
     }
 }
