@@ -142,7 +142,7 @@ public static partial class Scenes
             Window<ExitGame>("ExitGamePanel", "Exit", "ExitGameButton", "Continue", "OnDeactivated"),
             Window<AchievmentsSmall>("AchievmentsSmall"),
             Window<PanelAchievments>("Achievments", "Awards", "onClickAchivment", "Statistics", "onClickStatistics", "Menu", "OnDeactivated"),
-            Template<AchivmentsSlot>("AchievmentSlot").gameObject,
+            AchievementSlot(),
             Template<StaticticsSlot>("StaticticsSlot").gameObject,
         };
         var slot = Template<ProfileSlot>("profileSlot");
@@ -164,9 +164,18 @@ public static partial class Scenes
         }).ToArray();
         list.Add(tips.gameObject);
         var awards = list.First(g => g.name == "Achievments").GetComponent<PanelAchievments>();
+        awards.StatisticSlotRoot.transform.SetParent(awards.statisticsGameObject.transform, false);
         awards.achivmentPoints = Enumerable.Range(1, 13).Select(i => Obj("Point" + i, awards.AwardsGameObject.transform)).ToList();
         list.AddRange(MoreWindows());
         return list;
+    }
+
+    static GameObject AchievementSlot()
+    {
+        var slot = Template("AchievmentSlot").AddComponent<AchivmentsSlot>();
+        slot.gameObject.AddComponent<Image>();
+        slot.toolTip = Add<PanelToolTip>("toolTip", slot.transform);
+        return Fill(slot).gameObject;
     }
 
     static GameObject Options(string name)
