@@ -71,9 +71,11 @@ public static class Program
                 var text = a.Length > 1 ? a[1] : "";
                 var input = g.GetComponent<TMP_InputField>();
                 var slider = g.GetComponent<Slider>();
+                var list = g.GetComponent<TMP_Dropdown>();
                 if (input != null) input.text = text;
+                else if (list != null && list.options.Any(o => o.text == text)) list.value = list.options.FindIndex(o => o.text == text);
                 else if (slider != null && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out var v)) slider.value = v;
-                else return g.name + " is neither an input field nor a slider";
+                else return g.name + " takes no such text (input fields, sliders and list choices do)";
                 Engine.RunFrames(1);
                 return "typed into " + g.name;
             }

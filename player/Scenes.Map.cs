@@ -101,6 +101,8 @@ public static partial class Scenes
         var cheat = Window<CheatPanel>("CheatPanel", "Level", "changeLevelNumber", "Episode", "changeUserEpisode",
             "Balance", "changeUserBalance", "Test", "openTestWindow", "Close", "OnDeactivated");
         var test = Window<TestWindow>("TestWindow", "Show", "show", "ShowBooster", "showBooster", "Close", "OnDeactivated");
+        foreach (var list in test.GetComponentsInChildren<TMPro.TMP_Dropdown>())
+            list.captionText = Add<TMPro.TextMeshProUGUI>("captionText", list.transform);
         return new[] { cheat, test };
     }
 }

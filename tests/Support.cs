@@ -46,6 +46,14 @@ public abstract class GameTest : IDisposable
         return GameManager.Instance;
     }
 
+    /// <summary>A new Casual profile on the Map, past the mode choice and the intro comics.</summary>
+    protected GameManager MapWithProfile()
+    {
+        var game = MenuWithProfile();
+        Play("click StartMap", "click Casual", "wait 5", "click Skip", "wait 5");
+        return game;
+    }
+
     public void Dispose()
     {
         Engine.Reset();
