@@ -40,7 +40,7 @@ public static partial class Scenes
         }).ToList();
         bar.toolTip = Add<PanelToolTip>("toolTip", bar.transform);
         foreach (var slot in bar.progressBarSlots) Fill(slot).toolTip = bar.toolTip;
-        bar.bonusButton = Btn(bar.transform, "BonusSlot", room, "bonusClick");
+        bar.bonusButton = Btn(bar.transform, "bonusButton", room, "bonusClick");
         room.progressBar = Fill(bar);
         room.prevButton = Btn(room.transform, "Prev", room, "prev").gameObject;
         room.nextButton = Btn(room.transform, "Next", room, "next").gameObject;

@@ -1,0 +1,89 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameRoomTests : GameTest
+{
+    GameManager RoomAt(int level)
+    {
+        var game = MapWithProfile();
+        if (level > 1) Play("click CheatButton", "type levelNumber " + level, "click Level");
+        Play("click Pyramid1", "wait 4");
+        return game;
+    }
+
+    static LevelButton AtPointZero() => Object.FindObjectsOfType<LevelButton>().Single(b => b.IdGamePointRoom == 0);
+
+    [Fact]
+    public void RingHoldsTwentyLevelsAndTurnsBothWays()
+    {
+        RoomAt(1);
+        var buttons = Object.FindObjectsOfType<LevelButton>();
+        Assert.Equal(20, buttons.Length);
+        Assert.Equal(1, AtPointZero().LevelID);
+        Assert.False(AtPointZero().lockStatus);
+        Assert.True(buttons.Single(b => b.LevelID == 2).lockStatus);
+        var room = Object.FindObjectOfType<GameRoomManager>();
+        Play("click Next");
+        Assert.True(room.isMotion);
+        Play("click Next", "wait 3");
+        Assert.Equal(2, AtPointZero().LevelID);
+        Play("click Prev", "wait 3");
+        Assert.Equal(1, AtPointZero().LevelID);
+        Play("click Home", "wait 4");
+        Assert.Equal("Map", Engine.ActiveScene);
+    }
+
+    [Fact]
+    public void PlayStartsTheLevelAtPointZeroAndAClosedOneDoesNotStart()
+    {
+        var game = RoomAt(1);
+        Play("click Next", "wait 3");
+        Program.Click(AtPointZero().gameObject);
+        Play("wait 3");
+        Assert.Equal("GameRoom", Engine.ActiveScene);
+        Play("click Prev", "wait 3", "click Play", "wait 6");
+        Assert.Equal("InGame", Engine.ActiveScene);
+        Assert.Equal("standart", game.gameCache.type);
+        Assert.Equal(1, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
+    }
+
+    [Fact]
+    public void BonusSlotOpensPastTheThresholdAndStartsTheFirstStage()
+    {
+        var game = RoomAt(5);
+        Assert.False(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
+        game.User.getSaveEpisode(1).BonusLevelOpen = true;
+        Engine.LoadScene("GameRoom");
+        Play("wait 2");
+        Assert.True(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
+        Play("click bonusButton", "wait 6");
+        Assert.Equal("InGame", Engine.ActiveScene);
+        Assert.Equal("bonus", game.gameCache.type);
+        Assert.Equal("bonus", Object.FindObjectOfType<Board>().CurrentLevel.type);
+    }
+
+    [Fact]
+    public void BossAltarLeadsToTheBossLevel()
+    {
+        var game = RoomAt(21);
+        Play("wait 8");
+        Assert.NotNull(Object.FindObjectOfType<Altar>());
+        Assert.Equal("boss", Object.FindObjectOfType<GameRoomManager>().typeFight);
+        Play("click Play", "wait 6");
+        Assert.Equal(21, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
+        Assert.NotNull(Object.FindObjectOfType<PanelBoss>());
+    }
+
+    [Fact]
+    public void WinningOpensTheNextSarcophagus()
+    {
+        var game = RoomAt(1);
+        Play("click Play", "wait 6", "click TestWin", "wait 8", "click Next", "wait 8");
+        Assert.Equal("GameRoom", Engine.ActiveScene);
+        Assert.Equal("passed", game.User.getSaveLevel(1, 1).type);
+        Assert.Equal("open", game.User.getSaveLevel(1, 2).type);
+        Assert.Equal(2, AtPointZero().LevelID);
+        Assert.False(AtPointZero().lockStatus);
+    }
+}
