@@ -154,6 +154,8 @@ public static class Program
         if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
         var p = g.transform.localPosition;
         if (p != Vector3.zero) sb.Append(' ').Append(p);
+        var scale = g.transform.localScale;
+        if (scale != Vector3.one) sb.Append(" scale ").Append(scale);
         sb.AppendLine();
         foreach (Transform child in g.transform)
             if (child.gameObject.activeSelf) Print(child.gameObject, depth + 1, sb);
