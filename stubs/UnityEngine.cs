@@ -34,7 +34,7 @@ namespace UnityEngine
         {
             foreach (var g in All.ToList()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             All.Clear(); Behaviours.Clear(); Routines.Clear(); destroyQueue.Clear();
-            PendingScene = null; ActiveScene = null; Time.time = 0; Time.frameCount = 0;
+            PendingScene = null; ActiveScene = null; Time.time = 0; Time.frameCount = 0; Random.InitState(1);
             foreach (var h in ResetHooks) h();
         }
         public static readonly List<Action> ResetHooks = new List<Action>();
