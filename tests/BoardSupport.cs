@@ -13,9 +13,10 @@ public abstract class BoardTest : GameTest
 
     /// <summary>
     /// Level 6 of episode 1 replaced by a 6x6 board: each letter is a gem of that colour, '#' a
-    /// one-hit stone, '.' a gem of a random colour; <paramref name="pieces"/> puts other pieces by cell index.
+    /// one-hit stone, '.' a gem of a random colour; <paramref name="pieces"/> puts other pieces ("type:data")
+    /// by cell index, <paramref name="lianas"/> vines over cells.
     /// </summary>
-    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual)
+    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null)
     {
         Game = MenuWithProfile();
         Game.changeGameMode(mode);
@@ -26,9 +27,9 @@ public abstract class BoardTest : GameTest
             for (int j = 0; j < 6; j++)
             {
                 char c = rows[i][j];
-                string type = c == '#' ? "StaticBlocker" : "Gem";
-                if (pieces != null && pieces.TryGetValue(i * 6 + j, out var piece)) type = piece;
-                level.grid["" + (i * 6 + j)] = new Grid(i, j, new Elem { type = type, color = Colors.TryGetValue(c, out var col) ? col : null });
+                string type = c == '#' ? "StaticBlocker" : "Gem", data = null;
+                if (pieces != null && pieces.TryGetValue(i * 6 + j, out var piece)) { type = piece.Split(':')[0]; data = piece.Contains(":") ? piece.Split(':')[1] : null; }
+                level.grid["" + (i * 6 + j)] = new Grid(i, j, new Elem { type = type, data = data, color = Colors.TryGetValue(c, out var col) ? col : null }, 0, lianas != null && lianas.Contains(i * 6 + j));
             }
         level.Layers.Clear();
         level.SettingObject.Clear();
