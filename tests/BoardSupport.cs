@@ -16,10 +16,11 @@ public abstract class BoardTest : GameTest
     /// one-hit stone, '.' a gem of a random colour; <paramref name="pieces"/> puts other pieces ("type:data")
     /// by cell index, <paramref name="lianas"/> vines over cells.
     /// </summary>
-    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null)
+    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null, System.Action<UserData> user = null)
     {
         Game = MenuWithProfile();
         Game.changeGameMode(mode);
+        user?.Invoke(Game.User);
         Game.levelManager.CheckNewEpisode(1);
         var level = Game.levelManager.GetLevel(6);
         level.grid.Clear();

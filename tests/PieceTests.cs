@@ -37,7 +37,7 @@ public class PieceTests : BoardTest
         Assert.Equal(0, Board._limitManager.Step);
         Swap(5, 4, 5, 5);
         Assert.Equal(1, Board._limitManager.Step);
-        Assert.False(Enumerable.Range(0, 36).Any(k => Board.gemArray[k / 6, k % 6].liana));
+        Assert.DoesNotContain(Enumerable.Range(0, 36), k => Board.gemArray[k / 6, k % 6].liana);
     }
 
     [Fact]

@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BoosterTests : BoardTest
+{
+    static readonly string[] Rows = { "RGBYRG", "BYRGBY", "RGBYRG", "BYRGBY", "RGBYRG", "BYRRYR" };
+
+    BoosterInGameSlot Charged(string booster)
+    {
+        Level(Rows, user: u => { foreach (var b in u.UserActviveBoosters.Values) b.level = 1; });
+        var slot = Board.PanelBoosters.getBoosterSlot(booster);
+        for (int i = 0; i < slot.CountCollect; i++)
+        {
+            var gem = new GameObject().AddComponent<Gem>();
+            gem.color = slot.booster.color;
+            gem.collectForBooster = true;
+            Board.PanelBoosters.collectionGem(gem);
+        }
+        Engine.RunSeconds(1);
+        return slot;
+    }
+
+    BaseGemObject[] Cells() => Enumerable.Range(0, 36).Select(k => At(k / 6, k % 6)).ToArray();
+
+    [Fact]
+    public void SlotChargesWithItsColourAndAPickedTargetBoosterCanBeCancelled()
+    {
+        Level(Rows, user: u => u.UserActviveBoosters["BoosterGreenHathor"].level = 1);
+        var slot = Board.PanelBoosters.getBoosterSlot("BoosterGreenHathor");
+        Assert.Null(Board.PanelBoosters.getBoosterSlot("BoosterRedTot"));
+        Assert.Equal(8, slot.CountCollect);
+        Swap(5, 4, 5, 5);
+        Assert.Equal(0, slot.count);
+        slot = Charged("BoosterGreenHathor");
+        Assert.Equal(1f, slot.GetComponentsInChildren<UnityEngine.UI.Image>().Max(i => i.fillAmount));
+        Program.Click(slot.gameObject);
+        Assert.True(Board.PanelBoosters.selected);
+        Assert.NotNull(Object.FindObjectOfType<BoosterModel>());
+        Program.Click(Board.PanelBoosters.gameObject);
+        Assert.False(Board.PanelBoosters.selected);
+        Assert.Equal(8, slot.count);
+    }
+
+    [Theory]
+    [InlineData("BoosterBlueOsiris")]
+    [InlineData("BoosterRedTot")]
+    [InlineData("BoosterGreenHathor")]
+    [InlineData("BoosterOrangeIsida")]
+    [InlineData("BoosterPurpleAnubis")]
+    [InlineData("BoosterGrayGor")]
+    [InlineData("BoosterYellowRa")]
+    public void EachBoosterFiresAndItsSlotEmpties(string booster)
+    {
+        var slot = Charged(booster);
+        var before = Cells();
+        var colours = before.Select(g => g.color).ToArray();
+        Program.Click(slot.gameObject);
+        Engine.RunSeconds(2);
+        var target = At(2, 2);
+        if (booster != "BoosterBlueOsiris" && booster != "BoosterRedTot") Program.Click(target.gameObject);
+        if (booster == "BoosterYellowRa") Program.Click(At(2, 3).gameObject);
+        Engine.RunSeconds(5);
+        var after = Cells();
+        Assert.True(slot.count < slot.CountCollect);
+        Assert.False(Board.PanelBoosters.selected);
+        Assert.True(Full());
+        switch (booster)
+        {
+            case "BoosterBlueOsiris": Assert.NotEqual(colours, after.Select(g => g.color).ToArray()); break;
+            case "BoosterRedTot": Assert.Contains(after, g => g.Type != "Gem"); break;
+            case "BoosterGreenHathor": Assert.True(Enumerable.Range(12, 6).Count(k => before[k] != after[k]) >= 3); break;
+            case "BoosterOrangeIsida": Assert.True(new[] { 2, 8, 14, 20, 26, 32 }.Count(k => before[k] != after[k]) >= 3); break;
+            case "BoosterYellowRa": Assert.Same(target, At(2, 3)); break;
+            default: Assert.NotEqual(before, after); break;
+        }
+    }
+
+    [Fact]
+    public void WinningALevelThatUnlocksABoosterShowsTheUnlockWindow()
+    {
+        var game = MapWithProfile();
+        Play("click CheatButton", "type levelNumber 5", "click Level", "click Pyramid1", "wait 4", "click Play", "wait 6",
+            "click TestWin", "wait 8", "click Next", "wait 10");
+        Assert.Equal("GameRoom", Engine.ActiveScene);
+        var window = Object.FindObjectOfType<BoosterUnlocked>();
+        Assert.NotNull(window);
+        Assert.NotNull(window.rootForBooster.GetComponentInChildren<BoosterModel>());
+        Play("click Map", "wait 4");
+        Assert.Equal("Map", Engine.ActiveScene);
+    }
+}
