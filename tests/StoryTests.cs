@@ -1,0 +1,133 @@
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class StoryTests : BoardTest
+{
+    GameManager BonusOfEpisodeOne()
+    {
+        var game = MapWithProfile();
+        Play("click CheatButton", "type levelNumber 10", "click Level", "click Pyramid1", "wait 4", "click Play", "wait 8",
+            "click TestWin", "wait 8", "click Next", "wait 20");
+        Board = Object.FindObjectOfType<Board>();
+        return game;
+    }
+
+    [Fact]
+    public void BonusStagesPlayInTurnAndTheLastOnePaysAndSaves()
+    {
+        var game = BonusOfEpisodeOne();
+        Assert.Equal("bonus", Board.CurrentLevel.type);
+        Assert.Equal(1, Board.CurrentLevel.LevelID);
+        Assert.Null(Board.PanelBoosters);
+        int balance = game.User.UserBalance;
+        Swap(5, 2, 5, 3);
+        Engine.RunSeconds(4);
+        Assert.Equal(2, Board.CurrentLevel.LevelID);
+        Assert.Equal(12, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
+        Swap(5, 2, 5, 3);
+        Assert.Equal(6, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
+        Program.Run("click Undo");
+        Engine.RunSeconds(2);
+        Assert.Equal(12, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
+        Play("click TestWin", "wait 8", "click TestWin", "wait 8");
+        Assert.NotNull(Object.FindObjectOfType<WinLevel>());
+        Assert.True(game.User.getSaveEpisode(1).BonusLevelPassed);
+        Assert.Equal(balance + 25, game.User.UserBalance);
+    }
+
+    [Fact]
+    public void SkipLeavesTheBonus()
+    {
+        BonusOfEpisodeOne();
+        Play("click Skip", "wait 6");
+        Assert.Equal("GameRoom", Engine.ActiveScene);
+    }
+
+    [Fact]
+    public void AllFiveBonusesPassedEarnCompleteAllLevels()
+    {
+        var game = MapWithProfile();
+        Play("click CheatButton", "type levelNumber 10", "click Level");
+        for (int e = 2; e <= 5; e++) { game.User.createNewSaveEpisode(e); game.User.getSaveEpisode(e).BonusLevelPassed = true; }
+        game.User.getSaveEpisode(1).BonusLevelPassed = false;
+        game.gameCache.episode = 1;
+        game.gameCache.type = "bonus";
+        Engine.LoadScene("InGame");
+        Play("wait 8", "click TestWin", "wait 8", "click TestWin", "wait 8", "click TestWin", "wait 8");
+        Assert.Contains(Achievements.CompleteAllLevels, game.profileManager.profile.achievements);
+    }
+
+    [Fact]
+    public void BossTakesDamageDiesAndOpensTheNextEpisodeThroughItsComics()
+    {
+        var game = MapWithProfile();
+        Play("click CheatButton", "type levelNumber 21", "click Level", "click Pyramid1", "wait 12", "click Play", "wait 8");
+        var board = Object.FindObjectOfType<Board>();
+        var boss = Object.FindObjectOfType<PanelBoss>();
+        Assert.Equal(board.CurrentLevel._Mission.Sum(m => m.Count), boss.life);
+        var move = Moves.Find(board);
+        Program.Drag(board.getObject(move.Item1, move.Item2).gameObject, move.Item4 * 100, -move.Item3 * 100);
+        Engine.RunSeconds(4);
+        Play("click TestWin", "wait 8");
+        Assert.True(game.User.IsOpenEpisode(2));
+        Play("click Next", "wait 6");
+        Assert.Equal("Comics", Engine.ActiveScene);
+        Assert.Equal(1, game.gameCache.comicsID);
+        Assert.NotNull(Program.Find("Comics1"));
+        for (int i = 0; i < 5; i++) Program.Run("click ComicsRoot");
+        Play("wait 5");
+        Assert.Equal("Map", Engine.ActiveScene);
+        var pyramid = Object.FindObjectsOfType<EpisodeButton>().Single(b => b.episodeID == 2);
+        Assert.True(pyramid.openEpisode);
+    }
+
+    [Fact]
+    public void ComicsFadeFrameByFrameAndSkipLeadsOn()
+    {
+        MapWithProfile();
+        GameManager.Instance.gameCache.comicsID = 5;
+        Engine.LoadScene("Comics");
+        Engine.RunSeconds(1);
+        var frames = Object.FindObjectsOfType<ComicsFrame>().OrderBy(f => f.FrameID).ToList();
+        Assert.Equal("Comic 5, frame 1.", frames[0].text.text);
+        Assert.True(frames[0].canvas.alpha > 0);
+        Assert.Equal(0, frames[3].canvas.alpha);
+        Program.Run("click ComicsRoot");
+        Assert.Equal(1, frames[0].canvas.alpha);
+        Assert.True(frames[1].canvas.alpha > 0);
+        Play("click Skip", "wait 4");
+        Assert.Equal("Credits", Engine.ActiveScene);
+        Assert.Equal("Credits line 1", Program.Find("TextCredits1").GetComponent<UnityEngine.UI.Text>().text);
+        Play("click Credits");
+        Assert.Equal("Congratulations! You have finished the game.", Program.Find("messageText").GetComponent<TMP_Text>().text);
+        Play("click OK", "wait 5");
+        Assert.Equal("Load", Engine.ActiveScene);
+    }
+}
+
+static class Moves
+{
+    /// <summary>A swap of two gems that lines up three of one colour.</summary>
+    public static (int, int, int, int) Find(Board b)
+    {
+        int h = b.CurrentLevel.Height, w = b.CurrentLevel.Width;
+        string C(int r, int c) { var g = r >= 0 && c >= 0 && r < h && c < w ? b.getObject(r, c) : null; return g != null && g.canSwap ? g.color : null; }
+        for (int r = 0; r < h; r++)
+            for (int c = 0; c < w; c++)
+                foreach (var (dr, dc) in new[] { (0, 1), (1, 0) })
+                {
+                    int r2 = r + dr, c2 = c + dc;
+                    if (r2 >= h || c2 >= w || C(r, c) == null || C(r2, c2) == null) continue;
+                    var grid = new string[h, w];
+                    for (int i = 0; i < h; i++) for (int j = 0; j < w; j++) grid[i, j] = C(i, j);
+                    var t = grid[r, c]; grid[r, c] = grid[r2, c2]; grid[r2, c2] = t;
+                    for (int i = 0; i < h; i++)
+                        for (int j = 0; j < w; j++)
+                            if (grid[i, j] != null && ((j + 2 < w && grid[i, j + 1] == grid[i, j] && grid[i, j + 2] == grid[i, j]) || (i + 2 < h && grid[i + 1, j] == grid[i, j] && grid[i + 2, j] == grid[i, j])))
+                                return (r, c, dr, dc);
+                }
+        return (0, 0, 0, 1);
+    }
+}
