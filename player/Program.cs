@@ -148,8 +148,9 @@ public static class Program
             parts.Add(name);
         }
         if (parts.Count > 0) sb.Append(" [").Append(string.Join(", ", parts)).Append(']');
-        var sprite = g.GetComponent<Image>()?.sprite;
-        if (sprite != null && sprite.name.Length > 0) sb.Append(" <").Append(sprite.name).Append('>');
+        var image = g.GetComponent<Image>();
+        if (image?.sprite != null && image.sprite.name.Length > 0) sb.Append(" <").Append(image.sprite.name).Append('>');
+        if (image != null && image.fillAmount < 1) sb.Append(" fill ").Append(image.fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
         var text = g.GetComponent<Text>()?.text ?? g.GetComponent<TMP_Text>()?.text ?? g.GetComponent<TMP_InputField>()?.text;
         if (!string.IsNullOrEmpty(text)) sb.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
         var p = g.transform.localPosition;
