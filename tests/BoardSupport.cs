@@ -16,7 +16,7 @@ public abstract class BoardTest : GameTest
     /// one-hit stone, '.' a gem of a random colour; <paramref name="pieces"/> puts other pieces ("type:data")
     /// by cell index, <paramref name="lianas"/> vines over cells.
     /// </summary>
-    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null, System.Action<UserData> user = null)
+    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null, System.Action<UserData> user = null, int[] spawn = null)
     {
         Game = MenuWithProfile();
         Game.changeGameMode(mode);
@@ -36,7 +36,7 @@ public abstract class BoardTest : GameTest
         level.SettingObject.Clear();
         level.chanceDrop.Clear();
         level.collector.Clear();
-        level.spawnPoint = Enumerable.Range(0, 6).ToList();
+        level.spawnPoint = (spawn ?? Enumerable.Range(0, 6).ToArray()).ToList();
         level.limit = new LimitLevel { type = "moves", value = moves };
         level._Mission = missions ?? new List<MissionLevel> { new MissionLevel { Type = "Gem", Color = "Orange", Count = 99 } };
         Game.gameCache.episode = 1;

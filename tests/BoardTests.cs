@@ -65,6 +65,15 @@ public class BoardTests : BoardTest
         Assert.Equal((10 - mission.CurrentCount).ToString(), Object.FindObjectOfType<GoalSlotInGame>().count.text);
     }
 
+    [Fact]
+    public void EveryColumnSpawnsWhenTheLevelListsNoSpawnPoint()
+    {
+        Level(With((5, "BYRRYR")), spawn: new int[0]);
+        Swap(5, 4, 5, 5);
+        Assert.Equal(1, Board._limitManager.Step);
+        Assert.True(Full());
+    }
+
     [Theory]
     [InlineData(new[] { "RGBYRG", "BYRGBY", "RGBYRG", "BYRGBY", "RGRYAG", "RRYRGB" }, 4, 2, 5, 2, "match_4_col")]
     [InlineData(new[] { "RGBYRG", "BYGGBY", "RGRYRG", "BYRGBY", "RGYRAG", "BYRGBY" }, 4, 2, 4, 3, "match_4_row")]
