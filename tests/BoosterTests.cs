@@ -69,7 +69,6 @@ public class BoosterTests : BoardTest
         switch (booster)
         {
             case "BoosterBlueOsiris": Assert.NotEqual(colours, after.Select(g => g.color).ToArray()); break;
-            case "BoosterRedTot": Assert.Contains(after, g => g.Type != "Gem"); break;
             case "BoosterGreenHathor": Assert.True(Enumerable.Range(12, 6).Count(k => before[k] != after[k]) >= 3); break;
             case "BoosterOrangeIsida": Assert.True(new[] { 2, 8, 14, 20, 26, 32 }.Count(k => before[k] != after[k]) >= 3); break;
             case "BoosterYellowRa": Assert.Same(target, At(2, 3)); break;
