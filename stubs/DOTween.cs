@@ -36,8 +36,6 @@ namespace DG.Tweening
 
         protected Tween() { DOTween.Add(this); }
 
-        public bool IsActive() => !killed;
-        public bool IsPlaying() => playing && !killed;
         internal float Full => loops < 0 ? float.MaxValue : duration * loops;
         internal float Span => delay + Full;
 
@@ -181,7 +179,6 @@ namespace DG.Tweening
             active.RemoveAll(t => t.killed);
         }
 
-        public static int TotalPlayingTweens() => active.Count(t => !t.killed);
 
         public static Sequence Sequence() => new Sequence();
 
@@ -209,7 +206,6 @@ namespace DG.Tweening
         }
 
         public static void SetTweensCapacity(int tweenersCapacity, int sequencesCapacity) { }
-        public static void KillAll(bool complete = false) { foreach (var t in active.ToList()) t.Kill(complete); }
     }
 
     public static class DOVirtual
@@ -233,17 +229,12 @@ namespace DG.Tweening
             }
             t.killed = true;
         }
-        public static void Complete(this Tween t) => t.Kill(true);
-        public static bool IsComplete(this Tween t) => t.completed;
     }
 
     public static class TweenSettingsExtensions
     {
         public static Sequence Append(this Sequence s, Tween t) { s.lastAt = s.duration; s.Add(s.duration, t); return s; }
         public static Sequence Join(this Sequence s, Tween t) { s.Add(s.lastAt, t); return s; }
-        public static Sequence Insert(this Sequence s, float at, Tween t) { s.Add(at, t); return s; }
-        public static Sequence AppendInterval(this Sequence s, float interval) { s.duration += interval; return s; }
-        public static Sequence AppendCallback(this Sequence s, TweenCallback cb) => s.Append(DOVirtual.DelayedCall(0, cb));
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween { t.onComplete = action; return t; }
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween { t.onStart = action; return t; }
         public static T OnUpdate<T>(this T t, TweenCallback action) where T : Tween { t.onUpdate = action; return t; }
@@ -255,9 +246,6 @@ namespace DG.Tweening
         }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; return t; }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
-        public static T SetTarget<T>(this T t, object target) where T : Tween { t.target = target; return t; }
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween => t;
-        public static T SetAutoKill<T>(this T t, bool autoKill) where T : Tween => t;
     }
 
     public static class ShortcutExtensions
@@ -269,8 +257,6 @@ namespace DG.Tweening
         public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(new Vector3(endValue, endValue, endValue), duration);
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
             On(DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration), target);
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) =>
-            On(DOTween.To(() => target.position, v => target.position = v, endValue, duration), target);
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false) =>
             On(DOTween.To(() => target.localPosition.x, v => { var p = target.localPosition; p.x = v; target.localPosition = p; }, endValue, duration), target);
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false) =>

@@ -34,7 +34,7 @@ namespace UnityEngine
         {
             foreach (var g in All.ToList()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             All.Clear(); Behaviours.Clear(); Routines.Clear(); destroyQueue.Clear();
-            PendingScene = null; ActiveScene = null; Time.time = 0; Time.frameCount = 0; Random.InitState(1);
+            PendingScene = null; ActiveScene = null; Time.time = 0; Time.frameCount = 0; Random.Source = new System.Random(1);
             foreach (var h in ResetHooks) h();
         }
         public static readonly List<Action> ResetHooks = new List<Action>();
@@ -318,12 +318,6 @@ namespace UnityEngine
             if (t != null) { t.position = position; t.rotation = rotation; }
             return r;
         }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            var r = Instantiate(original);
-            ((r as GameObject)?.transform ?? (r as Component)?.transform)?.SetParent(parent, false);
-            return r;
-        }
         public static Object Instantiate(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -336,7 +330,6 @@ namespace UnityEngine
             return copy.GetComponent(original.GetType());
         }
         public static void Destroy(Object o) { if (o != null) Engine.QueueDestroy(o); }
-        public static void DestroyImmediate(Object o) => Engine.DestroyNow(o);
         public static void DontDestroyOnLoad(Object o)
         {
             var g = o as GameObject ?? (o as Component)?.gameObject;
@@ -438,7 +431,6 @@ namespace UnityEngine
             }
             return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
-        public bool CompareTag(string tag) => false;
     }
 
     public class Component : Object
@@ -464,7 +456,6 @@ namespace UnityEngine
     public class Coroutine : YieldInstruction { internal Routine routine; }
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public class WaitForEndOfFrame : YieldInstruction { }
 
     public class MonoBehaviour : Behaviour
     {
@@ -476,7 +467,6 @@ namespace UnityEngine
             var e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : null);
             return StartCoroutine(e);
         }
-        public void StopAllCoroutines() { foreach (var r in Engine.Routines) if (r.owner == this) r.done = true; }
         public void Invoke(string methodName, float time)
         {
             Engine.Start(this, InvokeLater(methodName, time));
@@ -486,7 +476,6 @@ namespace UnityEngine
             yield return new WaitForSeconds(time);
             Engine.Call(this, methodName);
         }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class Transform : Component, IEnumerable
@@ -500,10 +489,8 @@ namespace UnityEngine
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
-        public Transform root => _parent == null ? this : _parent.root;
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == _parent) return;
@@ -524,7 +511,6 @@ namespace UnityEngine
         }
         public Quaternion rotation { get => localRotation; set => localRotation = value; }
         public Vector3 eulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value.x, value.y, value.z); }
-        public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
         public Vector3 up { get; set; } = new Vector3(0, 1, 0);
         public Vector3 TransformPoint(Vector3 p) => position + Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -535,9 +521,6 @@ namespace UnityEngine
         public void Rotate(float x, float y, float z) => eulerAngles = eulerAngles + new Vector3(x, y, z);
         public void Rotate(Vector3 e) => Rotate(e.x, e.y, e.z);
         public void SetAsLastSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Add(this); } }
-        public void SetAsFirstSibling() { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(0, this); } }
-        public void SetSiblingIndex(int i) { if (_parent != null) { _parent.children.Remove(this); _parent.children.Insert(Math.Min(i, _parent.children.Count), this); } }
-        public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
         public Transform Find(string n)
         {
             if (n.Contains("/")) { var t = this; foreach (var p in n.Split('/')) { t = t?.Find(p); } return t; }
@@ -549,7 +532,6 @@ namespace UnityEngine
     {
         public Vector2 sizeDelta { get; set; } = new Vector2(100, 100);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
         public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
     }
 
@@ -570,14 +552,12 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
-        public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public float sqrMagnitude => x * x + y * y;
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
         public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
         public override bool Equals(object o) => o is Vector2 v && this == v;
@@ -593,16 +573,12 @@ namespace UnityEngine
         public Vector3(float x, float y) : this(x, y, 0) { }
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
         public float magnitude => (float)Math.Sqrt(sqrMagnitude);
         public float sqrMagnitude => x * x + y * y + z * z;
-        public Vector3 normalized { get { var m = magnitude; return m > 1e-5f ? this / m : zero; } }
         public void Set(float newX, float newY, float newZ) { x = newX; y = newY; z = newZ; }
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
         public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
-        public static Vector3 operator *(float d, Vector3 a) => a * d;
         public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
         public static bool operator ==(Vector3 a, Vector3 b) => (a - b).sqrMagnitude < 1e-10f;
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
@@ -610,8 +586,8 @@ namespace UnityEngine
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode();
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
         public override string ToString() => $"({x:0.##}, {y:0.##}, {z:0.##})";
     }
 
@@ -627,7 +603,6 @@ namespace UnityEngine
             double cx = Math.Cos(ex * Rad / 2), sx = Math.Sin(ex * Rad / 2), cy = Math.Cos(ey * Rad / 2), sy = Math.Sin(ey * Rad / 2), cz = Math.Cos(ez * Rad / 2), sz = Math.Sin(ez * Rad / 2);
             return new Quaternion((float)(sx * cy * cz + cx * sy * sz), (float)(cx * sy * cz - sx * cy * sz), (float)(cx * cy * sz - sx * sy * cz), (float)(cx * cy * cz + sx * sy * sz));
         }
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
         public Vector3 eulerAngles
         {
             get
@@ -650,40 +625,32 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
     }
 
     public struct Rect
     {
         public float x, y, width, height;
         public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-        public float xMin => x; public float yMin => y; public float xMax => x + width; public float yMax => y + height;
+        public float xMax => x + width;
     }
 
     public struct Resolution { public int width, height; }
 
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
         public static float Abs(float f) => Math.Abs(f);
         public static int Abs(int f) => Math.Abs(f);
         public static float Floor(float f) => (float)Math.Floor(f);
-        public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
-        public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
         public static float Max(float a, float b) => Math.Max(a, b);
-        public static int Max(int a, int b) => Math.Max(a, b);
         public static float Min(float a, float b) => Math.Min(a, b);
+        public static int Max(int a, int b) => Math.Max(a, b);
         public static int Min(int a, int b) => Math.Min(a, b);
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Sin(float f) => (float)Math.Sin(f);
-        public static float Cos(float f) => (float)Math.Cos(f);
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
         public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
-        public static int Clamp(int v, int a, int b) => v < a ? a : v > b ? b : v;
     }
 
     public static class Random
@@ -692,7 +659,6 @@ namespace UnityEngine
         public static float Range(float min, float max) => min + (float)Source.NextDouble() * (max - min);
         public static int Range(int min, int max) => max <= min ? min : Source.Next(min, max);
         public static float value => (float)Source.NextDouble();
-        public static void InitState(int seed) => Source = new System.Random(seed);
     }
 
     public static class Time
@@ -752,8 +718,6 @@ namespace UnityEngine
     {
         public static Resolution currentResolution = new Resolution { width = 1920, height = 1080 };
         public static bool fullScreen = true;
-        public static int width => currentResolution.width;
-        public static int height => currentResolution.height;
         public static void SetResolution(int width, int height, bool fullscreen) { fullScreen = fullscreen; }
     }
 
@@ -782,7 +746,6 @@ namespace UnityEngine
     public static class JsonUtility
     {
         public static T FromJson<T>(string json) => Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json);
-        public static string ToJson(object o) => Newtonsoft.Json.JsonConvert.SerializeObject(o);
     }
 
     // ---------- assets: blank placeholders ----------
@@ -845,11 +808,9 @@ namespace UnityEngine
     }
     public sealed class CanvasGroup : Behaviour { public float alpha = 1; public bool blocksRaycasts = true; public bool interactable = true; }
     public sealed class CanvasRenderer : Component { public float alpha = 1; public void SetAlpha(float a) => alpha = a; public float GetAlpha() => alpha; }
-    public class Canvas : Behaviour { }
     public class Renderer : Component { public Material[] materials = new Material[0]; public Material material; public bool enabled = true; }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public class SpriteRenderer : Renderer { public Sprite sprite; public Color color = Color.white; }
     public sealed class Animation : Behaviour { public void Play() { } }
     public class Animator : Behaviour
     {
@@ -857,7 +818,6 @@ namespace UnityEngine
         public bool isInitialized => true;
         public void SetTrigger(string name) => lastTrigger = name;
         public void Rebind() { }
-        public void Play(string name) => lastTrigger = name;
     }
     public sealed class AudioSource : Behaviour
     {
@@ -866,7 +826,6 @@ namespace UnityEngine
         public void Play() => isPlaying = true;
         public void Pause() => isPlaying = false;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip c) { }
     }
     public sealed class ParticleSystem : Component
     {
@@ -884,8 +843,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } public bool allowSceneActivation = true; }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string h) { } }
 }
 
 namespace UnityEngine.SceneManagement
@@ -898,7 +855,6 @@ namespace UnityEngine.SceneManagement
             Engine.PendingScene = sceneName; Engine.PendingOperation = op;
             return op;
         }
-        public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
     }
 }
 
@@ -1072,7 +1028,6 @@ namespace UnityEngine.UI
         public enum Type { Simple, Sliced, Tiled, Filled }
         public Type type;
     }
-    public class RawImage : MaskableGraphic { public Texture texture; }
     public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
     public class Selectable : UIBehaviour { public bool interactable = true; }
     public class Button : Selectable, IPointerClickHandler
@@ -1098,6 +1053,4 @@ namespace UnityEngine.UI
         public void OnPointerClick(PointerEventData eventData) { if (interactable) isOn = !isOn; }
     }
     public class CanvasScaler : UIBehaviour { public float matchWidthOrHeight; }
-    public class Mask : UIBehaviour { }
-    public class RectMask2D : UIBehaviour { }
 }
