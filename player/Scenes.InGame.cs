@@ -19,11 +19,11 @@ public static partial class Scenes
         board.offset = Obj("offset", canvas.transform);
         Fill(board);
         var settings = Add<SettingsButton>("SettingsButton", gameUI.transform);
-        Btn(settings.transform, "Settings", settings, "settingsButtonClick");
+        Btn(settings.transform, settings, "settingsButtonClick");
         var test = Add<BoardTestPanel>("BoardTestPanel", canvas.transform);
-        Btn(test.transform, "TestWin", test, "win");
-        Btn(test.transform, "TestFail", test, "fail");
-        Btn(test.transform, "TestReset", test, "reset");
+        Btn(test.transform, test, "win");
+        Btn(test.transform, test, "fail");
+        Btn(test.transform, test, "reset");
         Obj("CanvasWindow");
     }
 
@@ -103,10 +103,10 @@ public static partial class Scenes
             r.materials = Enumerable.Range(0, 4).Select(i => new Material { name = "Material" + i }).ToArray();
         Fill(boss);
         var bonus = Template<PanelBonus>("PanelBonus");
-        Btn(bonus.transform, "Undo", bonus, "back");
-        Btn(bonus.transform, "Replay", bonus, "reply");
-        Btn(bonus.transform, "Skip", bonus, "skip");
-        bonus.ButtonNext = Btn(bonus.transform, "ButtonNext", bonus, "nextLevel").gameObject;
+        Btn(bonus.transform, bonus, "back");
+        Btn(bonus.transform, bonus, "reply");
+        Btn(bonus.transform, bonus, "skip");
+        bonus.ButtonNext = Btn(bonus.transform, bonus, "nextLevel").gameObject;
         var boosters = Template("PanelBoosters").AddComponent<BoosterPanel>();
         boosters.gameObject.AddComponent<Image>();
         boosters.points = Enumerable.Range(1, 7).Select(i => Obj("Point" + i, boosters.transform)).ToArray();
@@ -146,14 +146,14 @@ public static partial class Scenes
 
     static IEnumerable<GameObject> InGameWindows()
     {
-        var win = Window<WinLevel>("WinLevel", "Next", "NextButtonClick", "Replay", "Replay", "Map", "GoToMap", "GameRoom", "GoToGameRoom");
+        var win = Window<WinLevel>("WinLevel", "NextButtonClick", "Replay", "GoToMap", "GoToGameRoom");
         win.GetComponent<WinLevel>().stars = Enumerable.Range(1, 3).Select(i => Add<PanelStar>("PanelStar" + i, win.transform)).ToList();
         var popup = Template<PopUpImage>("PopUpImage");
         return new[]
         {
             win,
-            Window<LevelFailed>("LevelFailed", "Retry", "RetryButtonClick", "Map", "GoToMap", "GameRoom", "GoToGameRoom"),
-            Window<PanelInGameMenu>("InGameMenu", "BackToGame", "onBackToGame", "MainMenu", "onClickMainMenu", "OptionsButton", "onClickOptions", "ReplayButton", "onClickReplay"),
+            Window<LevelFailed>("LevelFailed", "RetryButtonClick", "GoToMap", "GoToGameRoom"),
+            Window<PanelInGameMenu>("InGameMenu", "onBackToGame", "onClickMainMenu", "onClickOptions", "onClickReplay"),
             popup.gameObject,
         };
     }

@@ -23,11 +23,11 @@ public static partial class Scenes
         Common();
         var canvas = Obj("Canvas");
         var bottom = Comp<MapBottomPanel>("MapBottomPanel", canvas.transform);
-        Btn(bottom.transform, "Menu", bottom, "onClickShowShop");
-        Btn(bottom.transform, "Quit", bottom, "Quit");
-        bottom.buttonContinue = Btn(bottom.transform, "buttonContinue", bottom, "onContinue").gameObject;
+        Btn(bottom.transform, bottom, "onClickShowShop");
+        Btn(bottom.transform, bottom, "Quit");
+        bottom.buttonContinue = Btn(bottom.transform, bottom, "onContinue").gameObject;
         var top = Add<MapTopPanel>("MapTopPanel", canvas.transform);
-        Btn(top.transform, "CheatButton", top, "CheatButton");
+        Btn(top.transform, top, "CheatButton");
 
         var map = Comp<Map>("Map", canvas.transform);
         map.gameObject.AddComponent<Image>();
@@ -64,7 +64,7 @@ public static partial class Scenes
         }).ToList();
         Fill(statues);
         map.mapBoosterManager = statues;
-        bottom.buttonRestore = Btn(bottom.transform, "buttonRestore", statues, "upgrade").gameObject;
+        bottom.buttonRestore = Btn(bottom.transform, statues, "upgrade").gameObject;
         Fill(bottom);
         Fill(map);
     }
@@ -83,7 +83,7 @@ public static partial class Scenes
             step.EventMapBoosterUpgrade = steps[i].upgrade;
             step.mask = Add<MaskGameObject>("mask", step.transform);
             step.mask.gameObject.AddComponent<Image>();
-            if (string.IsNullOrEmpty(step.button)) Btn(step.transform, "Next", step, "NextStep");
+            if (string.IsNullOrEmpty(step.button)) Btn(step.transform, step, "NextStep");
             tutorial.steps.Add(Fill(step));
         }
         return tutorial.gameObject;
@@ -92,15 +92,14 @@ public static partial class Scenes
     static IEnumerable<GameObject> MapObjects() => new[]
     {
         TutorialMap(1, ("", false, false), ("Pyramid1", false, false)),
-        TutorialMap(2, ("BoosterGrayGor", true, false), ("buttonRestore", false, true)),
-        TutorialMap(3, ("", false, false), ("BoosterGrayGor", true, false), ("buttonRestore", false, true)),
+        TutorialMap(2, ("BoosterGrayGor", true, false), ("upgrade", false, true)),
+        TutorialMap(3, ("", false, false), ("BoosterGrayGor", true, false), ("upgrade", false, true)),
     };
 
     static IEnumerable<GameObject> MapWindows()
     {
-        var cheat = Window<CheatPanel>("CheatPanel", "Level", "changeLevelNumber", "Episode", "changeUserEpisode",
-            "Balance", "changeUserBalance", "Test", "openTestWindow", "Close", "OnDeactivated");
-        var test = Window<TestWindow>("TestWindow", "Show", "show", "ShowBooster", "showBooster", "Close", "OnDeactivated");
+        var cheat = Window<CheatPanel>("CheatPanel", "changeLevelNumber", "changeUserEpisode", "changeUserBalance", "openTestWindow", "OnDeactivated");
+        var test = Window<TestWindow>("TestWindow", "show", "showBooster", "OnDeactivated");
         foreach (var list in test.GetComponentsInChildren<TMPro.TMP_Dropdown>())
             list.captionText = Add<TMPro.TextMeshProUGUI>("captionText", list.transform);
         return new[] { cheat, test };

@@ -40,13 +40,13 @@ public static partial class Scenes
         }).ToList();
         bar.toolTip = Add<PanelToolTip>("toolTip", bar.transform);
         foreach (var slot in bar.progressBarSlots) Fill(slot).toolTip = bar.toolTip;
-        bar.bonusButton = Btn(bar.transform, "bonusButton", room, "bonusClick");
+        bar.bonusButton = Btn(bar.transform, room, "bonusClick");
         room.progressBar = Fill(bar);
-        room.prevButton = Btn(room.transform, "Prev", room, "prev").gameObject;
-        room.nextButton = Btn(room.transform, "Next", room, "next").gameObject;
-        Btn(room.transform, "Play", room, "startLevel");
-        Btn(room.transform, "Home", room, "LoadSceneMap");
-        room.ButtonFight = Btn(room.transform, "BossFight", room, "bossFightClick").gameObject;
+        room.prevButton = Btn(room.transform, room, "prev").gameObject;
+        room.nextButton = Btn(room.transform, room, "next").gameObject;
+        Btn(room.transform, room, "startLevel");
+        Btn(room.transform, room, "LoadSceneMap");
+        room.ButtonFight = Btn(room.transform, room, "bossFightClick").gameObject;
         var altar = Comp<Altar>("Altar", room.transform, false);
         altar.fires = Enumerable.Range(1, 2).Select(i => Comp<ParticleSystem>("Fire" + i, altar.transform)).ToList();
         var pharaoh = Fill(Comp<PharaohModel>("Pharaoh", altar.transform));
@@ -87,7 +87,7 @@ public static partial class Scenes
 
     static IEnumerable<GameObject> RoomWindows()
     {
-        var unlocked = Window<BoosterUnlocked>("BoosterUnlocked", "Map", "GoToMap", "Get", "onClickExitButton");
+        var unlocked = Window<BoosterUnlocked>("BoosterUnlocked", "GoToMap", "onClickExitButton");
         return new[] { unlocked };
     }
 
@@ -99,7 +99,7 @@ public static partial class Scenes
         var root = Comp<ComicsRoot>("ComicsRoot", canvas.transform);
         root.gameObject.AddComponent<Image>();
         root.rootForComics = Obj("rootForComics", root.transform);
-        Btn(root.transform, "Skip", root, "skip");
+        Btn(root.transform, root, "skip");
         Fill(root);
     }
 
@@ -127,7 +127,7 @@ public static partial class Scenes
         var canvas = Obj("Canvas");
         var credits = Comp<Credits>("Credits", canvas.transform);
         credits.gameObject.AddComponent<Image>();
-        Btn(credits.transform, "CreditsButton", credits, "OnButton");
+        Btn(credits.transform, credits, "OnButton");
         Fill(credits);
     }
 }

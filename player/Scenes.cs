@@ -71,12 +71,12 @@ public static partial class Scenes
         var canvas = Obj("Canvas");
         Obj("UI", canvas.transform);
         var menu = Comp<MenuBottomPanel>("MenuBottomPanel", canvas.transform);
-        menu.StartButton = Btn(menu.transform, "StartMap", menu, "StartMap").gameObject;
-        menu.TipstButton = Btn(menu.transform, "Tips", menu, "Tips").gameObject;
-        menu.StatisticstButton = Btn(menu.transform, "Highscore", menu, "Highscore").gameObject;
-        menu.OptionstButton = Btn(menu.transform, "Options", menu, "Options").gameObject;
-        menu.ExitButton = Btn(menu.transform, "Exit", menu, "Exit").gameObject;
-        Btn(menu.transform, "ChangePlayer", menu, "ChangePlayer");
+        menu.StartButton = Btn(menu.transform, menu, "StartMap").gameObject;
+        menu.TipstButton = Btn(menu.transform, menu, "Tips").gameObject;
+        menu.StatisticstButton = Btn(menu.transform, menu, "Highscore").gameObject;
+        menu.OptionstButton = Btn(menu.transform, menu, "Options").gameObject;
+        menu.ExitButton = Btn(menu.transform, menu, "Exit").gameObject;
+        Btn(menu.transform, menu, "ChangePlayer");
         Fill(menu);
     }
 
@@ -115,14 +115,14 @@ public static partial class Scenes
 
     public static readonly string[] Boosters = { "BoosterBlueOsiris", "BoosterGreenHathor", "BoosterOrangeIsida", "BoosterPurpleAnubis", "BoosterRedTot", "BoosterGrayGor", "BoosterYellowRa" };
 
-    /// <summary>A window template; each (button, handler) pair becomes a button calling that handler.</summary>
-    static GameObject Window<T>(string name, params string[] buttons) where T : BaseWindow
+    /// <summary>A window template with a button for each of its handlers (OnDeactivated closes it).</summary>
+    static GameObject Window<T>(string name, params string[] handlers) where T : BaseWindow
     {
         var w = Template<T>(name);
-        for (int i = 0; i + 1 < buttons.Length; i += 2)
+        foreach (var handler in handlers)
         {
-            if (buttons[i + 1] == "OnDeactivated") Btn(w.transform, buttons[i], w, "OnDeactivated", false);
-            else Btn(w.transform, buttons[i], w, buttons[i + 1]);
+            if (handler == "OnDeactivated") Btn(w.transform, w, handler, false);
+            else Btn(w.transform, w, handler);
         }
         return w.gameObject;
     }
@@ -133,15 +133,14 @@ public static partial class Scenes
         var list = new List<GameObject>
         {
             Window<Loading>("Loading"),
-            Window<PanelCreateProfile>("PanelCreateProfile", "OK", "createProfile", "Cancel", "onCancel"),
-            Window<PanelProfiles>("PanelProfiles", "Create", "create", "Delete", "delete", "OK", "ok", "Close", "OnDeactivated"),
-            Window<PanelConfirmation>("PanelConfirmation", "OK", "onOk", "Cancel", "onCancel"),
-            Window<MessageBox>("PanelMessageBox", "OK", "OKButton"),
-            Window<GameModePanel>("GameMode", "Relax", "setRelax", "Casual", "setCasual", "Expert", "setExpert",
-                "CheckRelax", "setRelaxMode", "CheckCasual", "setCasualMode", "CheckExpert", "setExpertMode", "OK", "onOKClick"),
-            Window<ExitGame>("ExitGamePanel", "Exit", "ExitGameButton", "Continue", "OnDeactivated"),
+            Window<PanelCreateProfile>("PanelCreateProfile", "createProfile", "onCancel"),
+            Window<PanelProfiles>("PanelProfiles", "create", "delete", "ok", "OnDeactivated"),
+            Window<PanelConfirmation>("PanelConfirmation", "onOk", "onCancel"),
+            Window<MessageBox>("PanelMessageBox", "OKButton"),
+            Window<GameModePanel>("GameMode", "setRelax", "setCasual", "setExpert", "setRelaxMode", "setCasualMode", "setExpertMode", "onOKClick"),
+            Window<ExitGame>("ExitGamePanel", "ExitGameButton", "OnDeactivated"),
             Window<AchievmentsSmall>("AchievmentsSmall"),
-            Window<PanelAchievments>("Achievments", "Awards", "onClickAchivment", "Statistics", "onClickStatistics", "Menu", "OnDeactivated"),
+            Window<PanelAchievments>("Achievments", "onClickAchivment", "onClickStatistics", "OnDeactivated"),
             AchievementSlot(),
             Template<StaticticsSlot>("StaticticsSlot").gameObject,
         };
@@ -151,10 +150,10 @@ public static partial class Scenes
         list.Add(Options("Options"));
         list.Add(Options("OptionsInGame"));
         var tips = Template<Tips>("Tips");
-        Btn(tips.transform, "Next", tips, "next");
-        Btn(tips.transform, "Prev", tips, "prev");
-        Btn(tips.transform, "Credits", tips, "onCredits");
-        Btn(tips.transform, "Exit", tips, "OnDeactivated", false);
+        Btn(tips.transform, tips, "next");
+        Btn(tips.transform, tips, "prev");
+        Btn(tips.transform, tips, "onCredits");
+        Btn(tips.transform, tips, "OnDeactivated", false);
         tips.tipsSlots = Enumerable.Range(1, 14).Select(i =>
         {
             var page = Add<TipsSlot>("Page" + i, tips.transform);
@@ -181,13 +180,13 @@ public static partial class Scenes
     static GameObject Options(string name)
     {
         var options = Template<PanelOptions>(name);
-        Btn(options.transform, "Cursor", options, "onChangeCursor");
-        Btn(options.transform, "FullScreen", options, "onChangeFullScreen");
-        Btn(options.transform, "Relax", options, "setRelaxMode");
-        Btn(options.transform, "Casual", options, "setCasualMode");
-        Btn(options.transform, "Expert", options, "setExpertMode");
-        Btn(options.transform, "GameModeButton", options, "onGameMode");
-        Btn(options.transform, "Close", options, "onClose");
+        Btn(options.transform, options, "onChangeCursor");
+        Btn(options.transform, options, "onChangeFullScreen");
+        Btn(options.transform, options, "setRelaxMode");
+        Btn(options.transform, options, "setCasualMode");
+        Btn(options.transform, options, "setExpertMode");
+        Btn(options.transform, options, "onGameMode");
+        Btn(options.transform, options, "onClose");
         options.sliderMusic.onValueChanged.AddPersistentListener(options, "changeVolumeMusic");
         options.sliderSound.onValueChanged.AddPersistentListener(options, "changeVolumeSound");
         return options.gameObject;

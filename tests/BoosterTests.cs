@@ -80,13 +80,13 @@ public class BoosterTests : BoardTest
     public void WinningALevelThatUnlocksABoosterShowsTheUnlockWindow()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 5", "click Level", "click Pyramid1", "wait 4", "click Play", "wait 6",
-            "click TestWin", "wait 8", "click Next", "wait 10");
+        Play("click CheatButton", "type levelNumber 5", "click changeLevelNumber", "click Pyramid1", "wait 4", "click startLevel", "wait 6",
+            "click win", "wait 8", "click NextButtonClick", "wait 10");
         Assert.Equal("GameRoom", Engine.ActiveScene);
         var window = Object.FindObjectOfType<BoosterUnlocked>();
         Assert.NotNull(window);
         Assert.NotNull(window.rootForBooster.GetComponentInChildren<BoosterModel>());
-        Play("click Map", "wait 4");
+        Play("click GoToMap", "wait 4");
         Assert.Equal("Map", Engine.ActiveScene);
     }
 }

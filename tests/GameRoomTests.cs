@@ -7,7 +7,7 @@ public class GameRoomTests : GameTest
     GameManager RoomAt(int level)
     {
         var game = MapWithProfile();
-        if (level > 1) Play("click CheatButton", "type levelNumber " + level, "click Level");
+        if (level > 1) Play("click CheatButton", "type levelNumber " + level, "click changeLevelNumber");
         Play("click Pyramid1", "wait 4");
         return game;
     }
@@ -24,13 +24,13 @@ public class GameRoomTests : GameTest
         Assert.False(AtPointZero().lockStatus);
         Assert.True(buttons.Single(b => b.LevelID == 2).lockStatus);
         var room = Object.FindObjectOfType<GameRoomManager>();
-        Play("click Next");
+        Play("click next");
         Assert.True(room.isMotion);
-        Play("click Next", "wait 3");
+        Play("click next", "wait 3");
         Assert.Equal(2, AtPointZero().LevelID);
-        Play("click Prev", "wait 3");
+        Play("click prev", "wait 3");
         Assert.Equal(1, AtPointZero().LevelID);
-        Play("click Home", "wait 4");
+        Play("click LoadSceneMap", "wait 4");
         Assert.Equal("Map", Engine.ActiveScene);
     }
 
@@ -38,11 +38,11 @@ public class GameRoomTests : GameTest
     public void PlayStartsTheLevelAtPointZeroAndAClosedOneDoesNotStart()
     {
         var game = RoomAt(1);
-        Play("click Next", "wait 3");
+        Play("click next", "wait 3");
         Program.Click(AtPointZero().gameObject);
         Play("wait 3");
         Assert.Equal("GameRoom", Engine.ActiveScene);
-        Play("click Prev", "wait 3", "click Play", "wait 6");
+        Play("click prev", "wait 3", "click startLevel", "wait 6");
         Assert.Equal("InGame", Engine.ActiveScene);
         Assert.Equal("standart", game.gameCache.type);
         Assert.Equal(1, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
@@ -57,7 +57,7 @@ public class GameRoomTests : GameTest
         Engine.LoadScene("GameRoom");
         Play("wait 2");
         Assert.True(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
-        Play("click bonusButton", "wait 6");
+        Play("click bonusClick", "wait 6");
         Assert.Equal("InGame", Engine.ActiveScene);
         Assert.Equal("bonus", game.gameCache.type);
         Assert.Equal("bonus", Object.FindObjectOfType<Board>().CurrentLevel.type);
@@ -70,7 +70,7 @@ public class GameRoomTests : GameTest
         Play("wait 8");
         Assert.NotNull(Object.FindObjectOfType<Altar>());
         Assert.Equal("boss", Object.FindObjectOfType<GameRoomManager>().typeFight);
-        Play("click Play", "wait 6");
+        Play("click startLevel", "wait 6");
         Assert.Equal(21, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
         Assert.NotNull(Object.FindObjectOfType<PanelBoss>());
     }
@@ -79,7 +79,7 @@ public class GameRoomTests : GameTest
     public void WinningOpensTheNextSarcophagus()
     {
         var game = RoomAt(1);
-        Play("click Play", "wait 6", "click TestWin", "wait 8", "click Next", "wait 8");
+        Play("click startLevel", "wait 6", "click win", "wait 8", "click NextButtonClick", "wait 8");
         Assert.Equal("GameRoom", Engine.ActiveScene);
         Assert.Equal("passed", game.User.getSaveLevel(1, 1).type);
         Assert.Equal("open", game.User.getSaveLevel(1, 2).type);

@@ -13,8 +13,8 @@ public class LevelEndTests : BoardTest
     GameManager InLevel(int level)
     {
         var game = MapWithProfile();
-        if (level > 1) Play("click CheatButton", "type levelNumber " + level, "click Level");
-        Play("click Pyramid1", "wait 4", "click Play", "wait 8");
+        if (level > 1) Play("click CheatButton", "type levelNumber " + level, "click changeLevelNumber");
+        Play("click Pyramid1", "wait 4", "click startLevel", "wait 8");
         return game;
     }
 
@@ -22,7 +22,7 @@ public class LevelEndTests : BoardTest
     public void WinPaysTheRewardOnceOpensTheNextLevelAndLeadsBackToTheRoom()
     {
         var game = InLevel(4);
-        Play("click TestWin", "wait 8");
+        Play("click win", "wait 8");
         var reward = game.levelManager.levelsReward.levelReward.Single(r => r.id == 4 && r.type == "standart").reward;
         Assert.Equal(reward.ToString(), Text("Coin"));
         Assert.Equal(reward, game.User.UserBalance);
@@ -31,9 +31,9 @@ public class LevelEndTests : BoardTest
         Play("click Replay", "wait 6");
         Assert.Equal(4, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
         Assert.Equal("levelPlay", Object.FindObjectOfType<Board>()._postManager.levelState);
-        Play("click TestWin", "wait 8");
+        Play("click win", "wait 8");
         Assert.Equal(reward, game.User.UserBalance);
-        Play("click Next", "wait 8");
+        Play("click NextButtonClick", "wait 8");
         Assert.Equal("GameRoom", Engine.ActiveScene);
         Engine.Reset();
         StartAt("Menu");
@@ -45,15 +45,15 @@ public class LevelEndTests : BoardTest
     public void FailShowsLevelFailedAndRetryRebuildsTheLevel()
     {
         var game = InLevel(4);
-        Play("click TestFail", "wait 4");
+        Play("click fail", "wait 4");
         Assert.NotNull(Object.FindObjectOfType<LevelFailed>());
         Assert.Equal(0, game.User.UserBalance);
         Assert.Equal("open", game.User.getSaveLevel(1, 4).type);
-        Play("click Retry", "wait 6");
+        Play("click RetryButtonClick", "wait 6");
         var board = Object.FindObjectOfType<Board>();
         Assert.Equal(0, board._limitManager.Step);
         Assert.Equal("levelPlay", board._postManager.levelState);
-        Play("click TestFail", "wait 4", "click GameRoom", "wait 6");
+        Play("click fail", "wait 4", "click GoToGameRoom", "wait 6");
         Assert.Equal("GameRoom", Engine.ActiveScene);
     }
 
@@ -61,15 +61,15 @@ public class LevelEndTests : BoardTest
     public void PauseMenuGoesBackToTheGameOrLeavesAfterConfirmation()
     {
         InLevel(4);
-        Play("click Settings");
+        Play("click settingsButtonClick");
         Assert.NotNull(Object.FindObjectOfType<PanelInGameMenu>());
-        Play("click BackToGame");
+        Play("click onBackToGame");
         Assert.Null(Object.FindObjectOfType<PanelInGameMenu>());
-        Play("click Settings", "click OptionsButton");
+        Play("click settingsButtonClick", "click onClickOptions");
         Assert.NotNull(Object.FindObjectOfType<PanelOptions>());
-        Play("click Close", "wait 1", "click Settings", "wait 1", "click MainMenu");
+        Play("click onClose", "wait 1", "click settingsButtonClick", "wait 1", "click onClickMainMenu");
         Assert.Equal("Leave the level and go to the main menu?", Text("message"));
-        Play("click OK", "wait 6");
+        Play("click onOk", "wait 6");
         Assert.Equal("GameRoom", Engine.ActiveScene);
     }
 
@@ -83,11 +83,11 @@ public class LevelEndTests : BoardTest
         Engine.RunSeconds(5);
         Assert.Equal(before - 5, limit.TimeLeft);
         Assert.Equal(DateTimeUtil.getTimerTime(limit.TimeLeft), Object.FindObjectOfType<PanelTimer>().timerText.text);
-        Program.Run("click Settings");
+        Program.Run("click settingsButtonClick");
         int paused = limit.TimeLeft;
         Engine.RunSeconds(5);
         Assert.Equal(paused, limit.TimeLeft);
-        Program.Run("click BackToGame");
+        Program.Run("click onBackToGame");
         Engine.RunSeconds(3);
         Assert.True(limit.TimeLeft < paused);
     }
@@ -125,7 +125,7 @@ public class LevelEndTests : BoardTest
     {
         Level(Rows);
         Swap(5, 4, 5, 5);
-        Program.Run("click TestReset");
+        Program.Run("click reset");
         Engine.RunSeconds(4);
         Assert.Equal(0, Board._limitManager.Step);
         Assert.True(Full());
@@ -135,12 +135,12 @@ public class LevelEndTests : BoardTest
     public void SevenFailuresInARowEarnTheirAchievementOnce()
     {
         Level(Rows);
-        for (int i = 0; i < 6; i++) Play("click TestFail", "wait 4", "click Retry", "wait 6");
+        for (int i = 0; i < 6; i++) Play("click fail", "wait 4", "click RetryButtonClick", "wait 6");
         var profile = GameManager.Instance.profileManager.profile;
         Assert.DoesNotContain(Achievements.DontGet7Freska, profile.achievements);
-        Play("click TestFail", "wait 1");
+        Play("click fail", "wait 1");
         Assert.NotNull(Object.FindObjectOfType<AchievmentsSmall>());
-        Play("wait 3", "click Retry", "wait 6", "click TestFail", "wait 4");
+        Play("wait 3", "click RetryButtonClick", "wait 6", "click fail", "wait 4");
         Assert.Equal(1, profile.achievements.Count(a => a == Achievements.DontGet7Freska));
     }
 

@@ -26,10 +26,10 @@ public class MapTests : GameTest
     public void BottomButtonsLeadToTheirScenes()
     {
         MapWithProfile();
-        Play("click buttonContinue", "wait 4");
+        Play("click onContinue", "wait 4");
         Assert.Equal("GameRoom", Engine.ActiveScene);
         Engine.LoadScene("Map");
-        Play("wait 1", "click Menu", "wait 4");
+        Play("wait 1", "click onClickShowShop", "wait 4");
         Assert.Equal("Menu", Engine.ActiveScene);
         Engine.LoadScene("Map");
         Play("wait 1", "click Quit", "wait 4");
@@ -43,12 +43,12 @@ public class MapTests : GameTest
         Play("click BoosterGrayGor");
         Assert.Equal("This statue can be restored to level 1 at a later level.", Text("textInformation"));
         Assert.Null(Program.Find("buttonRestore"));
-        Play("click CheatButton", "type levelNumber 30", "click Level", "click CheatButton", "type UserBalance 100", "click Balance");
-        Play("click BoosterGrayGor", "click buttonRestore", "wait 4");
+        Play("click CheatButton", "type levelNumber 30", "click changeLevelNumber", "click CheatButton", "type UserBalance 100", "click changeUserBalance");
+        Play("click BoosterGrayGor", "click upgrade", "wait 4");
         Assert.Equal(1, game.User.UserActviveBoosters["BoosterGrayGor"].level);
         Assert.Equal(50, game.User.UserBalance);
         Assert.Equal("MapBoosterGrayGorLevel1", Object.FindObjectsOfType<MapBoosterButton>().Single(b => b.boosterName == "BoosterGrayGor").back.sprite.name);
-        Play("click BoosterGrayGor", "click buttonRestore");
+        Play("click BoosterGrayGor", "click upgrade");
         Assert.Equal("Not enough coins to restore this statue.", Text("textInformation"));
         Assert.Equal(1, game.User.UserActviveBoosters["BoosterGrayGor"].level);
         Engine.Reset();
@@ -65,7 +65,7 @@ public class MapTests : GameTest
         var tutorial = Object.FindObjectOfType<TutorialMap>();
         Assert.Equal("TutorialMap1", tutorial.name);
         Assert.True(game.User.userTutorials.Single(t => t.type == TutorialType.Map && t.id == 1).run);
-        Play("click Next");
+        Play("click NextStep");
         Assert.Equal(1, tutorial.currentStep);
         Assert.Equal("Pyramid1", tutorial.steps[1].mask.pointeDownGameObject.name);
         game.gameCache.level = 5;
@@ -77,8 +77,8 @@ public class MapTests : GameTest
         Engine.RunFrames(2);
         Assert.Equal("TutorialMap2", Object.FindObjectOfType<TutorialMap>().name);
         game.User.UserBalance = 200;
-        Play("click CheatButton", "type levelNumber 6", "click Level");
-        Play("click mask", "click buttonRestore", "wait 4");
+        Play("click CheatButton", "type levelNumber 6", "click changeLevelNumber");
+        Play("click mask", "click upgrade", "wait 4");
         Assert.Null(Object.FindObjectOfType<TutorialMap>());
         Assert.Equal(1, game.User.UserActviveBoosters["BoosterGrayGor"].level);
         Engine.LoadScene("Map");
@@ -90,8 +90,8 @@ public class MapTests : GameTest
     public void CheatPanelSetsLevelEpisodeAndBalanceAndSaves()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 30", "click Level", "click CheatButton", "type epsisode 3", "click Episode",
-            "click CheatButton", "type UserBalance 500", "click Balance", "wait 2");
+        Play("click CheatButton", "type levelNumber 30", "click changeLevelNumber", "click CheatButton", "type epsisode 3", "click changeUserEpisode",
+            "click CheatButton", "type UserBalance 500", "click changeUserBalance", "wait 2");
         Assert.Equal(30, game.User.CurrentLevel);
         Assert.Equal("passed", game.User.getSaveLevel(1, 21).type);
         Assert.Equal("passed", game.User.getSaveLevel(2, 29).type);
@@ -102,7 +102,7 @@ public class MapTests : GameTest
         StartAt("Menu");
         Assert.Equal(500, GameManager.Instance.User.UserBalance);
         Assert.True(GameManager.Instance.User.IsOpenEpisode(3));
-        Play("click StartMap", "wait 5", "click CheatButton", "click Test", "type dropDown DontGet7Freska", "click Show");
+        Play("click StartMap", "wait 5", "click CheatButton", "click openTestWindow", "type dropDown DontGet7Freska", "click show");
         Assert.Equal("Dont Get 7 Freska", Object.FindObjectOfType<AchievmentsSmall>().header.text);
     }
 }

@@ -13,7 +13,7 @@ public class MenuTests : GameTest
         var game = MenuWithProfile();
         Play("click StartMap");
         Assert.NotNull(Object.FindObjectOfType<GameModePanel>());
-        Play("click Casual", "wait 5");
+        Play("click setCasual", "wait 5");
         Assert.Equal("Comics", Engine.ActiveScene);
         Assert.Equal(GameMode.Casual, game.profileManager.profile.UserModeGame);
         Assert.False(game.User.newUser);
@@ -26,7 +26,7 @@ public class MenuTests : GameTest
     public void TickedModeAppliesOnOkAndEachModeKeepsItsOwnProgress()
     {
         var game = MenuWithProfile();
-        Play("click StartMap", "click CheckRelax", "click OK", "wait 5");
+        Play("click StartMap", "click setRelaxMode", "click onOKClick", "wait 5");
         var profile = game.profileManager.profile;
         Assert.Equal(GameMode.Relax, profile.UserModeGame);
         var relax = game.User;
@@ -40,7 +40,7 @@ public class MenuTests : GameTest
     public void OptionsAreSavedWithTheProfile()
     {
         MenuWithProfile();
-        Play("click Options", "type sliderMusic 0.2", "type sliderSound 0.7", "click Cursor", "click Close");
+        Play("click Options", "type sliderMusic 0.2", "type sliderSound 0.7", "click onChangeCursor", "click onClose");
         Engine.Reset();
         StartAt("Menu");
         var options = GameManager.Instance.profileManager.profile.options;
@@ -57,12 +57,12 @@ public class MenuTests : GameTest
     public void TipsPageThroughTheHelpAndOpenTheCredits()
     {
         MenuWithProfile();
-        Play("click Tips", "click Next", "click Next", "click Prev");
+        Play("click Tips", "click next", "click next", "click prev");
         Assert.Equal("2/14", Text("numberText"));
         Play("click Page5");
         Assert.Equal("Help page 5.", Text("HelpText"));
         Assert.Equal("HelpType5", Program.Find("HelpImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
-        Play("click Credits", "wait 5");
+        Play("click onCredits", "wait 5");
         Assert.Equal("Credits", Engine.ActiveScene);
     }
 
@@ -76,10 +76,10 @@ public class MenuTests : GameTest
         Assert.Equal(13, slots.Length);
         Assert.Equal("AchievmentClickLoadScreen", slots.Single(s => s.type == Achievements.ClickLoadScreen).back.sprite.name);
         Assert.EndsWith("Lock", slots.First(s => s.type == Achievements.ClickCloseDoor).back.sprite.name);
-        Play("click Statistics");
+        Play("click onClickStatistics");
         Assert.Equal(4, Object.FindObjectsOfType<StaticticsSlot>().Length);
         Assert.False(Program.Find("AwardsGameObject") != null);
-        Play("click Awards");
+        Play("click onClickAchivment");
         Assert.NotNull(Program.Find("AwardsGameObject"));
     }
 
@@ -89,10 +89,10 @@ public class MenuTests : GameTest
         bool quit = false;
         Application.OnQuit = () => quit = true;
         MenuWithProfile();
-        Play("click Exit", "click Continue");
+        Play("click Exit", "click OnDeactivated");
         Assert.Null(Object.FindObjectOfType<ExitGame>());
         Assert.False(quit);
-        Play("click Exit", "click Exit");
+        Play("click Exit", "click ExitGameButton");
         Assert.True(quit);
     }
 }

@@ -15,15 +15,15 @@ public class ProfileTests : GameTest
     public void CreateProfileChecksTheNameThenWritesTheFiles()
     {
         StartAt("Menu");
-        Play("click OK");
+        Play("click createProfile");
         Assert.Equal("The name can't be empty.", Text("messageText"));
-        Play("click OK", "type inputField " + new string('a', 36), "click OK");
+        Play("click OKButton", "type inputField " + new string('a', 36), "click createProfile");
         Assert.Equal("The name is too long.", Text("messageText"));
-        Play("click OK", "type inputField   Anna  ", "click OK");
+        Play("click OKButton", "type inputField   Anna  ", "click createProfile");
         Assert.Equal("Anna", Text("CurrenrProfileName"));
         Assert.True(File.Exists(Path.Combine(SaveDir, "Anna.profile")));
         Assert.True(File.Exists(Path.Combine(SaveDir, "profiles.data")));
-        Play("click ChangePlayer", "click Create", "type inputField ANNA", "click OK");
+        Play("click ChangePlayer", "click create", "type inputField ANNA", "click createProfile");
         Assert.Equal("A profile with this name already exists.", Text("messageText"));
     }
 
@@ -31,7 +31,7 @@ public class ProfileTests : GameTest
     public void CancelWithNoProfileOffersTheExitWindow()
     {
         StartAt("Menu");
-        Play("click Cancel");
+        Play("click onCancel");
         Assert.NotNull(Object.FindObjectOfType<ExitGame>());
     }
 
@@ -39,10 +39,10 @@ public class ProfileTests : GameTest
     public void SwitchProfileMakesTheSelectedOneCurrent()
     {
         MenuWithProfile("Anna");
-        Play("click ChangePlayer", "click Create", "type inputField Bob", "click OK");
+        Play("click ChangePlayer", "click create", "type inputField Bob", "click createProfile");
         Assert.Equal("Bob", Text("CurrenrProfileName"));
         ClickSlot("Anna");
-        Play("click OK");
+        Play("click ok");
         Assert.Equal("Anna", Text("CurrenrProfileName"));
         Assert.Equal("Anna", GameManager.Instance.profileManager.profile.name);
     }
@@ -51,8 +51,8 @@ public class ProfileTests : GameTest
     public void FiveProfilesAreTheMost()
     {
         MenuWithProfile("P1");
-        for (int i = 2; i <= 5; i++) Play("click ChangePlayer", "click Create", "type inputField P" + i, "click OK", "click Close");
-        Play("click ChangePlayer", "click Create");
+        for (int i = 2; i <= 5; i++) Play("click ChangePlayer", "click create", "type inputField P" + i, "click createProfile", "click OnDeactivated");
+        Play("click ChangePlayer", "click create");
         Assert.Equal("You can't have more than five profiles.", Text("messageText"));
     }
 
@@ -60,15 +60,15 @@ public class ProfileTests : GameTest
     public void DeleteRemovesTheProfileAndItsFile()
     {
         MenuWithProfile("Anna");
-        Play("click ChangePlayer", "click Create", "type inputField Bob", "click OK");
+        Play("click ChangePlayer", "click create", "type inputField Bob", "click createProfile");
         ClickSlot("Bob");
-        Play("click Delete", "click Cancel");
+        Play("click delete", "click onCancel");
         Assert.Equal(2, GameManager.Instance.profileManager.profiles.Count);
-        Play("click Delete", "click OK");
+        Play("click delete", "click onOk");
         Assert.False(File.Exists(Path.Combine(SaveDir, "Bob.profile")));
         Assert.Equal("Anna", Text("CurrenrProfileName"));
         ClickSlot("Anna");
-        Play("click Delete", "click OK");
+        Play("click delete", "click onOk");
         Assert.NotNull(Object.FindObjectOfType<PanelCreateProfile>());
     }
 
@@ -76,9 +76,9 @@ public class ProfileTests : GameTest
     public void SavesComeBackAndAnEditedProfileIsRemoved()
     {
         MenuWithProfile("Anna");
-        Play("click ChangePlayer", "click Create", "type inputField Bob", "click OK");
+        Play("click ChangePlayer", "click create", "type inputField Bob", "click createProfile");
         ClickSlot("Anna");
-        Play("click OK");
+        Play("click ok");
         Engine.Reset();
         StartAt("Menu");
         Assert.Equal("Anna", Text("CurrenrProfileName"));

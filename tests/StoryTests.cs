@@ -8,8 +8,8 @@ public class StoryTests : BoardTest
     GameManager BonusOfEpisodeOne()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 10", "click Level", "click Pyramid1", "wait 4", "click Play", "wait 8",
-            "click TestWin", "wait 8", "click Next", "wait 20");
+        Play("click CheatButton", "type levelNumber 10", "click changeLevelNumber", "click Pyramid1", "wait 4", "click startLevel", "wait 8",
+            "click win", "wait 8", "click NextButtonClick", "wait 20");
         Board = Object.FindObjectOfType<Board>();
         return game;
     }
@@ -28,10 +28,10 @@ public class StoryTests : BoardTest
         Assert.Equal(12, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
         Swap(5, 2, 5, 3);
         Assert.Equal(6, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
-        Program.Run("click Undo");
+        Program.Run("click back");
         Engine.RunSeconds(2);
         Assert.Equal(12, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
-        Play("click TestWin", "wait 8", "click TestWin", "wait 8");
+        Play("click win", "wait 8", "click win", "wait 8");
         Assert.NotNull(Object.FindObjectOfType<WinLevel>());
         Assert.True(game.User.getSaveEpisode(1).BonusLevelPassed);
         Assert.Equal(balance + 25, game.User.UserBalance);
@@ -41,7 +41,7 @@ public class StoryTests : BoardTest
     public void SkipLeavesTheBonus()
     {
         BonusOfEpisodeOne();
-        Play("click Skip", "wait 6");
+        Play("click skip", "wait 6");
         Assert.Equal("GameRoom", Engine.ActiveScene);
     }
 
@@ -49,13 +49,13 @@ public class StoryTests : BoardTest
     public void AllFiveBonusesPassedEarnCompleteAllLevels()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 10", "click Level");
+        Play("click CheatButton", "type levelNumber 10", "click changeLevelNumber");
         for (int e = 2; e <= 5; e++) { game.User.createNewSaveEpisode(e); game.User.getSaveEpisode(e).BonusLevelPassed = true; }
         game.User.getSaveEpisode(1).BonusLevelPassed = false;
         game.gameCache.episode = 1;
         game.gameCache.type = "bonus";
         Engine.LoadScene("InGame");
-        Play("wait 8", "click TestWin", "wait 8", "click TestWin", "wait 8", "click TestWin", "wait 8");
+        Play("wait 8", "click win", "wait 8", "click win", "wait 8", "click win", "wait 8");
         Assert.Contains(Achievements.CompleteAllLevels, game.profileManager.profile.achievements);
     }
 
@@ -63,16 +63,16 @@ public class StoryTests : BoardTest
     public void BossTakesDamageDiesAndOpensTheNextEpisodeThroughItsComics()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 21", "click Level", "click Pyramid1", "wait 12", "click Play", "wait 8");
+        Play("click CheatButton", "type levelNumber 21", "click changeLevelNumber", "click Pyramid1", "wait 12", "click startLevel", "wait 8");
         var board = Object.FindObjectOfType<Board>();
         var boss = Object.FindObjectOfType<PanelBoss>();
         Assert.Equal(board.CurrentLevel._Mission.Sum(m => m.Count), boss.life);
         var move = Moves.Find(board);
         Program.Drag(board.getObject(move.Item1, move.Item2).gameObject, move.Item4 * 100, -move.Item3 * 100);
         Engine.RunSeconds(4);
-        Play("click TestWin", "wait 8");
+        Play("click win", "wait 8");
         Assert.True(game.User.IsOpenEpisode(2));
-        Play("click Next", "wait 6");
+        Play("click NextButtonClick", "wait 6");
         Assert.Equal("Comics", Engine.ActiveScene);
         Assert.Equal(1, game.gameCache.comicsID);
         Assert.NotNull(Program.Find("Comics1"));
@@ -97,12 +97,12 @@ public class StoryTests : BoardTest
         Program.Run("click ComicsRoot");
         Assert.Equal(1, frames[0].canvas.alpha);
         Assert.True(frames[1].canvas.alpha > 0);
-        Play("click Skip", "wait 4");
+        Play("click skip", "wait 4");
         Assert.Equal("Credits", Engine.ActiveScene);
         Assert.Equal("Credits line 1", Program.Find("TextCredits1").GetComponent<UnityEngine.UI.Text>().text);
-        Play("click Credits");
+        Play("click OnButton");
         Assert.Equal("Congratulations! You have finished the game.", Program.Find("messageText").GetComponent<TMP_Text>().text);
-        Play("click OK", "wait 5");
+        Play("click OKButton", "wait 5");
         Assert.Equal("Load", Engine.ActiveScene);
     }
 }

@@ -42,7 +42,7 @@ public abstract class GameTest : IDisposable
     protected GameManager MenuWithProfile(string name = "Anna")
     {
         StartAt("Menu");
-        Play("type inputField " + name, "click OK");
+        Play("type inputField " + name, "click createProfile");
         return GameManager.Instance;
     }
 
@@ -50,7 +50,7 @@ public abstract class GameTest : IDisposable
     protected GameManager MapWithProfile()
     {
         var game = MenuWithProfile();
-        Play("click StartMap", "click Casual", "wait 5", "click Skip", "wait 5");
+        Play("click StartMap", "click setCasual", "wait 5", "click skip", "wait 5");
         return game;
     }
 
