@@ -113,7 +113,8 @@ public static partial class Scenes
         Add<SpriteAtlasCollection>("SpriteAtlasCollection");
     }
 
-    public static readonly string[] Boosters = { "BoosterBlueOsiris", "BoosterGreenHathor", "BoosterOrangeIsida", "BoosterPurpleAnubis", "BoosterRedTot", "BoosterGrayGor", "BoosterYellowRa" };
+    /// <summary>The seven boosters, one a statue on the Map.</summary>
+    static IEnumerable<string> Boosters => StatueLevels.Keys;
 
     /// <summary>A window template with a button for each of its handlers (OnDeactivated closes it).</summary>
     static GameObject Window<T>(string name, params string[] handlers) where T : BaseWindow

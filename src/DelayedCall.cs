@@ -15,11 +15,6 @@ public class DelayedCall : EventDispatcher, IAnimatable
 		mTotalTime = delay;
 	}
 
-	public bool isComplete
-	{
-		get { return mCurrentTime >= mTotalTime && mCall == null; }
-	}
-
 	public void advanceTime(float passedTime)
 	{
 		if (mCall == null)

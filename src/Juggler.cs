@@ -28,11 +28,6 @@ public class Juggler
 			dispatcher.removeEventListener(GameEvents.REMOVE_FROM_JUGGLER, onRemove);
 	}
 
-	public bool contains(IAnimatable obj)
-	{
-		return mObjects.Contains(obj);
-	}
-
 	public DelayedCall delayCall(DelayedCall.CallDelegate call, float delay)
 	{
 		DelayedCall delayedCall = new DelayedCall(call, delay);

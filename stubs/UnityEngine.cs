@@ -342,8 +342,6 @@ namespace UnityEngine
                 if (g.activeInHierarchy) { var c = g.GetComponent(t); if (c != null) return c; }
             return null;
         }
-        public static T[] FindObjectsOfType<T>() where T : Object =>
-            Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
     }
 
     public class ScriptableObject : Object { }
@@ -399,7 +397,6 @@ namespace UnityEngine
         public Component GetComponent(Type t) => components.FirstOrDefault(c => !c.destroyed && t.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             var list = new List<T>();
@@ -411,11 +408,6 @@ namespace UnityEngine
             if (!inactive && !g.activeInHierarchy) return;
             list.AddRange(g.GetComponents<T>());
             foreach (var t in g.transform.children) Collect(t.gameObject, list, inactive);
-        }
-        public T GetComponentInParent<T>()
-        {
-            for (var t = transform; t != null; t = t.parent) { var c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
-            return default(T);
         }
 
         public static GameObject Find(string name)
@@ -442,9 +434,7 @@ namespace UnityEngine
         public T GetComponent<T>() => _go.GetComponent<T>();
         public Component GetComponent(Type t) => _go.GetComponent(t);
         public T[] GetComponents<T>() => _go.GetComponents<T>();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => _go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => _go.GetComponentsInChildren<T>(includeInactive);
-        public T GetComponentInParent<T>() => _go.GetComponentInParent<T>();
     }
 
     public class Behaviour : Component
@@ -488,7 +478,6 @@ namespace UnityEngine
 
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -674,8 +663,6 @@ namespace UnityEngine
     {
         public static bool Quiet = true;
         public static void Log(object message) { if (!Quiet) Engine.Log(message?.ToString()); }
-        public static void LogWarning(object message) => Log(message);
-        public static void LogError(object message) => Engine.Log("Error: " + message);
         public static void LogException(Exception exception) => Engine.LogError(exception);
     }
 
@@ -690,7 +677,6 @@ namespace UnityEngine
     {
         public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static string companyName = "Company";
-        public static string dataPath => AppDomain.CurrentDomain.BaseDirectory;
         public static string streamingAssetsPath => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "StreamingAssets");
         static string _persistent;
         public static string persistentDataPath
@@ -728,7 +714,7 @@ namespace UnityEngine
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { current = texture; mode = cursorMode; }
     }
 
-    public struct Touch { public TouchPhase phase; public Vector2 position; public int fingerId; }
+    public struct Touch { public TouchPhase phase; public Vector2 position; }
 
     public static class Input
     {
@@ -806,12 +792,12 @@ namespace UnityEngine
         public float aspect = 16f / 9f;
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
     }
-    public sealed class CanvasGroup : Behaviour { public float alpha = 1; public bool blocksRaycasts = true; public bool interactable = true; }
-    public sealed class CanvasRenderer : Component { public float alpha = 1; public void SetAlpha(float a) => alpha = a; public float GetAlpha() => alpha; }
-    public class Renderer : Component { public Material[] materials = new Material[0]; public Material material; public bool enabled = true; }
+    public sealed class CanvasGroup : Behaviour { public float alpha = 1; }
+    public sealed class CanvasRenderer : Component { public float alpha = 1; public void SetAlpha(float a) => alpha = a; }
+    public class Renderer : Component { public Material[] materials = new Material[0]; }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
-    public sealed class Animation : Behaviour { public void Play() { } }
+    public sealed class Animation : Behaviour { }
     public class Animator : Behaviour
     {
         public string lastTrigger;
@@ -821,7 +807,7 @@ namespace UnityEngine
     }
     public sealed class AudioSource : Behaviour
     {
-        public AudioClip clip; public float volume = 1; public float dopplerLevel = 1; public AudioRolloffMode rolloffMode; public bool loop; public bool playOnAwake;
+        public AudioClip clip; public float volume = 1; public float dopplerLevel = 1; public AudioRolloffMode rolloffMode;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
         public void Pause() => isPlaying = false;
@@ -840,7 +826,7 @@ namespace UnityEngine
         public struct MinMaxGradient { public Color color; public static implicit operator MinMaxGradient(Color c) => new MinMaxGradient { color = c }; }
     }
 
-    public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } public bool allowSceneActivation = true; }
+    public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 }
@@ -955,10 +941,9 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left, Right, Middle }
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position, delta, pressPosition;
+        public Vector2 position, delta;
         public InputButton button = InputButton.Left;
         public Camera enterEventCamera => Camera.main;
-        public Camera pressEventCamera => Camera.main;
         public GameObject pointerEnter, pointerPress;
     }
 
@@ -1025,32 +1010,21 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite; public float fillAmount = 1; public bool preserveAspect;
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public Type type;
     }
-    public class Text : MaskableGraphic { public string text = ""; public int fontSize = 14; }
-    public class Selectable : UIBehaviour { public bool interactable = true; }
+    public class Text : MaskableGraphic { public string text = ""; }
+    public class Selectable : UIBehaviour { }
     public class Button : Selectable, IPointerClickHandler
     {
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
-        public void OnPointerClick(PointerEventData eventData) { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+        public void OnPointerClick(PointerEventData eventData) { if (isActiveAndEnabled) onClick.Invoke(); }
     }
     public class Slider : Selectable
     {
         [Serializable] public class SliderEvent : UnityEvent<float> { }
         public SliderEvent onValueChanged = new SliderEvent();
-        public float minValue = 0, maxValue = 1;
         float _value;
-        public float value { get => _value; set { var v = Mathf.Clamp(value, minValue, maxValue); if (v == _value) return; _value = v; onValueChanged.Invoke(v); } }
-    }
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-        public ToggleEvent onValueChanged = new ToggleEvent();
-        bool _isOn;
-        public bool isOn { get => _isOn; set { if (_isOn == value) return; _isOn = value; onValueChanged.Invoke(value); } }
-        public void OnPointerClick(PointerEventData eventData) { if (interactable) isOn = !isOn; }
+        public float value { get => _value; set { var v = Mathf.Clamp01(value); if (v == _value) return; _value = v; onValueChanged.Invoke(v); } }
     }
     public class CanvasScaler : UIBehaviour { public float matchWidthOrHeight; }
 }

@@ -27,7 +27,7 @@ public class BoardTests : BoardTest
     public void BoardWithNoPossibleMoveShowsNoMoreMovesAndShuffles()
     {
         Level(Still);
-        Assert.Contains(Object.FindObjectsOfType<UnityEngine.UI.Image>(), i => i.sprite?.name == "NoMoreMovesEnglish");
+        Assert.Contains(All<UnityEngine.UI.Image>(), i => i.sprite?.name == "NoMoreMovesEnglish");
         Engine.RunSeconds(4);
         Assert.True(Board._shuffleManager.lookForPossibles());
         Assert.True(Full());

@@ -85,7 +85,7 @@ public class BoosterTests : BoardTest
         Assert.Equal("GameRoom", Engine.ActiveScene);
         var window = Object.FindObjectOfType<BoosterUnlocked>();
         Assert.NotNull(window);
-        Assert.NotNull(window.rootForBooster.GetComponentInChildren<BoosterModel>());
+        Assert.NotEmpty(window.rootForBooster.GetComponentsInChildren<BoosterModel>());
         Play("click GoToMap", "wait 4");
         Assert.Equal("Map", Engine.ActiveScene);
     }

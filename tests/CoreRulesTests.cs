@@ -153,14 +153,15 @@ public class JugglerTests : GameTest
         var target = new GameObject("pop").transform;
         var tween = new CustomTween(target, 1, null);
         tween.ScaleTo(new Vector3(3, 3, 3));
-        bool done = false;
-        tween.onComplete = args => done = true;
+        int done = 0;
+        tween.onComplete = args => done++;
         juggler.add(tween);
         juggler.advanceTime(0.5f);
         Assert.Equal(2f, target.localScale.x, 3);
         juggler.advanceTime(0.5f);
-        Assert.True(done);
-        Assert.False(juggler.contains(tween));
+        Assert.Equal(1, done);
+        juggler.advanceTime(0.5f);
+        Assert.Equal(1, done);
     }
 }
 

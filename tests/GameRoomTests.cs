@@ -12,13 +12,13 @@ public class GameRoomTests : GameTest
         return game;
     }
 
-    static LevelButton AtPointZero() => Object.FindObjectsOfType<LevelButton>().Single(b => b.IdGamePointRoom == 0);
+    static LevelButton AtPointZero() => All<LevelButton>().Single(b => b.IdGamePointRoom == 0);
 
     [Fact]
     public void RingHoldsTwentyLevelsAndTurnsBothWays()
     {
         RoomAt(1);
-        var buttons = Object.FindObjectsOfType<LevelButton>();
+        var buttons = All<LevelButton>();
         Assert.Equal(20, buttons.Length);
         Assert.Equal(1, AtPointZero().LevelID);
         Assert.False(AtPointZero().lockStatus);

@@ -103,7 +103,7 @@ public class LevelEndTests : BoardTest
         Program.Drag(other.gameObject, 100, 0);
         Engine.RunSeconds(3);
         Assert.Equal(0, board._limitManager.Step);
-        var masks = Object.FindObjectsOfType<MaskGameObject>().Where(m => m.pointeDownGameObject != null).ToList();
+        var masks = All<MaskGameObject>().Where(m => m.pointeDownGameObject != null).ToList();
         Program.Drag(masks.Single(m => m.pointeDownGameObject == board.getObject(5, 2).gameObject).gameObject, 100, 0);
         Engine.RunSeconds(3);
         Assert.Equal(1, board._limitManager.Step);

@@ -12,7 +12,7 @@ public class MapTests : GameTest
     {
         MapWithProfile();
         Assert.Equal("Map", Engine.ActiveScene);
-        var pyramids = Object.FindObjectsOfType<EpisodeButton>().OrderBy(b => b.episodeID).ToList();
+        var pyramids = All<EpisodeButton>().OrderBy(b => b.episodeID).ToList();
         Assert.Equal(new[] { false, true, true, true, true }, pyramids.Select(p => p.close.activeSelf));
         Play("click Pyramid3");
         Assert.Equal("Pyramid 3 Close", Text("information"));
@@ -47,7 +47,7 @@ public class MapTests : GameTest
         Play("click BoosterGrayGor", "click upgrade", "wait 4");
         Assert.Equal(1, game.User.UserActviveBoosters["BoosterGrayGor"].level);
         Assert.Equal(50, game.User.UserBalance);
-        Assert.Equal("MapBoosterGrayGorLevel1", Object.FindObjectsOfType<MapBoosterButton>().Single(b => b.boosterName == "BoosterGrayGor").back.sprite.name);
+        Assert.Equal("MapBoosterGrayGorLevel1", All<MapBoosterButton>().Single(b => b.boosterName == "BoosterGrayGor").back.sprite.name);
         Play("click BoosterGrayGor", "click upgrade");
         Assert.Equal("Not enough coins to restore this statue.", Text("textInformation"));
         Assert.Equal(1, game.User.UserActviveBoosters["BoosterGrayGor"].level);

@@ -72,12 +72,12 @@ public class MenuTests : GameTest
         MenuWithProfile();
         GameManager.Instance.profileManager.profile.achievements.Add(Achievements.ClickLoadScreen);
         Play("click Highscore");
-        var slots = Object.FindObjectsOfType<AchivmentsSlot>();
+        var slots = All<AchivmentsSlot>();
         Assert.Equal(13, slots.Length);
         Assert.Equal("AchievmentClickLoadScreen", slots.Single(s => s.type == Achievements.ClickLoadScreen).back.sprite.name);
         Assert.EndsWith("Lock", slots.First(s => s.type == Achievements.ClickCloseDoor).back.sprite.name);
         Play("click onClickStatistics");
-        Assert.Equal(4, Object.FindObjectsOfType<StaticticsSlot>().Length);
+        Assert.Equal(4, All<StaticticsSlot>().Length);
         Assert.False(Program.Find("AwardsGameObject") != null);
         Play("click onClickAchivment");
         Assert.NotNull(Program.Find("AwardsGameObject"));

@@ -9,7 +9,7 @@ public class ProfileTests : GameTest
     static string Text(string name) => Program.Find(name)?.GetComponent<TMP_Text>()?.text;
 
     static void ClickSlot(string profile) =>
-        Program.Click(Object.FindObjectsOfType<ProfileSlot>().Last(s => s.profileText.text == profile).gameObject);
+        Program.Click(All<ProfileSlot>().Last(s => s.profileText.text == profile).gameObject);
 
     [Fact]
     public void CreateProfileChecksTheNameThenWritesTheFiles()

@@ -79,7 +79,7 @@ public class StoryTests : BoardTest
         for (int i = 0; i < 5; i++) Program.Run("click ComicsRoot");
         Play("wait 5");
         Assert.Equal("Map", Engine.ActiveScene);
-        var pyramid = Object.FindObjectsOfType<EpisodeButton>().Single(b => b.episodeID == 2);
+        var pyramid = All<EpisodeButton>().Single(b => b.episodeID == 2);
         Assert.True(pyramid.openEpisode);
     }
 
@@ -90,7 +90,7 @@ public class StoryTests : BoardTest
         GameManager.Instance.gameCache.comicsID = 5;
         Engine.LoadScene("Comics");
         Engine.RunSeconds(1);
-        var frames = Object.FindObjectsOfType<ComicsFrame>().OrderBy(f => f.FrameID).ToList();
+        var frames = All<ComicsFrame>().OrderBy(f => f.FrameID).ToList();
         Assert.Equal("Comic 5, frame 1.", frames[0].text.text);
         Assert.True(frames[0].canvas.alpha > 0);
         Assert.Equal(0, frames[3].canvas.alpha);

@@ -18,6 +18,9 @@ public abstract class GameTest : IDisposable
         Application.persistentDataPath = SaveDir;
     }
 
+    /// <summary>The components of type T on the active objects of the loaded scenes.</summary>
+    protected static T[] All<T>() => Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<T>()).ToArray();
+
     /// <summary>A GameManager with its saver, as the Load scene holds it.</summary>
     protected GameManager NewGameManager()
     {
