@@ -145,7 +145,7 @@ namespace DG.Tweening
                 if (local < 0 || t.completed || t.killed) continue;
                 if (t.target is UnityEngine.Object o && !o) { t.killed = true; continue; }
                 t.Start();
-                bool done = t.loops >= 0 && local >= t.Full;
+                bool done = t.loops >= 0 && (local >= t.Full || position >= duration);
                 t.Goto(done ? t.Full : local);
                 t.onUpdate?.Invoke();
                 if (done) t.Complete();

@@ -66,6 +66,18 @@ public class BoardTests : BoardTest
     }
 
     [Fact]
+    public void FallOfSeveralStepsAroundFixedGemsEndsAndTheNextSwapPlays()
+    {
+        // Level 15's board: gems beside the two fixed ones fall in several steps.
+        Level(new[] { "BPYRPP", "OBRBGG", "OORRGR", "YYOBBB", "PYGYGY", "ORYYBO" }, pieces: new Dictionary<int, string> { { 14, "StaticColor" }, { 21, "StaticColor" } });
+        Swap(4, 1, 5, 1);
+        Assert.Equal(1, Board._limitManager.Step);
+        Swap(3, 4, 4, 4);
+        Assert.Equal(2, Board._limitManager.Step);
+        Assert.True(Full());
+    }
+
+    [Fact]
     public void EveryColumnSpawnsWhenTheLevelListsNoSpawnPoint()
     {
         Level(With((5, "BYRRYR")), spawn: new int[0]);
