@@ -50,8 +50,7 @@ public static class Program
             {
                 var g = Find(rest);
                 if (g == null) return "No such object: " + rest;
-                Click(g);
-                return "clicked " + g.name;
+                return Click(g);
             }
             case "drag":
             {
@@ -60,8 +59,7 @@ public static class Program
                     || !float.TryParse(a[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var dy)) return "drag needs NAME DX DY";
                 var g = Find(a[0]);
                 if (g == null) return "No such object: " + a[0];
-                Drag(g, dx, dy);
-                return "dragged " + g.name;
+                return Drag(g, dx, dy);
             }
             case "type":
             {
@@ -101,18 +99,25 @@ public static class Program
             if (ExecuteEvents.Execute(t.gameObject, data, f)) return;
     }
 
-    public static void Click(GameObject g)
+    /// <summary>What Unity's raycaster skips: an object whose own graphic is not a raycast target.</summary>
+    static string Blocked(GameObject g) =>
+        g.GetComponent<Graphic>()?.raycastTarget == false ? g.name + " takes no pointer events (its graphic is not a raycast target)" : null;
+
+    public static string Click(GameObject g)
     {
+        if (Blocked(g) is string blocked) return blocked;
         var data = Pointer(g);
         Send(g, data, ExecuteEvents.pointerEnterHandler);
         Send(g, data, ExecuteEvents.pointerDownHandler);
         Send(g, data, ExecuteEvents.pointerUpHandler);
         Send(g, data, ExecuteEvents.pointerClickHandler);
         Engine.RunSeconds(1);
+        return "clicked " + g.name;
     }
 
-    public static void Drag(GameObject g, float dx, float dy)
+    public static string Drag(GameObject g, float dx, float dy)
     {
+        if (Blocked(g) is string blocked) return blocked;
         var data = Pointer(g);
         Send(g, data, ExecuteEvents.pointerDownHandler);
         Send(g, data, ExecuteEvents.beginDragHandler);
@@ -121,6 +126,7 @@ public static class Program
         Send(g, data, ExecuteEvents.dragHandler);
         Send(g, data, ExecuteEvents.endDragHandler);
         Engine.RunSeconds(1);
+        return "dragged " + g.name;
     }
 
     /// <summary>The active objects as an indented tree: this is the screen.</summary>

@@ -38,6 +38,7 @@ public static partial class Scenes
         if (c is UpElement up) up.clip = Clip<MovieClipLoop>("clip", piece.transform);
         if (c is CloneDynamicBlocker clone) clone.clip = Clip<MovieClip>("clip", piece.transform);
         Fill(c);
+        if (c is BaseGemObject withMask) withMask.Mask.gameObject.SetActive(false);
         return piece;
     }
 
@@ -147,7 +148,8 @@ public static partial class Scenes
     static IEnumerable<GameObject> InGameWindows()
     {
         var win = Window<WinLevel>("WinLevel", "NextButtonClick", "Replay", "GoToMap", "GoToGameRoom");
-        win.GetComponent<WinLevel>().stars = Enumerable.Range(1, 3).Select(i => Add<PanelStar>("PanelStar" + i, win.transform)).ToList();
+        var winLevel = win.GetComponent<WinLevel>();
+        winLevel.stars = Enumerable.Range(1, 3).Select(i => Add<PanelStar>("PanelStar" + i, winLevel.StarsGameObject.transform)).ToList();
         var popup = Template<PopUpImage>("PopUpImage");
         return new[]
         {

@@ -83,9 +83,21 @@ namespace UnityEngine
             FlushDestroyed();
         }
 
-        /// <summary>A component as Unity makes it: through its parameterless constructor, or without one when it has none.</summary>
-        internal static Component New(Type t) => (Component)(t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
-            ? Activator.CreateInstance(t, true) : System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t));
+        /// <summary>
+        /// A component with its field initializers run, as Unity makes it: through its parameterless
+        /// constructor or, when it has none, through its first one with default arguments (a body that
+        /// reads Inspector fields not yet set may throw; the initializers have run before it).
+        /// </summary>
+        internal static Component New(Type t)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            if (t.GetConstructor(flags, null, Type.EmptyTypes, null) != null) return (Component)Activator.CreateInstance(t, true);
+            var c = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
+            var ctor = t.GetConstructors(flags)[0];
+            var args = ctor.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null);
+            try { ctor.Invoke(c, args.ToArray()); } catch (TargetInvocationException) { }
+            return (Component)c;
+        }
 
         internal static void Guard(Action a)
         {

@@ -77,6 +77,19 @@ public class BoosterTests : BoardTest
     }
 
     [Fact]
+    public void RaTakesNoPressOutsideItsReach()
+    {
+        var slot = Charged("BoosterYellowRa");
+        var before = Cells();
+        Program.Click(slot.gameObject);
+        Program.Click(At(2, 2).gameObject);
+        Assert.Contains("takes no pointer events", Program.Click(At(5, 5).gameObject));
+        Engine.RunSeconds(5);
+        Assert.Equal(before, Cells());
+        Assert.True(Board.PanelBoosters.selected);
+    }
+
+    [Fact]
     public void WinningALevelThatUnlocksABoosterShowsTheUnlockWindow()
     {
         var game = MapWithProfile();

@@ -28,6 +28,7 @@ public class LevelEndTests : BoardTest
         Assert.Equal(reward, game.User.UserBalance);
         Assert.Equal("open", game.User.getSaveLevel(1, 5).type);
         Assert.Equal("WinPicture1", Program.Find("WinImage").GetComponent<UnityEngine.UI.Image>().sprite.name);
+        Assert.Empty(All<PanelStar>());
         Play("click Replay", "wait 6");
         Assert.Equal(4, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
         Assert.Equal("levelPlay", Object.FindObjectOfType<Board>()._postManager.levelState);
@@ -90,6 +91,11 @@ public class LevelEndTests : BoardTest
         Program.Run("click onBackToGame");
         Engine.RunSeconds(3);
         Assert.True(limit.TimeLeft < paused);
+        while (Board.PanelTimer.stars == 3 && limit.TimeLeft > 0) Engine.RunSeconds(1);
+        Program.Run("click win");
+        Engine.RunSeconds(8);
+        Assert.InRange(All<PanelStar>().Length, 1, 2);
+        Assert.Equal(GameManager.Instance.gameCache.stars, All<PanelStar>().Length);
     }
 
     [Fact]
