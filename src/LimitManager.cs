@@ -187,8 +187,7 @@ public class LimitManager
 	}
 
 	/// <summary>
-	/// Relax mode never fails. Otherwise the level fails once the moves used reach the limit, or,
-	/// on a time level, once the time is out.
+	/// Relax mode never fails. Otherwise the level fails once the moves used reach the limit.
 	/// </summary>
 	public bool isLevelFail()
 	{
@@ -196,8 +195,6 @@ public class LimitManager
 		{
 			return false;
 		}
-		if (this.hasTimeLimit())
-			return this._timeLeft <= 0;
 
 		return this._currentMoves >= this.limitMoves;
 	}

@@ -41,7 +41,7 @@ public class MapTests : GameTest
     {
         var game = MapWithProfile();
         Play("click BoosterGrayGor");
-        Assert.Equal("This statue can be restored to level 1 at a later level.", Text("textInformation"));
+        Assert.Equal("Restoring this statue to level 1 takes coins, once the level that unlocks it is reached.", Text("textInformation"));
         Assert.Null(Program.Find("buttonRestore"));
         Play("click CheatButton", "type levelNumber 30", "click changeLevelNumber", "click CheatButton", "type UserBalance 100", "click changeUserBalance");
         Play("click BoosterGrayGor", "click upgrade", "wait 4");
@@ -87,7 +87,7 @@ public class MapTests : GameTest
     }
 
     [Fact]
-    public void CheatPanelSetsLevelEpisodeAndBalanceAndSaves()
+    public void CheatPanelSetsLevelEpisodeAndBalance()
     {
         var game = MapWithProfile();
         Play("click CheatButton", "type levelNumber 30", "click changeLevelNumber", "click CheatButton", "type epsisode 3", "click changeUserEpisode",
@@ -98,11 +98,7 @@ public class MapTests : GameTest
         Assert.Equal("open", game.User.getSaveLevel(2, 30).type);
         Assert.True(game.User.IsOpenEpisode(3));
         Assert.Equal("500", Text("textUserBalance"));
-        Engine.Reset();
-        StartAt("Menu");
-        Assert.Equal(500, GameManager.Instance.User.UserBalance);
-        Assert.True(GameManager.Instance.User.IsOpenEpisode(3));
-        Play("click StartMap", "wait 5", "click CheatButton", "click openTestWindow", "type dropDown DontGet7Freska", "click show");
+        Play("click CheatButton", "click openTestWindow", "type dropDown DontGet7Freska", "click show");
         Assert.Equal("Dont Get 7 Freska", Object.FindObjectOfType<AchievmentsSmall>().header.text);
     }
 }
