@@ -20,7 +20,7 @@ public class ButtonSound : MonoBehaviour
 	}
 
 	[FormerlySerializedAs("onClick")] [SerializeField] public Button.ButtonClickedEvent m_OnClick = new Button.ButtonClickedEvent();
-	public Button.ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+	public Button.ButtonClickedEvent onClick => m_OnClick;
 
 	public bool isActive = false;
 

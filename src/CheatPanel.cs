@@ -77,21 +77,18 @@ public class CheatPanel : BaseWindow
 		saveEpisode2.selectedLevel = num;
 		DataSaveLevel saveLevel3 = Singleton<GameManager>.Instance.User.getSaveLevel(num2, num);
 		saveLevel3.type = "open";
-		Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
 		OnDeactivated();
 	}
 
 	public void changeUserEpisode()
 	{
 		Singleton<GameManager>.Instance.User.createNewSaveEpisode(int.Parse(epsisode.text));
-		Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
 		OnDeactivated();
 	}
 
 	public void changeUserBalance()
 	{
 		Singleton<GameManager>.Instance.User.UserBalance = int.Parse(UserBalance.text);
-		Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
 		OnDeactivated();
 	}
 

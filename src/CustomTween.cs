@@ -2,14 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// Scales its target to the ScaleTo value over its time, driven by the juggler, then calls
-/// onComplete with onCompleteArgs. "easeOutBack" overshoots a little; any other transition is linear.
+/// onComplete. "easeOutBack" overshoots a little; any other transition is linear.
 /// </summary>
 public class CustomTween : EventDispatcher, IAnimatable
 {
 	public delegate void CompleteDelegate(object[] param);
 
 	public CompleteDelegate onComplete;
-	public object[] onCompleteArgs;
 
 	private Transform mTarget;
 	private float mTotalTime;
@@ -47,7 +46,7 @@ public class CustomTween : EventDispatcher, IAnimatable
 		{
 			dispatchEventWith(GameEvents.REMOVE_FROM_JUGGLER);
 			if (onComplete != null)
-				onComplete(onCompleteArgs);
+				onComplete(null);
 		}
 	}
 

@@ -17,11 +17,11 @@ namespace DG.Tweening.Core
 namespace DG.Tweening
 {
     public delegate void TweenCallback();
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic, InCirc, OutCirc, InOutCirc, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce }
-    public enum LoopType { Restart, Yoyo, Incremental }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
+    public enum Ease { Linear, OutQuad, InCirc, InBack, OutBack, OutBounce }
+    public enum LoopType { Restart, Yoyo }
+    public enum PathType { Linear }
+    public enum PathMode { Full3D }
+    public enum RotateMode { Fast }
 
     public abstract class Tween
     {
@@ -90,24 +90,14 @@ namespace DG.Tweening
             switch (e)
             {
                 case Ease.Linear: return t;
-                case Ease.InQuad: return t * t;
-                case Ease.InCubic: return t * t * t;
-                case Ease.OutCubic: { var u = t - 1; return u * u * u + 1; }
-                case Ease.InSine: return 1 - (float)Math.Cos(t * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(t * Math.PI / 2);
-                case Ease.InOutSine: return -0.5f * ((float)Math.Cos(Math.PI * t) - 1);
                 case Ease.InCirc: return 1 - (float)Math.Sqrt(Math.Max(0, 1 - t * t));
-                case Ease.OutCirc: { var u = t - 1; return (float)Math.Sqrt(Math.Max(0, 1 - u * u)); }
                 case Ease.InBack: return t * t * ((s + 1) * t - s);
                 case Ease.OutBack: { var u = t - 1; return u * u * ((s + 1) * u + s) + 1; }
-                case Ease.InBounce: return 1 - Eased(Ease.OutBounce, 1 - t);
                 case Ease.OutBounce:
                     if (t < 1 / 2.75f) return 7.5625f * t * t;
                     if (t < 2 / 2.75f) { t -= 1.5f / 2.75f; return 7.5625f * t * t + .75f; }
                     if (t < 2.5 / 2.75) { t -= 2.25f / 2.75f; return 7.5625f * t * t + .9375f; }
                     t -= 2.625f / 2.75f; return 7.5625f * t * t + .984375f;
-                case Ease.InOutQuad: case Ease.InOutCubic: case Ease.InOutCirc: case Ease.InOutBack: case Ease.InOutBounce:
-                    return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
                 default: return t * (2 - t);
             }
         }

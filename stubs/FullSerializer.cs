@@ -20,10 +20,7 @@ namespace FullSerializer
 
     public struct fsResult
     {
-        public bool Succeeded => error == null;
-        public bool Failed => error != null;
         internal string error;
-        public fsResult AssertSuccess() { if (error != null) throw new Exception(error); return this; }
     }
 
     public static class fsJsonParser
@@ -34,7 +31,6 @@ namespace FullSerializer
     public static class fsJsonPrinter
     {
         public static string CompressedJson(fsData data) => data.token.ToString(Formatting.None);
-        public static string PrettyJson(fsData data) => data.token.ToString(Formatting.Indented);
     }
 
     public class fsSerializer

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace Spine
 {
-    public class TrackEntry { public string Animation; public bool Loop; }
+    public class TrackEntry { }
 
     public class AnimationState
     {
@@ -13,7 +13,7 @@ namespace Spine
         public static float Length = 1f;
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var entry = new TrackEntry { Animation = animationName, Loop = loop };
+            var entry = new TrackEntry();
             Engine.Schedule(Length, () => Complete?.Invoke(entry));
             return entry;
         }

@@ -18,7 +18,7 @@ namespace TMPro
 
     public class TMP_Dropdown : Selectable
     {
-        public class OptionData { public string text; public OptionData() { } public OptionData(string text) { this.text = text; } }
+        public class OptionData { public string text; public OptionData(string text) { this.text = text; } }
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public TMP_Text captionText;
         int _value;

@@ -34,7 +34,7 @@ namespace UnityEngine
         {
             foreach (var g in All.ToList()) { g.destroyed = true; foreach (var c in g.components) c.destroyed = true; }
             All.Clear(); Behaviours.Clear(); Routines.Clear(); destroyQueue.Clear();
-            PendingScene = null; ActiveScene = null; Time.time = 0; Time.frameCount = 0; Random.Source = new System.Random(1);
+            PendingScene = null; ActiveScene = null; Time.time = 0; Random.Source = new System.Random(1);
             foreach (var h in ResetHooks) h();
         }
         public static readonly List<Action> ResetHooks = new List<Action>();
@@ -79,7 +79,7 @@ namespace UnityEngine
             }
             Routines.RemoveAll(r => r.done);
             foreach (var h in FrameHooks.ToList()) Guard(h);
-            Time.time += Time.deltaTime; Time.fixedTime = Time.time; Time.frameCount++;
+            Time.time += Time.deltaTime; Time.fixedTime = Time.time;
             FlushDestroyed();
         }
 
@@ -651,7 +651,6 @@ namespace UnityEngine
         public static float Pow(float f, float p) => (float)Math.Pow(f, p);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
         public static float Clamp01(float v) => v < 0 ? 0 : v > 1 ? 1 : v;
-        public static float Clamp(float v, float a, float b) => v < a ? a : v > b ? b : v;
     }
 
     public static class Random
@@ -668,13 +667,11 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float fixedTime { get; internal set; }
         public static float timeScale { get; set; } = 1;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Debug
     {
-        public static bool Quiet = true;
-        public static void Log(object message) { if (!Quiet) Engine.Log(message?.ToString()); }
+        public static void Log(object message) { }
         public static void LogException(Exception exception) => Engine.LogError(exception);
     }
 
@@ -706,9 +703,7 @@ namespace UnityEngine
         public static void SetString(string key, string value) => values[key] = value;
         public static string GetString(string key) => values.TryGetValue(key, out var v) ? v as string ?? "" : "";
         public static void SetInt(string key, int value) => values[key] = value;
-        public static int GetInt(string key, int def = 0) => values.TryGetValue(key, out var v) && v is int i ? i : def;
         public static void DeleteKey(string key) => values.Remove(key);
-        public static bool HasKey(string key) => values.ContainsKey(key);
         public static void Save() { }
     }
 
@@ -763,7 +758,6 @@ namespace UnityEngine
             return true;
         }
     }
-    public static class ImageConversion { public static bool LoadImage(this Texture2D tex, byte[] data) => tex.LoadImage(data); }
     public sealed class Sprite : Object
     {
         public Texture2D texture;

@@ -27,13 +27,15 @@ public class BoosterTests : BoardTest
     [Fact]
     public void SlotChargesWithItsColourAndAPickedTargetBoosterCanBeCancelled()
     {
-        Level(Rows, user: u => u.UserActviveBoosters["BoosterGreenHathor"].level = 1);
-        var slot = Board.PanelBoosters.getBoosterSlot("BoosterGreenHathor");
-        Assert.Null(Board.PanelBoosters.getBoosterSlot("BoosterRedTot"));
-        Assert.Equal(8, slot.CountCollect);
+        Level(Rows, user: u => u.UserActviveBoosters["BoosterRedTot"].level = 1);
+        var slot = Board.PanelBoosters.getBoosterSlot("BoosterRedTot");
+        Assert.Null(Board.PanelBoosters.getBoosterSlot("BoosterGreenHathor"));
+        var reds = Cells().Where(g => g.color == "Red").ToList();
         Swap(5, 4, 5, 5);
-        Assert.Equal(0, slot.count);
+        Assert.Equal(3, reds.Count(g => !g));
+        Assert.Equal(3, slot.count);
         slot = Charged("BoosterGreenHathor");
+        Assert.Equal(8, slot.CountCollect);
         Assert.Equal(1f, slot.GetComponentsInChildren<UnityEngine.UI.Image>().Max(i => i.fillAmount));
         Program.Click(slot.gameObject);
         Assert.True(Board.PanelBoosters.selected);

@@ -164,38 +164,3 @@ public class JugglerTests : GameTest
         Assert.Equal(1, done);
     }
 }
-
-public class SaveStateTests : GameTest
-{
-    [Fact]
-    public void ProfilesIndexRoundTripsEncryptedAndProfileFilePlain()
-    {
-        var manager = NewGameManager();
-        manager.profileManager = new ProfileManager();
-        manager.profileManager.load();
-        manager.profileManager.addNewProfile("Anna");
-        string encrypted = File.ReadAllText(Path.Combine(SaveDir, "profiles.data"));
-        Assert.DoesNotContain("Anna", encrypted);
-
-        var reloaded = new ProfileManager();
-        reloaded.load();
-        Assert.Equal("Anna", reloaded.currentProfile.profile);
-        Assert.Single(reloaded.profiles);
-
-        manager.saver.Save("plain.json", new ProfileData("Bob"));
-        Assert.Contains("Bob", File.ReadAllText(Path.Combine(SaveDir, "plain.json")));
-        Assert.Equal("Bob", manager.saver.Load("plain.json", new ProfileData("x")).profile);
-    }
-
-    [Fact]
-    public void HashChangesWhenTheFileIsEdited()
-    {
-        var manager = NewGameManager();
-        manager.saver.Save("p.profile", new ProfileData("Anna"));
-        string hash = manager.saver.GetHash("p.profile");
-        Assert.Equal(32, hash.Length);
-        Assert.Equal(hash, manager.saver.GetHash("p.profile"));
-        File.AppendAllText(Path.Combine(SaveDir, "p.profile"), " ");
-        Assert.NotEqual(hash, manager.saver.GetHash("p.profile"));
-    }
-}

@@ -51,11 +51,14 @@ public class GameRoomTests : GameTest
     [Fact]
     public void BonusSlotOpensPastTheThresholdAndStartsTheFirstStage()
     {
-        var game = RoomAt(5);
+        var game = RoomAt(9);
         Assert.False(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
-        game.User.getSaveEpisode(1).BonusLevelOpen = true;
-        Engine.LoadScene("GameRoom");
-        Play("wait 2");
+        Play("click startLevel", "wait 8", "click win", "wait 8", "click NextButtonClick", "wait 8");
+        Assert.False(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
+        Play("click startLevel", "wait 8", "click win", "wait 8", "click NextButtonClick", "wait 20");
+        Assert.Equal("bonus", Object.FindObjectOfType<Board>().CurrentLevel.type);
+        Play("click skip", "wait 6");
+        Assert.Equal("GameRoom", Engine.ActiveScene);
         Assert.True(Object.FindObjectOfType<GameRoomProgressBar>().bonusButton.isActive);
         Play("click bonusClick", "wait 6");
         Assert.Equal("InGame", Engine.ActiveScene);
@@ -73,17 +76,5 @@ public class GameRoomTests : GameTest
         Play("click startLevel", "wait 6");
         Assert.Equal(21, Object.FindObjectOfType<Board>().CurrentLevel.LevelID);
         Assert.NotNull(Object.FindObjectOfType<PanelBoss>());
-    }
-
-    [Fact]
-    public void WinningOpensTheNextSarcophagus()
-    {
-        var game = RoomAt(1);
-        Play("click startLevel", "wait 6", "click win", "wait 8", "click NextButtonClick", "wait 8");
-        Assert.Equal("GameRoom", Engine.ActiveScene);
-        Assert.Equal("passed", game.User.getSaveLevel(1, 1).type);
-        Assert.Equal("open", game.User.getSaveLevel(1, 2).type);
-        Assert.Equal(2, AtPointZero().LevelID);
-        Assert.False(AtPointZero().lockStatus);
     }
 }

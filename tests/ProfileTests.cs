@@ -36,18 +36,6 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void SwitchProfileMakesTheSelectedOneCurrent()
-    {
-        MenuWithProfile("Anna");
-        Play("click ChangePlayer", "click create", "type inputField Bob", "click createProfile");
-        Assert.Equal("Bob", Text("CurrenrProfileName"));
-        ClickSlot("Anna");
-        Play("click ok");
-        Assert.Equal("Anna", Text("CurrenrProfileName"));
-        Assert.Equal("Anna", GameManager.Instance.profileManager.profile.name);
-    }
-
-    [Fact]
     public void FiveProfilesAreTheMost()
     {
         MenuWithProfile("P1");
@@ -73,12 +61,15 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void SavesComeBackAndAnEditedProfileIsRemoved()
+    public void SwitchedProfileStaysCurrentAfterARestartAndAnEditedOneIsRemoved()
     {
         MenuWithProfile("Anna");
         Play("click ChangePlayer", "click create", "type inputField Bob", "click createProfile");
+        Assert.Equal("Bob", Text("CurrenrProfileName"));
         ClickSlot("Anna");
         Play("click ok");
+        Assert.Equal("Anna", Text("CurrenrProfileName"));
+        Assert.Equal("Anna", GameManager.Instance.profileManager.profile.name);
         Engine.Reset();
         StartAt("Menu");
         Assert.Equal("Anna", Text("CurrenrProfileName"));

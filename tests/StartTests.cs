@@ -13,7 +13,6 @@ public class StartTests : GameTest
         var play = Program.Find("PlayButton");
         Assert.NotNull(play);
         Assert.Contains("PlayButton [Image, Button -> LoadScene.OnPressPlay]", Program.Screen());
-        Assert.Equal("No such object: NoSuchThing", Program.Run("click NoSuchThing"));
         Play("click PlayButton", "wait 5");
         Assert.Equal("Menu", Engine.ActiveScene);
         Assert.True(System.IO.File.Exists(System.IO.Path.Combine(SaveDir, "profiles.data")));

@@ -8,8 +8,8 @@ public class StoryTests : BoardTest
     GameManager BonusOfEpisodeOne()
     {
         var game = MapWithProfile();
-        Play("click CheatButton", "type levelNumber 10", "click changeLevelNumber", "click Pyramid1", "wait 4", "click startLevel", "wait 8",
-            "click win", "wait 8", "click NextButtonClick", "wait 20");
+        Play("click CheatButton", "type levelNumber 9", "click changeLevelNumber", "click Pyramid1", "wait 4");
+        for (int level = 9; level <= 10; level++) Play("click startLevel", "wait 8", "click win", "wait 8", "click NextButtonClick", "wait " + (level == 9 ? 8 : 20));
         Board = Object.FindObjectOfType<Board>();
         return game;
     }
@@ -33,16 +33,10 @@ public class StoryTests : BoardTest
         Assert.Equal(12, Enumerable.Range(0, 36).Count(k => At(k / 6, k % 6)?.Type == "Gem"));
         Play("click win", "wait 8", "click win", "wait 8");
         Assert.NotNull(Object.FindObjectOfType<WinLevel>());
-        Assert.True(game.User.getSaveEpisode(1).BonusLevelPassed);
-        Assert.Equal(balance + 25, game.User.UserBalance);
-    }
-
-    [Fact]
-    public void SkipLeavesTheBonus()
-    {
-        BonusOfEpisodeOne();
-        Play("click skip", "wait 6");
-        Assert.Equal("GameRoom", Engine.ActiveScene);
+        Engine.Reset();
+        StartAt("Menu");
+        Assert.True(GameManager.Instance.User.getSaveEpisode(1).BonusLevelPassed);
+        Assert.Equal(balance + 25, GameManager.Instance.User.UserBalance);
     }
 
     [Fact]
@@ -67,20 +61,28 @@ public class StoryTests : BoardTest
         var board = Object.FindObjectOfType<Board>();
         var boss = Object.FindObjectOfType<PanelBoss>();
         Assert.Equal(board.CurrentLevel._Mission.Sum(m => m.Count), boss.life);
-        var move = Moves.Find(board);
+        Play("click buttonOK");
+        var colours = board.CurrentLevel._Mission.Select(m => m.Color).ToList();
+        var targets = Enumerable.Range(0, 36).Select(k => board.getObject(k / 6, k % 6)).Where(g => g != null && colours.Contains(g.color)).ToList();
+        var move = Moves.Find(board, colours);
         Program.Drag(board.getObject(move.Item1, move.Item2).gameObject, move.Item4 * 100, -move.Item3 * 100);
         Engine.RunSeconds(4);
+        int cleared = targets.Count(g => !g);
+        Assert.True(cleared >= 3);
+        Assert.Equal(boss.life - cleared, boss.BossLife());
+        Assert.Equal((boss.life - cleared) / (float)boss.life, boss.lifeBar.fillAmount, 3);
         Play("click win", "wait 8");
         Assert.True(game.User.IsOpenEpisode(2));
         Play("click NextButtonClick", "wait 6");
         Assert.Equal("Comics", Engine.ActiveScene);
         Assert.Equal(1, game.gameCache.comicsID);
         Assert.NotNull(Program.Find("Comics1"));
-        for (int i = 0; i < 5; i++) Program.Run("click ComicsRoot");
-        Play("wait 5");
+        for (int i = 0; i < 6 && !Object.FindObjectOfType<Loading>(); i++) Program.Run("click ComicsRoot");
+        Play("wait 8");
         Assert.Equal("Map", Engine.ActiveScene);
         var pyramid = All<EpisodeButton>().Single(b => b.episodeID == 2);
-        Assert.True(pyramid.openEpisode);
+        Assert.Equal("Pyramid 2 Open", pyramid.ToolTipText);
+        Assert.Equal(1, pyramid.close.GetComponent<Coffee.UIExtensions.UIDissolve>().location);
     }
 
     [Fact]
@@ -109,8 +111,8 @@ public class StoryTests : BoardTest
 
 static class Moves
 {
-    /// <summary>A swap of two gems that lines up three of one colour.</summary>
-    public static (int, int, int, int) Find(Board b)
+    /// <summary>A swap of two gems that lines up three of one of <paramref name="colours"/>.</summary>
+    public static (int, int, int, int) Find(Board b, System.Collections.Generic.List<string> colours)
     {
         int h = b.CurrentLevel.Height, w = b.CurrentLevel.Width;
         string C(int r, int c) { var g = r >= 0 && c >= 0 && r < h && c < w ? b.getObject(r, c) : null; return g != null && g.canSwap ? g.color : null; }
@@ -125,7 +127,7 @@ static class Moves
                     var t = grid[r, c]; grid[r, c] = grid[r2, c2]; grid[r2, c2] = t;
                     for (int i = 0; i < h; i++)
                         for (int j = 0; j < w; j++)
-                            if (grid[i, j] != null && ((j + 2 < w && grid[i, j + 1] == grid[i, j] && grid[i, j + 2] == grid[i, j]) || (i + 2 < h && grid[i + 1, j] == grid[i, j] && grid[i + 2, j] == grid[i, j])))
+                            if (colours.Contains(grid[i, j]) && ((j + 2 < w && grid[i, j + 1] == grid[i, j] && grid[i, j + 2] == grid[i, j]) || (i + 2 < h && grid[i + 1, j] == grid[i, j] && grid[i + 2, j] == grid[i, j])))
                                 return (r, c, dr, dc);
                 }
         return (0, 0, 0, 1);

@@ -11,8 +11,12 @@ public abstract class GameTest : IDisposable
 {
     protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "match3-test-" + Guid.NewGuid().ToString("N"));
 
+    /// <summary>The game exceptions the engine logged during the test: each one fails it.</summary>
+    readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+
     protected GameTest()
     {
+        Engine.Log = line => { Console.WriteLine(line); if (line.StartsWith("Exception:")) exceptions.Add(line); };
         Engine.Reset();
         Directory.CreateDirectory(SaveDir);
         Application.persistentDataPath = SaveDir;
@@ -61,5 +65,6 @@ public abstract class GameTest : IDisposable
     {
         Engine.Reset();
         try { Directory.Delete(SaveDir, true); } catch (IOException) { }
+        Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
     }
 }
