@@ -14,9 +14,9 @@ public abstract class BoardTest : GameTest
     /// <summary>
     /// Level 6 of episode 1 replaced by a 6x6 board: each letter is a gem of that colour, '#' a
     /// one-hit stone, '.' a gem of a random colour; <paramref name="pieces"/> puts other pieces ("type:data")
-    /// by cell index, <paramref name="lianas"/> vines over cells.
+    /// by cell index, <paramref name="lianas"/> vines over cells, <paramref name="layers"/> layers under cells ("type:data").
     /// </summary>
-    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null, System.Action<UserData> user = null, int[] spawn = null)
+    protected Board Level(string[] rows, int moves = 20, List<MissionLevel> missions = null, Dictionary<int, string> pieces = null, GameMode mode = GameMode.Casual, int[] lianas = null, System.Action<UserData> user = null, int[] spawn = null, Dictionary<int, string> layers = null)
     {
         Game = MenuWithProfile();
         Game.changeGameMode(mode);
@@ -33,6 +33,7 @@ public abstract class BoardTest : GameTest
                 level.grid["" + (i * 6 + j)] = new Grid(i, j, new Elem { type = type, data = data, color = Colors.TryGetValue(c, out var col) ? col : null }, 0, lianas != null && lianas.Contains(i * 6 + j));
             }
         level.Layers.Clear();
+        if (layers != null) level.Layers["1"] = layers.ToDictionary(p => "" + p.Key, p => new Elem { name = p.Value.Split(':')[0], data = p.Value.Split(':')[1] });
         level.SettingObject.Clear();
         level.chanceDrop.Clear();
         level.collector.Clear();

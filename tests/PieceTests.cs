@@ -53,6 +53,28 @@ public class PieceTests : BoardTest
     }
 
     [Fact]
+    public void BasketTakesAHitFromAMatchBesideIt()
+    {
+        Level(Rows, pieces: new Dictionary<int, string> { { 27, "BasketLevel3" } });
+        var basket = At(4, 3);
+        Swap(5, 4, 5, 5);
+        Assert.Same(basket, At(4, 3));
+        Assert.Equal("BasketLevel2", basket.imageGem.sprite.name);
+    }
+
+    [Fact]
+    public void GemOnAPortalEntryDropsToItsExitPastABarrier()
+    {
+        var rows = (string[])Rows.Clone();
+        rows[4] = "RGBBYB";
+        Level(rows, pieces: new Dictionary<int, string> { { 20, "InvisibleHat" } }, layers: new Dictionary<int, string> { { 14, "PortalIn:1" }, { 26, "PortalOut:1" } });
+        var entry = At(2, 2);
+        Swap(4, 4, 4, 5);
+        Assert.Equal(1, Board._limitManager.Step);
+        Assert.Same(entry, At(4, 2));
+    }
+
+    [Fact]
     public void HolesStayEmptyAndGemsFallPastThem()
     {
         Level(Rows, pieces: new Dictionary<int, string> { { 14, "rbNull" } });
