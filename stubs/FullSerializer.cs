@@ -18,10 +18,7 @@ namespace FullSerializer
         internal fsData(JToken token) { this.token = token; }
     }
 
-    public struct fsResult
-    {
-        internal string error;
-    }
+    public struct fsResult { }
 
     public static class fsJsonParser
     {
@@ -74,7 +71,7 @@ namespace FullSerializer
         public fsResult TrySerialize<T>(T instance, out fsData data)
         {
             try { data = new fsData(instance == null ? JValue.CreateNull() : JToken.FromObject(instance, json)); return new fsResult(); }
-            catch (Exception e) { data = new fsData(JValue.CreateNull()); return new fsResult { error = e.Message }; }
+            catch (Exception) { data = new fsData(JValue.CreateNull()); return new fsResult(); }
         }
 
         public fsResult TryDeserialize<T>(fsData data, ref T instance)
@@ -87,7 +84,7 @@ namespace FullSerializer
                     instance = data.token.ToObject<T>(json);
                 return new fsResult();
             }
-            catch (Exception e) { return new fsResult { error = e.Message }; }
+            catch (Exception) { return new fsResult(); }
         }
     }
 }

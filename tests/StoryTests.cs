@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -112,7 +113,7 @@ public class StoryTests : BoardTest
 static class Moves
 {
     /// <summary>A swap of two gems that lines up three of one of <paramref name="colours"/>.</summary>
-    public static (int, int, int, int) Find(Board b, System.Collections.Generic.List<string> colours)
+    public static (int, int, int, int) Find(Board b, List<string> colours)
     {
         int h = b.CurrentLevel.Height, w = b.CurrentLevel.Width;
         string C(int r, int c) { var g = r >= 0 && c >= 0 && r < h && c < w ? b.getObject(r, c) : null; return g != null && g.canSwap ? g.color : null; }

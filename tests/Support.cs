@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,7 +13,7 @@ public abstract class GameTest : IDisposable
     protected readonly string SaveDir = Path.Combine(Path.GetTempPath(), "match3-test-" + Guid.NewGuid().ToString("N"));
 
     /// <summary>The game exceptions the engine logged during the test: each one fails it.</summary>
-    readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+    readonly List<string> exceptions = new List<string>();
 
     protected GameTest()
     {
