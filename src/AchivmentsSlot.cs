@@ -39,8 +39,7 @@ public class AchivmentsSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitH
                 back.sprite = spriteAtlas.getAtlas("UIWindow").GetSprite("Achievment" + type.ToString());
             
         }
-        // The tooltip is optional here, but the pointer handlers use it without a check, so a slot
-        // without one fails on hover.
+        // The tooltip is optional; the pointer handlers skip a slot without one.
         if(toolTip != null)
         {
             toolTip.close();
@@ -52,6 +51,10 @@ public class AchivmentsSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     public void OnPointerEnter(PointerEventData eventData)
     {
+        if (toolTip == null)
+        {
+            return;
+        }
         // Moves the parent to the end of its siblings so the tooltip draws above the nearby slots.
         transform.parent.transform.SetAsLastSibling();
         Vector2 localPos;
@@ -64,6 +67,9 @@ public class AchivmentsSlot : MonoBehaviour, IPointerEnterHandler, IPointerExitH
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        toolTip.close();
+        if (toolTip != null)
+        {
+            toolTip.close();
+        }
     }
 }

@@ -33,6 +33,10 @@ public class AnimationSplash
 
     public void playSplash(int Type)
     {
+        if (_animation != null)
+        {
+            return;
+        }
         getSplashSkinName(Type);
         playAnimation();
     }
@@ -68,7 +72,7 @@ public class AnimationSplash
         {
             var skeletonAnimation = _animation.GetComponent<Spine.Unity.SkeletonAnimation>();
             GameManager.Instance.board.addEffect(_animation);
-            skeletonAnimation.state.SetAnimation(0, SPLASH_4, loop: false);
+            skeletonAnimation.state.SetAnimation(0, _currentSkin, loop: false);
             skeletonAnimation.state.Complete += onComplete;
             // The sound name is built from the skin, so "Splash2" gives "soundSplash2".
             GameManager.Instance._soundManager.playSound("sound" + _currentSkin);

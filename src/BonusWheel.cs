@@ -67,9 +67,9 @@ public class BonusWheel : MonoBehaviour
 	private void Update()
 	{
 		Quaternion localRotation = Wheel.transform.localRotation;
-		// Stop angle is the sector centre shifted a quarter turn; e.g. prizeToGet 3 stops at
-		// 3*45-22-90 = 23 degrees.
-		if (localRotation.eulerAngles.z >= (float)(prizeToGet * 45 - 22 - 90) && isStart)
+		// Stop angle is the sector centre shifted a quarter turn, taken within 0-360 as the
+		// wheel's angle is; e.g. prizeToGet 3 stops at 3*45-22-90 = 23 degrees, 1 at 293.
+		if (localRotation.eulerAngles.z >= (float)((prizeToGet * 45 - 22 - 90 + 360) % 360) && isStart)
 		{
 			isStart = false;
 			GetPrizePanel = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Popups/GetPrize")) as GameObject;

@@ -72,11 +72,11 @@ public class ButtonSound : MonoBehaviour
 		Sequence seq1 = DOTween.Sequence();
 		// Each step moves the scale by a preset offset times 0.84 (1.2 times 0.7), and each step
 		// time is scaled by 0.6. Together the steps make the squash and stretch.
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.167f * animScaleY * animScaleX, currentScale.y + -0.092f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale)).SetEase(Ease.InBack);
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.103f * animScaleY * animScaleX, currentScale.y + -0.046f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale)).SetEase(Ease.Linear);
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.128f * animScaleY * animScaleX, currentScale.y + 0.13f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale)).SetEase(Ease.Linear);
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.166f * animScaleY * animScaleX, currentScale.y + 0.201f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale)).SetEase(Ease.Linear);
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.008f * animScaleY * animScaleX, currentScale.y + -0.01f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale)).SetEase(Ease.Linear);
+		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.167f * animScaleY * animScaleX, currentScale.y + -0.092f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.InBack));
+		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.103f * animScaleY * animScaleX, currentScale.y + -0.046f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
+		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.128f * animScaleY * animScaleX, currentScale.y + 0.13f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
+		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.166f * animScaleY * animScaleX, currentScale.y + 0.201f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
+		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.008f * animScaleY * animScaleX, currentScale.y + -0.01f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
 		// The click fires near the end of the squash, not on pointer-down, so the listeners run
 		// after the visible press.
 		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.072f * animScaleY * animScaleX, currentScale.y + -0.098f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear).OnComplete(onPress));

@@ -102,6 +102,10 @@ public class GameModePanel : BaseWindow
 	{
 		base.OnHide();
 		Singleton<GameManager>.Instance.initProfile();
+		if (Singleton<GameManager>.Instance.profileManager.empty() || Singleton<GameManager>.Instance.profileManager.profile == null)
+		{
+			return;
+		}
 		if (Singleton<GameManager>.Instance.User.newUser)
 		{
 			Singleton<GameManager>.Instance.gameCache.comicsID = 0;

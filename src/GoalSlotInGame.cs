@@ -115,6 +115,7 @@ public class GoalSlotInGame : MonoBehaviour, ICollectObject {
         checkBoxChecked.transform.localScale = new Vector3(4, 4);
         Color alpha = checkBoxChecked.color;
         alpha.a = 0.8f;
+        checkBoxChecked.color = alpha;
         // Rotation is read before the 45-degree turn so the tween returns to the original angle.
         Quaternion rotation = checkBoxChecked.transform.rotation;
         Sequence seq = DOTween.Sequence();

@@ -60,10 +60,13 @@ public class LevelFailed : BaseWindow
 
 	public void GoToMap()
 	{
-		// The scene load is deferred to onHide so it only runs after the close animation ends.
-		onHide = LoadSceneMap;
-		OnDeactivated(false);
-		
+		if(!isPressButton)
+		{
+			isPressButton = true;
+			// The scene load is deferred to onHide so it only runs after the close animation ends.
+			onHide = LoadSceneMap;
+			OnDeactivated(false);
+		}
 	}
 
 	public void GoToGameRoom()

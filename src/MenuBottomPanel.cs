@@ -129,13 +129,14 @@ public class MenuBottomPanel : MonoBehaviour {
     }
 
     public void StartMap() {
-        // One click only: the flag is never cleared here, so later clicks stay ignored until the
-        // scene is reloaded.
+        // One click only: once a scene or the mode window is on its way, later clicks stay
+        // ignored until the scene is reloaded.
         if (isPressButton == false) {
             isPressButton = true;
 
             if (Singleton<GameManager>.Instance.profileManager.empty())
             {
+                isPressButton = false;
                 factory.show("PanelCreateProfile", false, null);
             } else {
                 Singleton<GameManager>.Instance.initProfile();

@@ -40,7 +40,8 @@ public class MovieClip : MonoBehaviour, IAnimatable
     }
 
     /// <summary>
-    /// Reads mTextures, so the sprites must be assigned first. An fps of zero or less leaves the
+    /// Reads mTextures, so the sprites must be assigned first (with none, no frame timings are
+    /// made, as when the engine constructs the clip). An fps of zero or less leaves the
     /// clip not playing and without frame timings.
     /// </summary>
     public void init(int fps)
@@ -52,7 +53,7 @@ public class MovieClip : MonoBehaviour, IAnimatable
         }
 
         int restFrameID;
-        int numFrames = mTextures.Length;
+        int numFrames = mTextures != null ? mTextures.Length : 0;
 
         mDurations = new List<float>(fps);
         mStartTimes = new List<float>(fps);

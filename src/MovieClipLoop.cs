@@ -101,8 +101,9 @@ public class MovieClipLoop : MonoBehaviour, IAnimatable
         if (!_playing) return;
         
         MovieClipFrame frame = _frames[_currentFrameID];
-        // An exact match at the end wraps to startLoopFrame before any time is added.
-        if (_currentTime == totalTime)
+        // An exact match at the end (or at the end of endloopFrame while looping) wraps to
+        // startLoopFrame before any time is added.
+        if (_currentTime == totalTime || (_loop && endloopFrame > 0 && _currentFrameID == endloopFrame && _currentTime == frame.endTime))
         {
             if (_loop)
             {

@@ -126,20 +126,21 @@ public class PanelBoss : MonoBehaviour, ICollectObject, IPointerEnterHandler, IP
     }
     void CheckConditionPatient()
     {
-        // The checks are in an else-if chain, so the state steps Idle to Idle2 (below 50%) to
-        // Shatun (below 20%), at most one step per call. Dead is only reached after those earlier
-        // branches no longer match.
+        // The state steps Idle to Idle2 (below 50%) to Shatun (below 20%) and then to Dead, as
+        // many steps in one call as the life allows; Dead is entered once.
         if(lifePercent < 0.5 && currentState == "Idle")
         {
             // From half life onward the hit cooldown grows from 1.7 s to 3.5 s.
             delayKick = 3.5f;
             currentState = "Idle2";
             bossAnimation.SetTrigger(currentState);
-        }else if(lifePercent < 0.2 && currentState == "Idle2")
+        }
+        if(lifePercent < 0.2 && currentState == "Idle2")
         {
             currentState = "Shatun";
             bossAnimation.SetTrigger(currentState);
-        }else if(damage >= life)
+        }
+        if(damage >= life && currentState != "Dead")
         {
             currentState = "Dead";
             Singleton<GameManager>.Instance._soundManager.playSound(SoundManager.SOUND_BOOS_DIED);

@@ -166,10 +166,10 @@ public class PopUpManager : MonoBehaviour
 		// Inserting at index 0 lets the new window jump ahead of windows already waiting.
 		windowQueue.Insert(0, screen);
 
-		if(hide)
+		if(hide && Current != null)
 		{
 			// The previous window goes back at index 1, so it returns right after the new one
-			// closes. Current must not be null here.
+			// closes. With no current window the new one shows as usual.
 			windowQueue.Insert(1, Current);
 			Current.hide = true;
 			Current.OnDeactivated(false);

@@ -24,6 +24,7 @@ public class Star : MonoBehaviour {
             starImage.transform.localScale = new Vector3(3f, 3f);
             Color alpha = starImage.color;
             alpha.a = DECREASE_ANIMATION_DURATION;
+            starImage.color = alpha;
             // Read before the turn so the tween rotates back to the original angle.
             Quaternion rotation = starImage.transform.rotation;
 

@@ -16,6 +16,7 @@ public class TutorialMap : MonoBehaviour
 
     public int currentStep;
     private TutorialStepMap step;
+    private Tween handDelay;
     void Start()
     {
         start();
@@ -44,8 +45,8 @@ public class TutorialMap : MonoBehaviour
         {
             step.Hand.gameObject.SetActive(false);
             step.Hand.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
-            // The hand shows up one second after the step opens.
-            DOVirtual.DelayedCall(1f, step.startHand);
+            // The hand shows up one second after the step opens, unless the step is left first.
+            handDelay = DOVirtual.DelayedCall(1f, step.startHand);
         }
 
         if (step.EventMapBoosterClick)
@@ -64,6 +65,7 @@ public class TutorialMap : MonoBehaviour
         Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CLICK_BOOSTER_BUTTON_MAP, nextStep);
         Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CLICK_BOOSTER_BUTTON_UPGRADE, nextStep);
         currentStep++;
+        handDelay.Kill();
         // After the last step the whole tutorial removes itself.
         if (currentStep == steps.Count)
         {
@@ -82,6 +84,7 @@ public class TutorialMap : MonoBehaviour
 
     public void OnDestroy()
     {
+        handDelay.Kill();
         Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CLICK_BOOSTER_BUTTON_MAP, nextStep);
         Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CLICK_BOOSTER_BUTTON_UPGRADE, nextStep);
     }

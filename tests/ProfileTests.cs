@@ -28,11 +28,13 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void CancelWithNoProfileOffersTheExitWindow()
+    public void CancelWithNoProfileOffersTheExitWindowAndStartAsksForOne()
     {
         StartAt("Menu");
         Play("click onCancel");
         Assert.NotNull(Object.FindObjectOfType<ExitGame>());
+        Play("click OnDeactivated", "click StartMap", "type inputField Anna", "click createProfile", "click StartMap");
+        Assert.NotNull(Object.FindObjectOfType<GameModePanel>());
     }
 
     [Fact]
