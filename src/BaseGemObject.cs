@@ -155,7 +155,7 @@ public class BaseGemObject : MonoBehaviour,
 
     public void DeleteBlocker()
     {
-        // getNeighbors may return null, and its entries may be null.
+        // The entries of getNeighbors may be null.
         var aList = _board.getNeighbors(this);
         if (aList != null)
         {
@@ -512,7 +512,7 @@ public class BaseGemObject : MonoBehaviour,
         float touchX = touchScreen.x;
         float touchY = touchScreen.y;
 
-        Vector3 point = Camera.main.ScreenToWorldPoint(this.transform.localPosition);
+        Vector3 point = this.transform.position;
         float spriteX = point.x;
         float spriteY = point.y;
 

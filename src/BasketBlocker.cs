@@ -27,7 +27,7 @@ public class BasketBlocker : BaseGemObject
 		canSwap = false;
 		canDestroyByBooster = true;
 		destroyedInNeighboring = true;
-		Type = "BasketLevel1";
+		this.Type = "BasketLevel1";
 		soundDestroyedName = SoundManager.SOUND_DROP_COMPLETE;
 		imageGem.sprite = _board.spriteCollection.getAtlas("BaseGemObject").GetSprite("BasketLevel1");
 		_board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);

@@ -151,11 +151,12 @@ public class BoosterGrayGor : BaseBooster
             {
                 ExplodeAnim.init(40);
 
-                // The path advances only when the last segment finishes its loop.
+                // The path advances only when the last segment finishes its loop, once.
                 if (i == points.Count - 1)
                 {
                     ExplodeAnim.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE_LOOP, delegate (GameEvent Ev)
                     {
+                        ExplodeAnim.eventDispatcher.removeEventListeners(null);
                         this.createLightningPath();
                     });
                 }

@@ -15,13 +15,13 @@ public class ComboMatch4MatchT : ComboMatches
         // Clearing OnlyBaseDestroyed lets each gem trigger its special effect rather than only its
         // base.
         MainGem.OnlyBaseDestroyed = false;
-        SecondaryGem.OnlyBaseDestroyed = false;
         
         _board.gemArray[MainGem.row, MainGem.col].Destructor();
 
-        // The second gem may be missing. The flag above is set on it without this check.
+        // The second gem may be missing.
         if (SecondaryGem)
         {
+            SecondaryGem.OnlyBaseDestroyed = false;
             _board.gemArray[SecondaryGem.row, SecondaryGem.col].Destructor();
         }
     }

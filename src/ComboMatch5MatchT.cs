@@ -5,7 +5,7 @@ public class ComboMatch5MatchT : ComboMatches
 {
     public ComboMatch5MatchT()
     {
-        MatchType = COMBO_MATCH5_MATCHL;
+        MatchType = COMBO_MATCH5_MATCHT;
     }
 
     /// <summary>

@@ -14,7 +14,7 @@ public class MarkerChangeColor : BaseGemObject
 		base.init(Row, Col, Color, Type);
 		canMove = false;
 		canSwap = false;
-		Type = "MarkerChangeColor";
+		this.Type = "MarkerChangeColor";
 		SetImage();
 		// Uses VALID_MOVE_COMPLETE_FIRST so the colour changes before the regular move handlers
 		// run.

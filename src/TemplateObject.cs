@@ -12,7 +12,7 @@ public class TemplateObject : BaseGemObject
 	{
 		base.init(Row, Col, Color, Type);
 		ObjectScore = 150;
-		Type = "TemplateObject";
+		this.Type = "TemplateObject";
 		canMove = true;
 		canSwap = true;
 		canMatch = true;
@@ -27,5 +27,11 @@ public class TemplateObject : BaseGemObject
 		if ((bool)gemObject && gemObject.color == color)
 		{
 		}
+	}
+
+	public override void dispose()
+	{
+		_board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);
+		base.dispose();
 	}
 }

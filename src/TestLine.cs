@@ -250,11 +250,12 @@ public class TestLine : MonoBehaviour
             ExplodeAnim.transform.up = a;
             if (ExplodeAnim != null) {
                 ExplodeAnim.init((int)16);
-                // The next link starts when the second-to-last segment finishes, not the last one.
-                // With a single entry (steps 0 or 1), no index matches, so the chain stops here.
-                if (i == gridElements.Count - 2) {
+                // The next link starts when the second-to-last segment finishes, not the last one;
+                // with a single entry (steps 0 or 1), when that one does.
+                if (i == Mathf.Max(gridElements.Count - 2, 0)) {
                     ExplodeAnim.eventDispatcher.addEventListener("Complete", delegate(GameEvent Ev)
                     {
+                        Destroy(ExplodeAnim.gameObject);
                         Singleton<GameManager>.Instance.juggler.remove(ExplodeAnim);
                         ExplodeAnim = null;
                         createLightningPath();
@@ -262,6 +263,7 @@ public class TestLine : MonoBehaviour
                 } else {
                     ExplodeAnim.eventDispatcher.addEventListener("Complete", delegate(GameEvent Ev)
                     {
+                        Destroy(ExplodeAnim.gameObject);
                         Singleton<GameManager>.Instance.juggler.remove(ExplodeAnim);
                         ExplodeAnim = null;
                     });

@@ -169,9 +169,7 @@ public class UpElement : BaseGemObject
             return false;
         }
         r = row - 1 ;
-        // The loop stops at r >= 1, so row 0 is never checked: an element in row 1 counts as
-        // having nothing above it.
-        for (; r >= 1 ; r--)
+        for (; r >= 0 ; r--)
         {
             ge = _board.gemArray[r, col];
             if(ge != null && ge.baseObject != null)
