@@ -805,7 +805,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             {
                 s.Append(o.transform.DOScale(0, 0.1f))
                     .Join(o.imageGem.DOFade(0, 0.1f))
-                    .Join(o.transform.DOMoveY(o.transform.localPosition.y - Const.GridSize / 2, 0.1f));
+                    .Join(o.transform.DOLocalMoveY(o.transform.localPosition.y - Const.GridSize / 2, 0.1f));
 
                 s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
                     new Vector3(path_fall[0].x, path_fall[0].y + Const.GridSize / 2, 0), 0.05f));

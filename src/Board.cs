@@ -556,9 +556,9 @@ public class Board : MonoBehaviour
     public void UIActive()
     {
         gameObject.SetActive(false);
-        PanelGoals.gameObject.SetActive(false);
-        PanelBoosters.gameObject.SetActive(false);
-        PanelTimer.gameObject.SetActive(false);
+        if (PanelGoals) PanelGoals.gameObject.SetActive(false);
+        if (PanelBoosters) PanelBoosters.gameObject.SetActive(false);
+        if (PanelTimer) PanelTimer.gameObject.SetActive(false);
     }
 
     public void exitLevel()
@@ -1425,15 +1425,12 @@ public class Board : MonoBehaviour
     }
 
     /// <summary>
-    /// The same object is destroyed and then written back to the array. The cell therefore holds a
-    /// reference to a destroyed object.
+    /// Writes the object back to the cell given by its own row and col; the object is kept.
     /// </summary>
     public void ObjectReplacementByRowCol(BaseGemObject originalObject)
     {
         if (originalObject)
         {
-
-            RemoveFromGemArray(originalObject);
             AddToGemArray(originalObject);
             UpdateNeighbor();
         }
@@ -1980,7 +1977,7 @@ public class Board : MonoBehaviour
                 Vector2 tt = getPointValue(param.val, p0, p1, p2);
                 param1.transform.position = new Vector3(tt.x, tt.y, 0);
                 float s = Mathf.Max(1.0f, 1.4f - param.val);
-                param1.transform.localScale.Set(s, s, s);
+                param1.transform.localScale = new Vector3(s, s, s);
                 param1.transform.Rotate(param1.transform.rotation.x, param1.transform.rotation.y, param1.transform.rotation.z + param.r);
             }).OnComplete(()=> {
                 param1.transform.DOScale(0f, 0.2f).OnComplete(()=> {

@@ -261,10 +261,9 @@ public class Border : MonoBehaviour
             GameObject borderObject = Instantiate(prefabCornerInner);
             topRight = borderObject.GetComponent<Image>();
             borderObject.transform.SetParent(transform, false);
-            // Unlike the other inner corners, this one keeps its prefab size because SetNativeSize
-            // is not called.
             topRight.rectTransform.pivot = new Vector2(0, 0);
             topRight.sprite = grid._board.spriteCollection.getAtlas("BaseGemObject").GetSprite("BorderInnerRightTop");
+            topRight.SetNativeSize();
             topRight.transform.localPosition = new Vector3(topRight.transform.localPosition.x + Const.GridSize / 2, topRight.transform.localPosition.y + Const.GridSize / 2);
         }
     }

@@ -65,12 +65,13 @@ public class ColorManager
 		foreach (KeyValuePair<string, float> keyValuePair2 in _colorsWeight)
 		{
 			num3 += _colorsWeight[keyValuePair2.Key];
-			if (num2 < num3)
+			// A draw equal to the total (or a total of 0) takes the colour that reaches it.
+			if (num2 < num3 || num3 >= num)
 			{
 				return keyValuePair2.Key;
 			}
 		}
-		// Reached only when the sum is 0 or the draw equals the total, with no colour chosen.
+		// Reached only when there is no colour at all.
 		return null;
 	}
 

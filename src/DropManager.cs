@@ -141,10 +141,10 @@ public class DropManager
             default:
                 // Cells below a piece that just fell are locked for the rest of this pass, so that
                 // column cannot be moved twice before the next re-sort.
-                var blocked = new int[_board.Width * _board.Height];
                 var dropped = true;
                 do
                 {
+                    var blocked = new int[_board.Width * _board.Height];
                     dropped = false;
                     foreach (AltitudePosition pos in positions)
                     {
@@ -163,9 +163,10 @@ public class DropManager
                         position = positions[index];
                         if (blocked[position.row * _board.Width + position.col] == 0)
                         {
-                            dropped = dropObject(position.row, position.col, param1, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector) ? true : dropped;
+                            var fell = dropObject(position.row, position.col, param1, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
+                            dropped = fell ? true : dropped;
                             moved = dropped ? true : moved;
-                            if (dropped)
+                            if (fell)
                             {
                                 var belowRow = position.row + 1;
                                 while (belowRow < _board.CurrentLevel.GetGridHeigth())
@@ -704,6 +705,7 @@ public class DropManager
 
     public void dispose()
     {
+        _board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onMovePostComplete);
     }
 }
 

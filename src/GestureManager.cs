@@ -51,10 +51,9 @@ public class GestureManager : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
 
     public void OnEndDrag(PointerEventData eventData)
     {
-        // The position here is the drag delta, not a screen position.
         var touch = new TouchInformation();
         touch.phase = TouchPhase.Ended;
-        touch.position = new Vector2(eventData.delta.x, eventData.delta.y);
+        touch.position = new Vector2(eventData.position.x, eventData.position.y);
         if (touch != null)
         {
             onTouch(touch);
@@ -64,8 +63,8 @@ public class GestureManager : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     public void OnDrag(PointerEventData eventData)
     {
         var touch = new TouchInformation();
-        touch.phase = TouchPhase.Began;
-        touch.position = new Vector2(eventData.delta.x, eventData.delta.y);
+        touch.phase = TouchPhase.Moved;
+        touch.position = new Vector2(eventData.position.x, eventData.position.y);
         if (touch != null)
         {
             onTouch(touch);
@@ -75,8 +74,8 @@ public class GestureManager : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     public void OnBeginDrag(PointerEventData eventData)
     {
         var touch = new TouchInformation();
-        touch.phase = TouchPhase.Moved;
-        touch.position = new Vector2(eventData.delta.x, eventData.delta.y);
+        touch.phase = TouchPhase.Began;
+        touch.position = new Vector2(eventData.position.x, eventData.position.y);
         if (touch != null)
         {
             onTouch(touch);

@@ -222,6 +222,8 @@ public class LimitManager
 
 	public void dispose()
 	{
+		this.board.eventDispatcher.removeEventListener(BoardEvent.BOARD_PAUSE, this.onTimerStop);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.BOARD_REMOVE_PAUSE, this.onTimerStart);
 		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, this.onTimerStop);
 		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_WIN, this.onTimerStop);
 		if (this._timer != null)

@@ -50,10 +50,9 @@ public class MatchManager
         {
             foreach (BaseGemObject matchedGem in DoubleMatch.matches)
             {
-                // MainGem is enqueued once for each gem in the combo, so it can appear in the
-                // queue several times.
-                DoubleMatch.MainGem.OnlyBaseDestroyed = true;
-                ArrayForDestruction.Enqueue(DoubleMatch.MainGem);
+                // Each gem of the combo is enqueued once.
+                matchedGem.OnlyBaseDestroyed = true;
+                ArrayForDestruction.Enqueue(matchedGem);
             }
 
             _board.eventDispatcher.dispatchEventWith(BoardEvent.MATCH, false, DoubleMatch);

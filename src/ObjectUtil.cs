@@ -32,17 +32,18 @@ public static class ObjectUtil {
         int n = _list.Count;
         while (n > 1)
         {
-            byte[] box = new byte[1];
-            // Rejects bytes at or above the largest multiple of n below 255 so the modulo has no
-            // bias; with one byte, lists over 255 items cannot reach all positions.
+            byte[] box = new byte[4];
+            // Rejects values at or above the largest multiple of n below uint.MaxValue so the
+            // modulo has no bias, for lists of any length.
             do provider.GetBytes(box);
-            while (!(box[0] < n * (byte.MaxValue / n)));
-            int k = (box[0] % n);
+            while (!(BitConverter.ToUInt32(box, 0) < (uint)n * (uint.MaxValue / (uint)n)));
+            int k = (int)(BitConverter.ToUInt32(box, 0) % (uint)n);
             n--;
             T value = _list[k];
             _list[k] = _list[n];
             _list[n] = value;
         }
+        provider.Dispose();
 		return _list;
     }
 

@@ -98,7 +98,7 @@ public class PostManager
             {
                 
                 obj = gemArray[_row, _col];
-                if (obj.baseObject && obj.baseObject.Type == "AlarmClock")
+                if (obj && obj.baseObject && obj.baseObject.Type == "AlarmClock")
                 {
                     (obj.baseObject as AlarmClock).AlarmTimer += 5;
                 }
@@ -115,6 +115,8 @@ public class PostManager
 
     private void onShuffleFail(GameEvent Event)
     {
+        levelState = "levelFailed";
+        _checkResult = true;
         Singleton<GameManager>.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.FAIL_GAME);
         Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
         _board.popUpManager.show("LevelFailed");
@@ -407,7 +409,7 @@ public class PostManager
             {
                 obj = gemArray[_row, _col];
                 // Fails as soon as any alarm clock timer reaches exactly 0.
-                if (obj.baseObject && obj.baseObject.Type == "AlarmClock" &&
+                if (obj && obj.baseObject && obj.baseObject.Type == "AlarmClock" &&
                     (obj.baseObject as AlarmClock).AlarmTimer == 0)
                 {
                     return true;

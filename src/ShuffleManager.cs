@@ -211,9 +211,9 @@ public class ShuffleManager
     }
 
     /// <summary>
-    /// Lifts the gems out with an animation, then retries random layouts while the accumulated
-    /// frame delta stays under one second. It returns false when none produced a move and leaves
-    /// the original layout in place.
+    /// Lifts the gems out with an animation, then retries random layouts, one for each fixed time
+    /// step in a second (whatever the frame rate or time scale). It returns false when none
+    /// produced a move and leaves the original layout in place.
     /// </summary>
     public bool UpdateBoard()
     {
@@ -223,7 +223,7 @@ public class ShuffleManager
         // Runs before the shuffle loop so that at least three gems share a colour when some layout
         // succeeds.
         cheatColor();
-        for (float fTime = Time.deltaTime; fTime < 1f; fTime += Time.deltaTime)
+        for (float fTime = Time.fixedDeltaTime; fTime < 1f; fTime += Time.fixedDeltaTime)
         {
             list = ObjectUtil.Shuffle<BaseGemObject>(_shuffleObjects, true);
 
@@ -240,7 +240,7 @@ public class ShuffleManager
     }
     /// <summary>
     /// Does nothing if any colour already appears three times. Otherwise it recolours the first
-    /// three gems at random, which does not promise they end up sharing one colour.
+    /// three gems with the level's current random colour, one colour for all three.
     /// </summary>
     public void cheatColor()
     {

@@ -666,6 +666,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 30f;
         public static float time { get; internal set; }
         public static float fixedTime { get; internal set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale { get; set; } = 1;
     }
 

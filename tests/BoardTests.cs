@@ -121,6 +121,31 @@ public class BoardTests : BoardTest
     }
 
     [Fact]
+    public void ColourClearSwappedWithAGemGoesWithThatColour()
+    {
+        Level(Still, pieces: new Dictionary<int, string> { { 14, "match_5" } });
+        var yellows = Enumerable.Range(0, 36).Select(k => At(k / 6, k % 6)).Where(g => g.color == "Yellow").ToList();
+        Swap(2, 2, 2, 3);
+        Engine.RunSeconds(5);
+        Assert.Equal(0, Count("match_5"));
+        Assert.All(yellows, g => Assert.False(g));
+        Assert.True(Full());
+    }
+
+    [Fact]
+    public void ColourClearSwappedWithATSpecialCountsAsItsOwnComboAndBothGo()
+    {
+        var combo = new MissionLevel { Type = "ComboMatch5MatchT", Count = 1 };
+        Level(Still, missions: new List<MissionLevel> { combo, new MissionLevel { Type = "Gem", Color = "Orange", Count = 99 } },
+            pieces: new Dictionary<int, string> { { 14, "match_5" }, { 15, "match_T" } });
+        Swap(2, 2, 2, 3);
+        Engine.RunSeconds(5);
+        Assert.Equal(1, combo.CurrentCount);
+        Assert.Equal(0, Count("match_5") + Count("match_T"));
+        Assert.True(Full());
+    }
+
+    [Fact]
     public void HintFlashesAPossibleSwapAfterFiveSeconds()
     {
         Level(With((5, "BYRRYR")));
