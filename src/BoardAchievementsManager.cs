@@ -264,6 +264,7 @@ public class BoardAchievementsManager
 			(dictionary = this.profile.achievementsCount)[index = Achievements.DontGet7Freska] = dictionary[index] + 1;
 			if (this.profile.achievementsCount[Achievements.DontGet7Freska] == 7)
 			{
+				this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailedFreska));
 				this.profile.achievements.Add(Achievements.DontGet7Freska);
 				this.profileManager.saveCurrentProfile();
 				this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]

@@ -34,5 +34,6 @@ public class LevelExp
     public void fromJson(string data)
     {
         LevelExp levelRewardTemp = UnityEngine.JsonUtility.FromJson<LevelExp>(data);
+        levelReward = levelRewardTemp.levelReward;
     }
 }

@@ -21,10 +21,10 @@ public class LocalizationManager {
 	#region Public_Methods
 	public void setLocalization (string language) {
         // Files are named Local_<language>.json under StreamingAssets/Localization.
-        string path = Path.Combine(UnityEngine.Application.streamingAssetsPath, @"Localization\Local_" + language + ".json");
+        string path = Path.Combine(UnityEngine.Application.streamingAssetsPath, "Localization", "Local_" + language + ".json");
 		// An unknown language falls back to English and currentLanguage reports English.
 		if (!File.Exists(path)) {
-            path = Path.Combine(UnityEngine.Application.streamingAssetsPath, @"Localization\Local_" + LOCAL_ENGLISH + ".json");
+            path = Path.Combine(UnityEngine.Application.streamingAssetsPath, "Localization", "Local_" + LOCAL_ENGLISH + ".json");
 			language = LOCAL_ENGLISH;
 		}
 		

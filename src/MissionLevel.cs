@@ -19,7 +19,7 @@ public class MissionLevel
 
     public MissionLevel(string _type = "", int _count = 0)
     {
-        if (_type != string.Empty || _type != null)
+        if (_type != string.Empty && _type != null)
         {
             this.Type = _type;
             this.Count = _count;

@@ -195,7 +195,7 @@ public class ProfileManager
 			save();
 		}else
 		{
-			Debug.Log("Не найден профиль " + currentProfile);
+			Debug.Log("Не найден профиль " + _currentProfile);
 		}
 			
 	}

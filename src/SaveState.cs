@@ -219,7 +219,8 @@ public class SaveState : MonoBehaviour
         else
             finalIdentifier = identifier;
 
-        if (!Exists(identifier))
+        // Without file IO, Exists cannot see the key, and the key is the identifier, as in Save.
+        if (IOSupported() && !Exists(identifier))
         {
             return;
         }
@@ -227,7 +228,7 @@ public class SaveState : MonoBehaviour
         if (IOSupported())
             File.Delete(finalIdentifier);
         else
-            PlayerPrefs.DeleteKey(finalIdentifier);
+            PlayerPrefs.DeleteKey(identifier);
     }
 
     /// <summary>

@@ -278,7 +278,7 @@ public class SoundManager : MonoBehaviour
             return;
         if (!currentlyPlayingCount.ContainsKey(sound))
             return;
-        if (currentlyPlayingCount[sound] > maxSimlutSfxOfOneType)
+        if (currentlyPlayingCount[sound] >= maxSimlutSfxOfOneType)
             return;
         else
             currentlyPlayingCount[sound]++;
@@ -364,13 +364,13 @@ public class SoundManager : MonoBehaviour
         if (!IsPlaySound)
             return;
 
-        if (checkAvailability(name))
+        if (checkAvailability(sound))
         {
             _soundSource.clip = sounds.Find(e => e.name == sound);
             _soundSource.volume = VolumeSound;
             _soundSource.Play();
 
-            _playSound[name] = Time.fixedTime;
+            _playSound[sound] = Time.fixedTime;
         }
     }
 
