@@ -85,8 +85,7 @@ namespace UnityEngine
 
         /// <summary>
         /// A component with its field initializers run, as Unity makes it: through its parameterless
-        /// constructor or, when it has none, through its first one with default arguments (a body that
-        /// reads Inspector fields not yet set may throw; the initializers have run before it).
+        /// constructor or, when it has none, through its first one with default arguments.
         /// </summary>
         internal static Component New(Type t)
         {
@@ -95,7 +94,7 @@ namespace UnityEngine
             var c = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(t);
             var ctor = t.GetConstructors(flags)[0];
             var args = ctor.GetParameters().Select(p => p.HasDefaultValue ? p.DefaultValue : p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null);
-            try { ctor.Invoke(c, args.ToArray()); } catch (TargetInvocationException) { }
+            ctor.Invoke(c, args.ToArray());
             return (Component)c;
         }
 
@@ -666,7 +665,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; } = 1f / 30f;
         public static float time { get; internal set; }
         public static float fixedTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
+        public static float fixedDeltaTime { get; } = 0.02f;
         public static float timeScale { get; set; } = 1;
     }
 
