@@ -17,9 +17,9 @@ public class AchievementsManager
 	public const int COUNT_DESTROY_TOKEN_TIME = 300;
 	public const int COUNT_CLICK_LOADING = 10;
 	public const int COUNT_CLICK_CLOSE_DOOR = 10;
-	public const int COUNT_OPEN_SACRCOFAG = 100;
+	public const int COUNT_OPEN_SARCOFAG = 100;
 	public const int COUNT_WIN_LEVEL_EXPERT = 100;
-	public const int COUNT_WIN_LEVEL_CASUAl = 105;
+	public const int COUNT_WIN_LEVEL_CASUAL = 105;
 
 	public List<Achievements> achievementsComplete;
 

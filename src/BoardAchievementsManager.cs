@@ -37,63 +37,60 @@ public class BoardAchievementsManager
 		// gets a popup, and then the whole list is cleared.
 		if (Singleton<GameManager>.Instance.achievementsManager.achievementsComplete.Count > 0)
 		{
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Singleton<GameManager>.Instance.achievementsManager.achievementsComplete[0].ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Singleton<GameManager>.Instance.achievementsManager.achievementsComplete[0].ToString());
 			Singleton<GameManager>.Instance.achievementsManager.achievementsComplete.Clear();
 		}
 		if (achievements.IndexOf(Achievements.DontDestroyTime) < 0)
 		{
 			// One 60000 ms timer with a single tick. Every destruction restarts it, so it
 			// completes only after a full minute with nothing destroyed.
-			this.timerDontDestroy = new Timer(60000, 1);
-			this.timerDontDestroy.addEventListener(Timer.TIMER_COMPLETE, new EventDispatcher.EventDelegate(this.onTimerDontDestroyComplete));
+			this.timerDontDestroy = new Timer(AchievementsManager.TIME_DONT_DESTROY_TOKEN, 1);
+			this.timerDontDestroy.addEventListener(Timer.TIMER_COMPLETE, this.onTimerDontDestroyComplete);
 			this.timerDontDestroy.start();
-			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestruction));
+			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, this.onDestruction);
 		}
 		if (achievements.IndexOf(Achievements.DontGet7Freska) < 0)
 		{
-			this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailedFreska));
-			this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_WIN, new EventDispatcher.EventDelegate(this.onLevelWinFreska));
+			this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_FAILED, this.onLevelFailedFreska);
+			this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_WIN, this.onLevelWinFreska);
 		}
 		if (achievements.IndexOf(Achievements.DestroyTokenAllGame) < 0)
 		{
-			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionDestroyToken));
+			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, this.onDestructionDestroyToken);
 		}
 		if (achievements.IndexOf(Achievements.DestoryTokenCombo) < 0)
 		{
 			this.countDestructionCombo = 0;
-			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionCombo));
-			this.board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValideMoveComplete));
+			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, this.onDestructionCombo);
+			this.board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
 		}
 		if (achievements.IndexOf(Achievements.DestoryTokenTime) < 0)
 		{
 			this.countDestructionTimeGem = 0;
-			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionTimeCombo));
+			this.board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, this.onDestructionTimeCombo);
 			// Ticks once a second for 60 ticks. On each tick the destruction count is checked
 			// against its goal, so the award can land before the minute ends.
-			this.timerDestroyToken = new Timer(1000, 60);
-			this.timerDestroyToken.addEventListener(Timer.TIMER_COMPLETE, new EventDispatcher.EventDelegate(this.onTimerDestroyComplete));
-			this.timerDestroyToken.addEventListener(Timer.TIMER, new EventDispatcher.EventDelegate(this.onTimerDestroyChange));
+			this.timerDestroyToken = new Timer(1000, AchievementsManager.TIME_DESTROY_TOKEN);
+			this.timerDestroyToken.addEventListener(Timer.TIMER_COMPLETE, this.onTimerDestroyComplete);
+			this.timerDestroyToken.addEventListener(Timer.TIMER, this.onTimerDestroyChange);
 			this.timerDestroyToken.start();
 		}
 		if (this.board.gameMode == GameMode.Expert && achievements.IndexOf(Achievements.CompleteGameExpert) < 0)
 		{
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_LEVEL_3STAR, new EventDispatcher.EventDelegate(this.onWinLevel3Star));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_LEVEL_3STAR, this.onWinLevel3Star);
 		}
 		if (this.board.gameMode == GameMode.Casual && achievements.IndexOf(Achievements.CompleteGameCasual) < 0)
 		{
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, new EventDispatcher.EventDelegate(this.onWinLevelCasual));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, this.onWinLevelCasual);
 		}
 		if (this.board.LevelType == BaseLevel.TYPE_BONUS && achievements.IndexOf(Achievements.CompleteAllLevels) < 0)
 		{
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, new EventDispatcher.EventDelegate(this.onWinAllBonusLevel));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, this.onWinAllBonusLevel);
 		}
 		// The board-level win and fail handlers are attached whatever has been earned, so the
 		// timers stop whenever a level ends.
-		this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailed));
-		this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_WIN, new EventDispatcher.EventDelegate(this.onLevelWin));
+		this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_FAILED, this.onLevelFailed);
+		this.board.eventDispatcher.addEventListener(BoardEvent.LEVEL_WIN, this.onLevelWin);
 	}
 
 	private void onWinAllBonusLevel(GameEvent e)
@@ -102,13 +99,10 @@ public class BoardAchievementsManager
 		{
 			// Removing the listener before saving keeps a repeated event from adding the
 			// achievement a second time.
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, new EventDispatcher.EventDelegate(this.onWinAllBonusLevel));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, this.onWinAllBonusLevel);
 			this.profile.achievements.Add(Achievements.CompleteAllLevels);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.CompleteAllLevels.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.CompleteAllLevels.ToString());
 		}
 	}
 
@@ -118,23 +112,18 @@ public class BoardAchievementsManager
 		// count already above that never triggers it.
 		if (this.profile.achievementsCount.ContainsKey(Achievements.CompleteGameCasual))
 		{
-			Dictionary<Achievements, int> dictionary;
-			Achievements index;
-			(dictionary = this.profile.achievementsCount)[index = Achievements.CompleteGameCasual] = dictionary[index] + 1;
+			this.profile.achievementsCount[Achievements.CompleteGameCasual]++;
 		}
 		else
 		{
 			this.profile.achievementsCount.Add(Achievements.CompleteGameCasual, 1);
 		}
-		if (this.profile.achievementsCount[Achievements.CompleteGameCasual] == 105)
+		if (this.profile.achievementsCount[Achievements.CompleteGameCasual] == AchievementsManager.COUNT_WIN_LEVEL_CASUAL)
 		{
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, new EventDispatcher.EventDelegate(this.onWinLevelCasual));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, this.onWinLevelCasual);
 			this.profile.achievements.Add(Achievements.CompleteGameCasual);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.CompleteGameCasual.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.CompleteGameCasual.ToString());
 		}
 	}
 
@@ -142,9 +131,7 @@ public class BoardAchievementsManager
 	{
 		if (this.profile.achievementsCount.ContainsKey(Achievements.CompleteGameExpert))
 		{
-			Dictionary<Achievements, int> dictionary;
-			Achievements index;
-			(dictionary = this.profile.achievementsCount)[index = Achievements.CompleteGameExpert] = dictionary[index] + 1;
+			this.profile.achievementsCount[Achievements.CompleteGameExpert]++;
 		}
 		else
 		{
@@ -152,15 +139,12 @@ public class BoardAchievementsManager
 		}
 		// Fires on exactly 100 three-star expert wins. Each win adds one to the count, so the
 		// value passes 100 only once.
-		if (this.profile.achievementsCount[Achievements.CompleteGameExpert] == 100)
+		if (this.profile.achievementsCount[Achievements.CompleteGameExpert] == AchievementsManager.COUNT_WIN_LEVEL_EXPERT)
 		{
-			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_3STAR, new EventDispatcher.EventDelegate(this.onWinLevel3Star));
+			Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_3STAR, this.onWinLevel3Star);
 			this.profile.achievements.Add(Achievements.CompleteGameExpert);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.CompleteGameExpert.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.CompleteGameExpert.ToString());
 		}
 	}
 
@@ -176,7 +160,7 @@ public class BoardAchievementsManager
 
 	private void onTimerDestroyComplete(GameEvent e)
 	{
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionTimeCombo));
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionTimeCombo);
 		this.timerDestroyToken.stop();
 		this.timerDestroyToken = null;
 	}
@@ -185,17 +169,14 @@ public class BoardAchievementsManager
 	{
 		// 300 or more destructions counted within the 60 ticks earns the award. The count is never
 		// reset, so it spans this board only.
-		if (this.countDestructionTimeGem >= 300)
+		if (this.countDestructionTimeGem >= AchievementsManager.COUNT_DESTROY_TOKEN_TIME)
 		{
-			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionTimeCombo));
+			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionTimeCombo);
 			this.timerDestroyToken.stop();
 			this.timerDestroyToken = null;
 			this.profile.achievements.Add(Achievements.DestoryTokenTime);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.DestoryTokenTime.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.DestoryTokenTime.ToString());
 		}
 	}
 
@@ -204,7 +185,7 @@ public class BoardAchievementsManager
 		this.countDestructionTimeGem++;
 	}
 
-	private void onValideMoveComplete(GameEvent e)
+	private void onValidMoveComplete(GameEvent e)
 	{
 		// The combo count restarts after each valid move. Only destructions within a single move
 		// add toward the 15.
@@ -214,16 +195,13 @@ public class BoardAchievementsManager
 	private void onDestructionCombo(GameEvent e)
 	{
 		this.countDestructionCombo++;
-		if (this.countDestructionCombo >= 15)
+		if (this.countDestructionCombo >= AchievementsManager.COUNT_DESTRUCTION_ONE_COMBO)
 		{
-			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionCombo));
-			this.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValideMoveComplete));
+			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionCombo);
+			this.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
 			this.profile.achievements.Add(Achievements.DestoryTokenCombo);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.DestoryTokenCombo.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.DestoryTokenCombo.ToString());
 		}
 	}
 
@@ -231,9 +209,7 @@ public class BoardAchievementsManager
 	{
 		if (this.profile.achievementsCount.ContainsKey(Achievements.DestroyTokenAllGame))
 		{
-			Dictionary<Achievements, int> dictionary;
-			Achievements index;
-			(dictionary = this.profile.achievementsCount)[index = Achievements.DestroyTokenAllGame] = dictionary[index] + 1;
+			this.profile.achievementsCount[Achievements.DestroyTokenAllGame]++;
 		}
 		else
 		{
@@ -241,15 +217,12 @@ public class BoardAchievementsManager
 		}
 		// Lifetime total kept in the profile. The award needs exactly 10000, so the check runs
 		// after each single increment.
-		if (this.profile.achievementsCount[Achievements.DestroyTokenAllGame] == 10000)
+		if (this.profile.achievementsCount[Achievements.DestroyTokenAllGame] == AchievementsManager.COUNT_DESTRUCTION_TOKEN_ALL_GAME)
 		{
-			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionDestroyToken));
+			this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionDestroyToken);
 			this.profile.achievements.Add(Achievements.DestroyTokenAllGame);
 			this.profileManager.saveCurrentProfile();
-			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-			{
-				Achievements.DestroyTokenAllGame.ToString()
-			});
+			this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.DestroyTokenAllGame.ToString());
 		}
 	}
 
@@ -259,18 +232,13 @@ public class BoardAchievementsManager
 		// incremented and checked, so the award fires on the 7th straight failure.
 		if (this.profile.achievementsCount.ContainsKey(Achievements.DontGet7Freska))
 		{
-			Dictionary<Achievements, int> dictionary;
-			Achievements index;
-			(dictionary = this.profile.achievementsCount)[index = Achievements.DontGet7Freska] = dictionary[index] + 1;
-			if (this.profile.achievementsCount[Achievements.DontGet7Freska] == 7)
+			this.profile.achievementsCount[Achievements.DontGet7Freska]++;
+			if (this.profile.achievementsCount[Achievements.DontGet7Freska] == AchievementsManager.DONT_GET_FRESKA)
 			{
-				this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailedFreska));
+				this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, this.onLevelFailedFreska);
 				this.profile.achievements.Add(Achievements.DontGet7Freska);
 				this.profileManager.saveCurrentProfile();
-				this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-				{
-					Achievements.DontGet7Freska.ToString()
-				});
+				this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.DontGet7Freska.ToString());
 			}
 		}
 		else
@@ -305,15 +273,12 @@ public class BoardAchievementsManager
 
 	private void onTimerDontDestroyComplete(GameEvent e)
 	{
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestruction));
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestruction);
 		this.timerDontDestroy.stop();
 		this.timerDontDestroy = null;
 		this.profile.achievements.Add(Achievements.DontDestroyTime);
 		this.profileManager.saveCurrentProfile();
-		this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, new object[]
-		{
-			Achievements.DontDestroyTime.ToString()
-		});
+		this.board.popUpManager.ShowOnly("AchievmentsSmall", false, null, Achievements.DontDestroyTime.ToString());
 	}
 
 	/// <summary>
@@ -341,17 +306,17 @@ public class BoardAchievementsManager
 	public void dispose()
 	{
 		this.disposeTimer();
-		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, new EventDispatcher.EventDelegate(this.onWinAllBonusLevel));
-		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_3STAR, new EventDispatcher.EventDelegate(this.onWinLevel3Star));
-		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, new EventDispatcher.EventDelegate(this.onWinLevelCasual));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionTimeCombo));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionCombo));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValideMoveComplete));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestruction));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, new EventDispatcher.EventDelegate(this.onDestructionDestroyToken));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailedFreska));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_WIN, new EventDispatcher.EventDelegate(this.onLevelWinFreska));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, new EventDispatcher.EventDelegate(this.onLevelFailed));
-		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_WIN, new EventDispatcher.EventDelegate(this.onLevelWin));
+		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_ALL_BONUS_LEVEL, this.onWinAllBonusLevel);
+		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_3STAR, this.onWinLevel3Star);
+		Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.WIN_LEVEL_NEW_LEVEL, this.onWinLevelCasual);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionTimeCombo);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionCombo);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestruction);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.DESTRUCTION, this.onDestructionDestroyToken);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, this.onLevelFailedFreska);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_WIN, this.onLevelWinFreska);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_FAILED, this.onLevelFailed);
+		this.board.eventDispatcher.removeEventListener(BoardEvent.LEVEL_WIN, this.onLevelWin);
 	}
 }

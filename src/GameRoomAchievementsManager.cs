@@ -44,7 +44,7 @@ public class GameRoomAchievementsManager {
         // The unlock is granted only when the stored progress equals exactly 100. It is added to
         // the list and saved before the pop-up, so init will not grant it a second time.
         if (profile.achievementsCount.ContainsKey(Achievements.UnlockSarcofag)
-            && profile.achievementsCount[Achievements.UnlockSarcofag] == 100)
+            && profile.achievementsCount[Achievements.UnlockSarcofag] == AchievementsManager.COUNT_OPEN_SARCOFAG)
         {
             profile.achievements.Add(Achievements.UnlockSarcofag);
             profileManager.saveCurrentProfile();

@@ -58,7 +58,7 @@ public class MapAchievementsManager
         }
 
         // Exactly ten, so the award fires once; the count stays in the profile across sessions.
-        if (profile.achievementsCount[Achievements.ClickCloseDoor] == 10)
+        if (profile.achievementsCount[Achievements.ClickCloseDoor] == AchievementsManager.COUNT_CLICK_CLOSE_DOOR)
         {
             Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CLICK_CLOSED_PYRAMID, onClickClosedPyramid);
             profile.achievements.Add(Achievements.ClickCloseDoor);
@@ -72,8 +72,8 @@ public class MapAchievementsManager
     private void onUpgradeAllBooster(GameEvent e)
     {
 
-        Dictionary<string, BoosterUserData> bosters = Singleton<GameManager>.Instance.User.UserActviveBoosters;
-        foreach(KeyValuePair<string, BoosterUserData> entry in bosters)
+        Dictionary<string, BoosterUserData> boosters = Singleton<GameManager>.Instance.User.UserActviveBoosters;
+        foreach(KeyValuePair<string, BoosterUserData> entry in boosters)
         {
             // Every active booster must be at level 3 or above; an empty set passes at once.
             if(entry.Value.level < 3)
@@ -94,8 +94,8 @@ public class MapAchievementsManager
     private void onOpenNewBooster(GameEvent e)
     {
 
-        Dictionary<string, BoosterUserData> bosters = Singleton<GameManager>.Instance.User.UserActviveBoosters;
-        foreach (KeyValuePair<string, BoosterUserData> entry in bosters)
+        Dictionary<string, BoosterUserData> boosters = Singleton<GameManager>.Instance.User.UserActviveBoosters;
+        foreach (KeyValuePair<string, BoosterUserData> entry in boosters)
         {
             // Level 0 means not yet opened.
             if (entry.Value.level == 0)
