@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -61,66 +60,39 @@ public class FBPriceData {
     }
 
     /// <summary>
-    /// Maps pack names to switch cases; built lazily on the first call with a non-null name.
-    /// </summary>
-    private static Dictionary<string, int> hk;
-
-    /// <summary>
     /// Returns the coin amount for a pack name; null, unknown names, or a mobile pack without a
     /// positive price give 0.
     /// </summary>
     public static float getCoin(string packName, float price = 0)
     {
-        if (packName != null)
+        switch (packName)
         {
-            if (hk == null)
-            {
-                Dictionary<string, int> dictionary = new Dictionary<string, int>(10);
-                dictionary.Add(PACK1, 0);
-                dictionary.Add(PACK2, 1);
-                dictionary.Add(PACK3, 2);
-                dictionary.Add(PACK4, 3);
-                dictionary.Add(PACK5, 4);
-                dictionary.Add(PACK6, 5);
-                dictionary.Add(OFFER_PACK1, 6);
-                dictionary.Add(OFFER_PACK3, 7);
-                dictionary.Add(OFFER_PACK4, 8);
-                dictionary.Add(MOBILE_PACK, 9);
-                hk = dictionary;
-            }
-            int value;
-            if (hk.TryGetValue(packName, out value))
-            {
-                switch (value)
+            case PACK1:
+                return 56f;
+            case PACK2:
+                return 100f;
+            case PACK3:
+                return 230f;
+            case PACK4:
+                return 470f;
+            case PACK5:
+                return 1180f;
+            case PACK6:
+                return 2300f;
+            case OFFER_PACK1:
+                return 56f;
+            case OFFER_PACK3:
+                return 200f;
+            case OFFER_PACK4:
+                return 400f;
+            case MOBILE_PACK:
+                // Coins scale with the price, for example 1.0 / 0.053392857 is about
+                // 18.73, floored to 18.
+                if (price > 0)
                 {
-                    case 0:
-                        return 56f;
-                    case 1:
-                        return 100f;
-                    case 2:
-                        return 230f;
-                    case 3:
-                        return 470f;
-                    case 4:
-                        return 1180f;
-                    case 5:
-                        return 2300f;
-                    case 6:
-                        return 56f;
-                    case 7:
-                        return 200f;
-                    case 8:
-                        return 400f;
-                    case 9:
-                        // Coins scale with the price, for example 1.0 / 0.053392857 is about
-                        // 18.73, floored to 18.
-                        if (price > 0)
-                        {
-                            return Mathf.Floor(price / COURSE);
-                        }
-                        break;
+                    return Mathf.Floor(price / COURSE);
                 }
-            }
+                break;
         }
         return 0f;
     }

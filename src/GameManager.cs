@@ -169,11 +169,11 @@ public class GameManager : Singleton<GameManager>
     }
 
     /// <summary>
-    /// The timer ticks every 1000 ms. A new timer counts 1800 ticks. A positive _t sets the
+    /// The timer ticks every 1000 ms. A new timer counts 1800 ticks. A positive remainingTicks sets the
     /// remaining ticks instead and must hold a whole number, because its text is parsed as an int.
     /// Otherwise the start time is stored in PlayerPrefs.
     /// </summary>
-    public void StartTimerRestoreLife(double _t = 0)
+    public void StartTimerRestoreLife(double remainingTicks = 0)
     {
         if (timer == null)
         {
@@ -183,8 +183,8 @@ public class GameManager : Singleton<GameManager>
             timer.repeatCount = Const.TimeLifeRestore;
         }
 
-        if (_t > 0)
-            timer.repeatCount = int.Parse(_t.ToString());
+        if (remainingTicks > 0)
+            timer.repeatCount = int.Parse(remainingTicks.ToString());
         else
         {
             int seconds = DateTimeUtil.GetNowSeconds();

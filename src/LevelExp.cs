@@ -19,16 +19,7 @@ public class LevelExp
     /// </summary>
     public LevelReward GetExperience(GameCache cache)
     {
-        var reward = levelReward.Find(e => e.id == cache.level && e.type == cache.type && e.episode == cache.episode);
-
-        if (reward != null)
-        {
-            return reward;
-        }
-        else
-        {
-            return null;
-        }
+        return levelReward.Find(e => e.id == cache.level && e.type == cache.type && e.episode == cache.episode);
     }
 
     public void fromJson(string data)

@@ -45,39 +45,39 @@ public class MissionLevel
         return Count - CurrentCount;
     }
 
-    public bool availableGoals(BaseGemObject param1)
+    public bool availableGoals(BaseGemObject gemObject)
     {
-        return availableForColor(param1) && availableByType(param1);
+        return availableForColor(gemObject) && availableByType(gemObject);
     }
-    public bool availableGoalsCombo(ComboMatches param1)
+    public bool availableGoalsCombo(ComboMatches combo)
     {
-        return Type == param1.MatchType;
+        return Type == combo.MatchType;
     }
 
-    private bool availableForColor(BaseGemObject param2)
+    private bool availableForColor(BaseGemObject gemObject)
     {
-        if(param2.Type == "DropElement" && Type == "DropElement")
+        if(gemObject.Type == "DropElement" && Type == "DropElement")
         {
             // For drop elements Color holds a numeric id, so a non-numeric Color throws here.
-            return int.Parse(Color) == (param2 as DropElement).id;
+            return int.Parse(Color) == (gemObject as DropElement).id;
         }
         // An empty or null Color matches any colour.
-        return string.IsNullOrEmpty(Color) || Color == param2.color;
+        return string.IsNullOrEmpty(Color) || Color == gemObject.color;
     }
     
     
-    private bool availableByType( BaseGemObject param1)
+    private bool availableByType(BaseGemObject gemObject)
     {
         // A line-destruction goal also accepts the row and column four-match types.
         if (Type == "LineDestruction")
         {
-            if (param1.Type == "match_4_col" || param1.Type == "match_4_row")
+            if (gemObject.Type == "match_4_col" || gemObject.Type == "match_4_row")
             {
                 return true;
             }
         }
 
-        return Type == param1.Type;
+        return Type == gemObject.Type;
     }
     
     public string getTypeForAnalitic()

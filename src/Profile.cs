@@ -42,7 +42,7 @@ public class Profile
 
     #endregion
 
-    #region consctructors_inits
+    #region constructors_inits
 
     public Profile()
     {

@@ -43,9 +43,9 @@ public class ProfileManager
 		GameManager.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.CREATE_NEW_PROFILE);
 	}
 
-	public void changeCurrentProfile(ProfileData name)
+	public void changeCurrentProfile(ProfileData profile)
 	{
-		currentProfile = name;
+		currentProfile = profile;
 		save();
 		GameManager.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.CHANGLE_CURRENT_PROFLE);
 	}
@@ -55,8 +55,8 @@ public class ProfileManager
 
 		if (GameManager.Instance.saver.Exists(PROFILE_TOKEN))
 		{
-			var userData = GameManager.Instance.saver.Load(PROFILE_TOKEN, this, true) as ProfileManager;
-			LoadData(userData);
+			var saved = GameManager.Instance.saver.Load(PROFILE_TOKEN, this, true) as ProfileManager;
+			LoadData(saved);
 		}
 		else
 		{
@@ -68,10 +68,10 @@ public class ProfileManager
 
 	}
 
-	private void LoadData(ProfileManager userData)
+	private void LoadData(ProfileManager saved)
 	{
-		this.currentProfile = userData.currentProfile;
-		this.profiles = userData.profiles;
+		this.currentProfile = saved.currentProfile;
+		this.profiles = saved.profiles;
 	}
 
 	/// <summary>
@@ -98,11 +98,11 @@ public class ProfileManager
 		if (GameManager.Instance.saver.Exists(currentProfile.profile + ".profile"))
 		{
 			
-			string token_data = GameManager.Instance.saver.GetHash(currentProfile.profile + ".profile");
+			string hash = GameManager.Instance.saver.GetHash(currentProfile.profile + ".profile");
 
 			// On a hash mismatch, the profile is deleted and PROFILE_LOAD_FAIL is sent. The name
 			// is read first because DeleteProfile switches currentProfile.
-			if(token_data != currentProfile.md5)
+			if(hash != currentProfile.md5)
 			{
 				string name = currentProfile.profile;
 				DeleteProfile(currentProfile);
@@ -169,10 +169,7 @@ public class ProfileManager
 
 	public bool Full()
 	{
-		if(profiles.Count == PROFILE_COUNT)
-			return true;
-		else
-			return false;
+		return profiles.Count == PROFILE_COUNT;
 	}
 
 	/// <summary>

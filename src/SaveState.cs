@@ -14,7 +14,7 @@ public class SaveState : MonoBehaviour
 
     private string localDataPath;
 
-    [NonSerialized] public readonly string secrertKey = "YOUR_SECRET_KEY";
+    [NonSerialized] public readonly string secretKey = "YOUR_SECRET_KEY";
     /// <summary>
     /// Files saved with encode set can only be loaded with this same password.
     /// </summary>
@@ -232,7 +232,7 @@ public class SaveState : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns the MD5 of the file text plus secrertKey as 32 lowercase hex characters.
+    /// Returns the MD5 of the file text plus secretKey as 32 lowercase hex characters.
     /// </summary>
     public string GetHash(string name)
     {
@@ -240,7 +240,7 @@ public class SaveState : MonoBehaviour
         MD5 md5Hasher = new MD5CryptoServiceProvider();
         var finalPath = Path.Combine(getFileStartPath(), name);
         var data = File.ReadAllText(finalPath, encoding);
-        var plainTextBytes = Encoding.UTF8.GetBytes(data + secrertKey);
+        var plainTextBytes = Encoding.UTF8.GetBytes(data + secretKey);
         var hashedBytes = md5Hasher.ComputeHash(plainTextBytes);
         StringBuilder sb = new StringBuilder();
         for (int i = 0; i < hashedBytes.Length; i++)

@@ -215,7 +215,7 @@ public class SoundManager : MonoBehaviour
             go.name = "Channel" + i;
             go.transform.parent = transform;
 
-            AudioSource source = go.AddComponent<AudioSource>() as AudioSource;
+            AudioSource source = go.AddComponent<AudioSource>();
             source.rolloffMode = AudioRolloffMode.Linear;
             source.dopplerLevel = 0;
             channels[i] = go.GetComponent<AudioSource>();
@@ -304,13 +304,13 @@ public class SoundManager : MonoBehaviour
             return;
         }
 
-        AudioClip clp = sounds.Find(e => e.name == sound);
-        channels[channelIndex].clip = sounds.Find(e => e.name == sound);
+        AudioClip clip = sounds.Find(e => e.name == sound);
+        channels[channelIndex].clip = clip;
         channels[channelIndex].Play();
         channels[channelIndex].volume = VolumeSound;
         // The count is released after the clip's length. With timeScale at 0 the wait is skipped
         // and the count drops on the next frame.
-        StartCoroutine("decrementPlayCountInFuture", clp);
+        StartCoroutine("decrementPlayCountInFuture", clip);
 
         // Moving past the channel just used spreads new sounds across the pool instead of reusing
         // one slot.
@@ -378,10 +378,10 @@ public class SoundManager : MonoBehaviour
     /// True if the key was never played or its last play was at least 0.5 s of fixed time ago, e.g.
     /// played at 3.2 means available again at 3.7.
     /// </summary>
-    public bool checkAvailability(string param1)
+    public bool checkAvailability(string sound)
     {
 
-        return (!_playSound.ContainsKey(param1) || ((float)_playSound[param1] + 0.5 <= Time.fixedTime));
+        return (!_playSound.ContainsKey(sound) || (_playSound[sound] + 0.5 <= Time.fixedTime));
     }
 
     IEnumerator decrementPlayCountInFuture(AudioClip sound) {

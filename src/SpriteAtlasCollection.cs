@@ -58,11 +58,7 @@ public class SpriteAtlasCollection : MonoBehaviour
         if (image != null)
             return image;
 
-        Sprite image2 = atlas.GetSprite(TextureName + "English");
-        if (image2 != null)
-            return image2;
-
-        return null;
+        return atlas.GetSprite(TextureName + "English");
     }
 
     public Sprite[] getSpritePrefix(SettingsAnimation setting)
@@ -87,19 +83,18 @@ public class SpriteAtlasCollection : MonoBehaviour
         {
             // Missing frames stay null in the array. zero is the minimum digit width, e.g. zero=2
             // and startIndex 1 gives key prefix + "01".
-            Sprite[] new_tex = new Sprite[endIndex - startIndex + 1];
+            Sprite[] frames = new Sprite[endIndex - startIndex + 1];
 
             for (int i = startIndex, j = 0; i <= endIndex; i++, j++)
             {
-                string ss = i.ToString("D" + zero);
-                string keyWord = prefix + ss;
+                string keyWord = prefix + i.ToString("D" + zero);
 
                 Sprite image = atlas.GetSprite(keyWord);
                 if (image != null)
-                    new_tex[j] = image;
+                    frames[j] = image;
             }
-            textures.Add(TextureName, new_tex);
-            return new_tex;
+            textures.Add(TextureName, frames);
+            return frames;
         }
 
         return null;

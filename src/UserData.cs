@@ -111,13 +111,13 @@ public class UserData : User
 
         if (levelManager.CheckNewEpisode(episodeID))
         {
-            MapEpisode cashEpisode = levelManager.GetEpisode(episodeID);
+            MapEpisode cachedEpisode = levelManager.GetEpisode(episodeID);
             DataSaveEpisode saveEpisode = new DataSaveEpisode();
 
-            for (int i = 0; i < cashEpisode.level.Count; i++)
+            for (int i = 0; i < cachedEpisode.level.Count; i++)
             {
                 DataSaveLevel saveLevel = new DataSaveLevel();
-                saveLevel.id = cashEpisode.level[i].id;
+                saveLevel.id = cachedEpisode.level[i].id;
                 saveLevel.star = 0;
                 // Only the first level of a new episode starts open; the rest start closed.
                 if (i == 0)
@@ -198,8 +198,7 @@ public class UserData : User
     public int nowDayYear()
     {
         DateTime time = DateTime.Now;
-        int value = (time.Year * 1000) + time.DayOfYear;
-        return value;
+        return (time.Year * 1000) + time.DayOfYear;
     }
 
     /// <summary>
@@ -448,11 +447,7 @@ public class UserData : User
 
     public bool CheckBalance(int price)
     {
-        if (UserBalance >= price)
-        {
-            return true;
-        }
-        return false;
+        return UserBalance >= price;
     }
 
     /// <summary>
