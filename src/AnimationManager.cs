@@ -257,14 +257,14 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
         var x = (start.x + end.x) / 2;
         var y = (end.y + start.y) / 2;
 
-        var parametr = 100;
+        var curveOffset = 100;
         if (Main)
         {
-            parametr = -100;
+            curveOffset = -100;
         }
 
         var p0 = new Vector2(start.x, start.y);
-        var p1 = new Vector2(x + parametr, y + parametr);
+        var p1 = new Vector2(x + curveOffset, y + curveOffset);
         var p2 = (Vector2) end;
 
         var helper = new GoalCollectHelper() {val = 0};
@@ -345,12 +345,12 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
         _board.spriteCollection.checkAtlas("GorLightning", "Materials/GorLightning");
 
         var path = o.Animations[0].data.to;
-        var figure_ray = _board.getObjectGridElement(o.row, o.col);
+        var startElement = _board.getObjectGridElement(o.row, o.col);
 
         var clipList = new List<MovieClipLoop>();
         var destructors = new List<GridElement>();
         
-        createLightningPath(path, figure_ray, clipList, destructors, o);
+        createLightningPath(path, startElement, clipList, destructors, o);
     }
     
     /// <summary>
@@ -443,12 +443,12 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             // Each piece runs from the previous point a to its end point. Setting transform.up to
             // a minus the end point turns the sprite along that segment.
             var start = a - positions[i];
-            var firstPostion = a;
+            var firstPosition = a;
 
             var random = UnityEngine.Random.Range(1, 6);
 
 
-            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, firstPostion);
+            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, firstPosition);
 
             var explodeAnimFrames =
                 _board.spriteCollection.getSpritePrefix("GorLightning", "Match5_" + random, $"T{random}_", 35, 22, 5);
@@ -495,7 +495,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     /// Turning Loop off lets each clip play to its COMPLETE event, where it is destroyed. The gem
     /// animation is reported finished at once, without waiting for those clips.
     /// </summary>
-    public void RemoveAllMOvieClips(List<MovieClipLoop> movieClips, List<GridElement> destructors, BaseGemObject param1)
+    public void RemoveAllMOvieClips(List<MovieClipLoop> movieClips, List<GridElement> destructors, BaseGemObject source)
     {
         foreach (var movie in movieClips)
         {
@@ -516,7 +516,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                 gem.Destructor(0f);
             }
         }
-        onAnimateSpriteEnd(param1);
+        onAnimateSpriteEnd(source);
     }
 
     /// <summary>
@@ -668,7 +668,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     {
         float duration = 0f;
 
-        var path_fall = new List<FallObject>();
+        var fallPoints = new List<FallObject>();
 
         Sequence s = DOTween.Sequence();
         s.Pause();
@@ -704,7 +704,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             f.distance = distance;
             f.PortalOut = pathFall[i].PortalOut;
             f.PortalIn = pathFall[i].PortalIn;
-            path_fall.Add(f);
+            fallPoints.Add(f);
 
             startX = x;
             startY = y;
@@ -714,29 +714,29 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
         // s.
         var factor = 0.0007843137355f;
 
-        if (path_fall.Count > 1)
+        if (fallPoints.Count > 1)
         {
-            for (var i = 0; i < path_fall.Count; i++)
+            for (var i = 0; i < fallPoints.Count; i++)
             {
                 // For a portal step, the gem shrinks and fades toward the entry point, jumps to
                 // half a cell above the exit cell, then grows back to scale plus 0.05 and fades in
                 // on the cell.
-                if (path_fall[i].PortalOut)
+                if (fallPoints[i].PortalOut)
                 {
                     s.Append(o.transform.DOScale(0, 0.1f))
                         .Join(o.imageGem.DOFade(0, 0.1f))
                         .Join(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                                new Vector3(o.transform.localPosition.x, path_fall[i].PortalIn -  Const.GridSize / 2), 0.1f));
+                                new Vector3(o.transform.localPosition.x, fallPoints[i].PortalIn -  Const.GridSize / 2), 0.1f));
 
                     s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                        new Vector3(path_fall[i].x, path_fall[i].y + Const.GridSize / 2, 0), 0.05f));
+                        new Vector3(fallPoints[i].x, fallPoints[i].y + Const.GridSize / 2, 0), 0.05f));
 
-                    if (i == path_fall.Count - 1)
+                    if (i == fallPoints.Count - 1)
                     {
                         s.Append(o.transform.DOScale(1 * Const.scale + 0.05f, 0.2f))
                             .Join(o.imageGem.DOFade(1, 0.2f))
                             .Join(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                                new Vector3(path_fall[i].x, path_fall[i].y), 0.2f))
+                                new Vector3(fallPoints[i].x, fallPoints[i].y), 0.2f))
                             .OnComplete(() =>
                             {
                                 onAnimateSpriteEnd(o);
@@ -752,7 +752,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                         s.Append(o.transform.DOScale(1 * Const.scale + 0.05f, 0.2f))
                             .Join(o.imageGem.DOFade(1, 0.2f))
                             .Join(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                                new Vector3(path_fall[i].x, path_fall[i].y), 0.2f));
+                                new Vector3(fallPoints[i].x, fallPoints[i].y), 0.2f));
 
                         continue;
                     }
@@ -761,7 +761,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                 if (i == 0)
                 {
                     s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                        new Vector3(path_fall[i].x, path_fall[i].y, 0), factor * path_fall[i].distance).OnUpdate(() =>
+                        new Vector3(fallPoints[i].x, fallPoints[i].y, 0), factor * fallPoints[i].distance).OnUpdate(() =>
                     {
                         if (o == null)
                             return;
@@ -778,10 +778,10 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                     continue;
                 }
 
-                if (i == path_fall.Count - 1)
+                if (i == fallPoints.Count - 1)
                 {
                     s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                        new Vector3(path_fall[i].x, path_fall[i].y, 0), factor * path_fall[i].distance)
+                        new Vector3(fallPoints[i].x, fallPoints[i].y, 0), factor * fallPoints[i].distance)
                         .OnComplete(() =>
                         {
                             GameManager.Instance._soundManager.playSoundOnce(SoundManager.SOUND_DROP_OBJECT);
@@ -792,28 +792,28 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                 }
 
                 s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                    new Vector3(path_fall[i].x, path_fall[i].y, 0), factor * path_fall[i].distance));
+                    new Vector3(fallPoints[i].x, fallPoints[i].y, 0), factor * fallPoints[i].distance));
             }
         
             s.Play();
         }
         else
         {          
-            // Here pathFall has a single step. Like the multi-step branch, it reads path_fall[0],
+            // Here pathFall has a single step. Like the multi-step branch, it reads fallPoints[0],
             // so an empty path cannot be handled.
-            if (path_fall[0].PortalOut)
+            if (fallPoints[0].PortalOut)
             {
                 s.Append(o.transform.DOScale(0, 0.1f))
                     .Join(o.imageGem.DOFade(0, 0.1f))
                     .Join(o.transform.DOLocalMoveY(o.transform.localPosition.y - Const.GridSize / 2, 0.1f));
 
                 s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                    new Vector3(path_fall[0].x, path_fall[0].y + Const.GridSize / 2, 0), 0.05f));
+                    new Vector3(fallPoints[0].x, fallPoints[0].y + Const.GridSize / 2, 0), 0.05f));
 
                 s.Append(o.imageGem.DOFade(1, 0.1f))
                     .Join(o.transform.DOScale(1 * Const.scale + 0.05f, 0.1f))
                     .Join(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                            new Vector3(path_fall[0].x, path_fall[0].y, 0), 0.1f)
+                            new Vector3(fallPoints[0].x, fallPoints[0].y, 0), 0.1f)
                         .OnComplete(() =>
                         {
                             GameManager.Instance._soundManager.playSoundOnce(SoundManager.SOUND_DROP_OBJECT);
@@ -826,7 +826,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             }
             
             s.Append(DOTween.To(() => o.transform.localPosition, x => o.transform.localPosition = x,
-                    new Vector3(path_fall[0].x, path_fall[0].y, 0), factor * path_fall[0].distance).OnUpdate(() =>
+                    new Vector3(fallPoints[0].x, fallPoints[0].y, 0), factor * fallPoints[0].distance).OnUpdate(() =>
                     {
                         if (o == null)
                             return;
@@ -847,7 +847,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             s.Play();
             // The squash starts 0.3 s before landing and lasts 0.3 s, so it peaks at impact. For
             // falls shorter than 0.3 s the delay is negative.
-            bounceHorizontal(o, factor * path_fall[0].distance - 0.3f);
+            bounceHorizontal(o, factor * fallPoints[0].distance - 0.3f);
         }
     }
 
@@ -855,15 +855,15 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     {
         // The gem is stretched 20 % wide and squashed 20 % flat, then eased back to uniform scale
         // 1.
-        var aTime = 0.2f;
+        var stretch = 0.2f;
         var scale = sp.transform.localScale.x;
-        sp.transform.DOScale(new Vector3((1 + aTime) * scale, (1 - aTime) * scale, 0), 0.3f)
+        sp.transform.DOScale(new Vector3((1 + stretch) * scale, (1 - stretch) * scale, 0), 0.3f)
             .OnComplete(() => { returnToNormal(sp); })
             .SetEase(Ease.InBack)
             .SetDelay(delay);
     }
 
-    public static void returnToNormal(BaseGemObject gem, float param2 = 1)
+    public static void returnToNormal(BaseGemObject gem, float scale = 1)
     {
         if (gem == null)
         {
@@ -871,7 +871,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             return;
         }
         
-        gem.transform.DOScale(new Vector3(param2, param2, param2), 0.2f).SetEase(Ease.OutBack);
+        gem.transform.DOScale(new Vector3(scale, scale, scale), 0.2f).SetEase(Ease.OutBack);
     }
 
     private float getDistance(float x1, float y1, float x2, float y2)

@@ -362,10 +362,10 @@ public class Board : MonoBehaviour
     }
 
     /// <summary>
-    /// param1 is the shake length in frames. The base position is captured only on the first shake,
+    /// frames is the shake length. The base position is captured only on the first shake,
     /// so a shake started mid-shake returns to the true rest position.
     /// </summary>
-    public void shake(int param1)
+    public void shake(int frames)
     {
         if (shakeBasePosition == Vector3.zero)
         {
@@ -377,13 +377,13 @@ public class Board : MonoBehaviour
         GameManager.Instance._GlobalEventDispatcher.addEventListener("ENTER_FRAME", onEnterFrame);
 
         shakeCount = 0;
-        shakeCountMax = param1;
+        shakeCountMax = frames;
     }
 
     private int shakeCount;
     private int shakeCountMax;
 
-    private void onEnterFrame(GameEvent param1)
+    private void onEnterFrame(GameEvent e)
     {
         shakeCount++;
 
@@ -391,9 +391,9 @@ public class Board : MonoBehaviour
         { //every two frame
             // Each offset is between -5 and +25 units from the base, so the board drifts right and
             // down, not symmetrically.
-            float param1_= shakeBasePosition.x + UnityEngine.Random.Range(0f, 1f) * 30 - 5;
-            float param2_ = shakeBasePosition.y + UnityEngine.Random.Range(0f, 1f) * 30 - 5;
-            this.transform.localPosition = new Vector3(param1_, param2_);
+            float x= shakeBasePosition.x + UnityEngine.Random.Range(0f, 1f) * 30 - 5;
+            float y = shakeBasePosition.y + UnityEngine.Random.Range(0f, 1f) * 30 - 5;
+            this.transform.localPosition = new Vector3(x, y);
         }
 
         if (shakeCount >= shakeCountMax)
@@ -430,10 +430,10 @@ public class Board : MonoBehaviour
     {
         if (LevelType == BaseLevel.TYPE_BONUS)
         {
-            int level_id = CurrentLevel.LevelID;
+            int levelId = CurrentLevel.LevelID;
             // The bonus intro image shows only on the first bonus stage. The stage-number text
             // follows it 2.5 s later.
-            if (level_id == 1)
+            if (levelId == 1)
             {
                 PopUpImage popup = factory.create<PopUpImage>("PopUpImage", EffectContainerFront.transform);
                 popup.transform.localPosition = offset.transform.localPosition;
@@ -458,11 +458,11 @@ public class Board : MonoBehaviour
 
     public void showBonusLevelText()
     {
-        int level_id = CurrentLevel.LevelID;
+        int levelId = CurrentLevel.LevelID;
         PopUpImage popup = factory.create<PopUpImage>("PopUpImage", EffectContainerFront.transform);
         popup.transform.localPosition = offset.transform.localPosition;
         popup.transform.localScale = new Vector3(1f, 1f, 1f);
-        popup.init("BaseGemObject", level_id + "of3", gameManager.localization.currentLanguage);
+        popup.init("BaseGemObject", levelId + "of3", gameManager.localization.currentLanguage);
         popup.show();
     }
 
@@ -480,10 +480,10 @@ public class Board : MonoBehaviour
             tutorial = false;
             return;
         }
-        int compl = gameManager.User.levelProgress.getCountStartLevel(gameManager.gameCache.level);
+        int startCount = gameManager.User.levelProgress.getCountStartLevel(gameManager.gameCache.level);
         // The tutorial shows only while the level has been started fewer than 100 times, and only
         // in LEVEL_TYPE mode.
-        if (tutorial && compl < 100 && GameManager.Instance.type == GameManager.LEVEL_TYPE)
+        if (tutorial && startCount < 100 && GameManager.Instance.type == GameManager.LEVEL_TYPE)
         {
             eventDispatcher.dispatchEventWith(BoardEvent.BOARD_PAUSE);
             GameManager.Instance._tutorial.LoadTutor(CurrentLevel.LevelID);
@@ -1242,18 +1242,18 @@ public class Board : MonoBehaviour
         return gemArray[x, y];
     }
 
-    public bool isTypeOf(BaseGemObject param1, string param2)
+    public bool isTypeOf(BaseGemObject gem, string type)
     {
-        if (param2 == null && param1 == null)
+        if (type == null && gem == null)
         {
             return true;
         }
-        if (param1 == null)
+        if (gem == null)
         {
             return false;
         }
 
-        return param1.Type == param2;
+        return gem.Type == type;
     }
 
     //如果direction为空，则取四个方向，如果offser为1，则取相邻4个格子
@@ -1358,14 +1358,14 @@ public class Board : MonoBehaviour
     }
 
     
-    public void addEffect(GameObject param1)
+    public void addEffect(GameObject effect)
     {
-        param1.transform.SetParent(EffectContainer.transform, false);
+        effect.transform.SetParent(EffectContainer.transform, false);
     }
 
-    public void addEffectFront(GameObject param1)
+    public void addEffectFront(GameObject effect)
     {
-        param1.transform.SetParent(EffectContainerFront.transform, false);
+        effect.transform.SetParent(EffectContainerFront.transform, false);
     }
 
     public List<BaseGemObject> SelectReplacmentObject()
@@ -1494,9 +1494,9 @@ public class Board : MonoBehaviour
     /// This returns false when the level grid gives an explicit colour for the cell. A cell with no
     /// grid entry, or one without a colour, may be recoloured.
     /// </summary>
-    private bool canChangeColor(BaseGemObject param0)
+    private bool canChangeColor(BaseGemObject gem)
     {
-        Grid value = CurrentLevel.getValue(param0.row, param0.col);
+        Grid value = CurrentLevel.getValue(gem.row, gem.col);
         if (value != null)
         {
             if (!string.IsNullOrEmpty(value.obj.color))
@@ -1739,10 +1739,10 @@ public class Board : MonoBehaviour
         PanelBoosters.selectedBooster.boosterUsed(this, currentGem);
     }
 
-    public void SwapingObject(BaseGemObject param1, BaseGemObject param2)
+    public void SwapingObject(BaseGemObject gem1, BaseGemObject gem2)
     {
-        SelectedGem1 = param1;
-        SelectedGem2 = param2;
+        SelectedGem1 = gem1;
+        SelectedGem2 = gem2;
         CurrentStateBoard = SWAP;
     }
 
@@ -1862,19 +1862,19 @@ public class Board : MonoBehaviour
 
     public bool affectAbove() 
     {
-        bool param1 = _dropManager.affectAbove(1);
-        bool param2 = _dropManager.addNewGem(1);
-        if (!param1 && !param2)
+        bool moved = _dropManager.affectAbove(1);
+        bool added = _dropManager.addNewGem(1);
+        if (!moved && !added)
         {
-            param1 = _dropManager.affectAbove(2);
+            moved = _dropManager.affectAbove(2);
         }
         // The second drop pass runs only when the first pass moved nothing and added no gem. Its
         // addNewGem(2) result is always ORed in, so a gem added by either pass reports movement.
-        param2 = (_dropManager.addNewGem(2) ? true : param2);
+        added = _dropManager.addNewGem(2) || added;
         UpdateNeighbor();
         // A true result keeps the board in DROP_AND_FILL. A false result lets the setter move on
         // to DROP_AND_MATCH.
-        return (param1 ? true : param2);
+        return moved || added;
     }
 
 
@@ -1887,8 +1887,8 @@ public class Board : MonoBehaviour
             return;
         }
 
-        Dictionary<string, object> param1 = Event.data() as Dictionary<string, object>;
-        BaseGemObject obj = param1["gameObject"] as BaseGemObject;
+        Dictionary<string, object> data = Event.data() as Dictionary<string, object>;
+        BaseGemObject obj = data["gameObject"] as BaseGemObject;
         Vector3 target = Vector3.one;
         ICollectObject goalSlotPanel = null;
         string spriteName = obj.TextureName;
@@ -1900,9 +1900,9 @@ public class Board : MonoBehaviour
         else if (CurrentLevel.type == BaseLevel.TYPE_STANDART)
         {
             GoalSlotInGame goalSlotInGame;
-            if (param1.ContainsKey("combo"))
+            if (data.ContainsKey("combo"))
             {
-                goalSlotInGame = PanelGoals.getMoveGoalCombo(param1["combo"] as ComboMatches);
+                goalSlotInGame = PanelGoals.getMoveGoalCombo(data["combo"] as ComboMatches);
             }
             else
             {
@@ -1952,36 +1952,36 @@ public class Board : MonoBehaviour
     }
 
 
-    private void spriteToScoreAnimation(GameObject param1, Vector3 pointTo, ICollectObject goalSlotPanel, int modifier = 1)
+    private void spriteToScoreAnimation(GameObject sprite, Vector3 pointTo, ICollectObject goalSlotPanel, int modifier = 1)
     {
         // The flight is a quadratic Bezier curve from the piece, through the midpoint raised by 5
         // units, to the goal slot.
         float xhelper, yhelper;
-        Vector3 pointCenter = param1.transform.position;
+        Vector3 pointCenter = sprite.transform.position;
         xhelper = (pointCenter.x + pointTo.x) / 2;
-        yhelper = (pointTo.y + param1.transform.position.y) / 2;
-        Vector2 p0 = new Vector2(param1.transform.position.x, param1.transform.position.y);
+        yhelper = (pointTo.y + sprite.transform.position.y) / 2;
+        Vector2 p0 = new Vector2(sprite.transform.position.x, sprite.transform.position.y);
         Vector2 p1 = new Vector2(xhelper, yhelper + 5);
         Vector2 p2 = pointTo;
 
-        param1.transform.DOScale(1.2f, 0.3f).OnComplete(() => {
+        sprite.transform.DOScale(1.2f, 0.3f).OnComplete(() => {
 
             //อนิเมชั่นพุ่งเข้าช่อง Goals
-            GoalCollectHelper param = new GoalCollectHelper();
-            param.val = 0;
-            param.r = UnityEngine.Random.value * 15 - 5;
+            GoalCollectHelper helper = new GoalCollectHelper();
+            helper.val = 0;
+            helper.r = UnityEngine.Random.value * 15 - 5;
 
             // The flight lasts 1.2 to 1.7 s at random, so several collected pieces arrive
             // staggered.
-            DOTween.To(() => { return param.val; }, x => { param.val = x; }, 1, 1.2f + (UnityEngine.Random.value * 0.5f)).OnUpdate(() => {
-                Vector2 tt = getPointValue(param.val, p0, p1, p2);
-                param1.transform.position = new Vector3(tt.x, tt.y, 0);
-                float s = Mathf.Max(1.0f, 1.4f - param.val);
-                param1.transform.localScale = new Vector3(s, s, s);
-                param1.transform.Rotate(param1.transform.rotation.x, param1.transform.rotation.y, param1.transform.rotation.z + param.r);
+            DOTween.To(() => { return helper.val; }, x => { helper.val = x; }, 1, 1.2f + (UnityEngine.Random.value * 0.5f)).OnUpdate(() => {
+                Vector2 point = getPointValue(helper.val, p0, p1, p2);
+                sprite.transform.position = new Vector3(point.x, point.y, 0);
+                float s = Mathf.Max(1.0f, 1.4f - helper.val);
+                sprite.transform.localScale = new Vector3(s, s, s);
+                sprite.transform.Rotate(sprite.transform.rotation.x, sprite.transform.rotation.y, sprite.transform.rotation.z + helper.r);
             }).OnComplete(()=> {
-                param1.transform.DOScale(0f, 0.2f).OnComplete(()=> {
-                    Destroy(param1.gameObject);
+                sprite.transform.DOScale(0f, 0.2f).OnComplete(()=> {
+                    Destroy(sprite.gameObject);
                     // The goal panel is notified only after the flying sprite is destroyed.
                     goalSlotPanel.collectObjectComplete();
                 });
@@ -1994,13 +1994,12 @@ public class Board : MonoBehaviour
     /// This is the quadratic Bezier point at t. t = 0 gives p0, t = 1 gives p2, and t = 0.5 gives
     /// 0.25·p0 + 0.5·p1 + 0.25·p2.
     /// </summary>
-    public Vector2 getPointValue(float param1, Vector2 p0, Vector2 p1, Vector2 p2)
+    public Vector2 getPointValue(float t, Vector2 p0, Vector2 p1, Vector2 p2)
     {
-        Vector2 returnVector = Vector2.one;
         return new Vector2
         {
-            x = (1 - param1) * (1 - param1) * p0.x + 2 * param1 * (1 - param1) * p1.x + param1 * param1 * p2.x,
-            y = (1 - param1) * (1 - param1) * p0.y + 2 * param1 * (1 - param1) * p1.y + param1 * param1 * p2.y
+            x = (1 - t) * (1 - t) * p0.x + 2 * t * (1 - t) * p1.x + t * t * p2.x,
+            y = (1 - t) * (1 - t) * p0.y + 2 * t * (1 - t) * p1.y + t * t * p2.y
 
         };
     }
@@ -2010,18 +2009,18 @@ public class Board : MonoBehaviour
         return deg / 180 * (float)(Math.PI);
     }
 
-    public bool isNeighbor(BaseGemObject param1, BaseGemObject param2)
+    public bool isNeighbor(BaseGemObject gem1, BaseGemObject gem2)
     {
         // Neighbours are orthogonal only. A distance sum of 1 excludes diagonals and the gem
         // itself.
-        return Mathf.Abs(param1.row - param2.row) + Mathf.Abs(param1.col - param2.col) == 1;
+        return Mathf.Abs(gem1.row - gem2.row) + Mathf.Abs(gem1.col - gem2.col) == 1;
     }
 
-    public BaseGemObject[] getNeighbors(BaseGemObject param1)
+    public BaseGemObject[] getNeighbors(BaseGemObject gem)
     {
         // The neighbours come in the order up, down, left, right. Off-grid or empty cells give
         // null entries, not a shorter array.
-        return new BaseGemObject[] { this.getObject(param1.row - 1, param1.col), this.getObject(param1.row + 1, param1.col), this.getObject(param1.row, param1.col - 1), this.getObject(param1.row, param1.col + 1) };
+        return new BaseGemObject[] { this.getObject(gem.row - 1, gem.col), this.getObject(gem.row + 1, gem.col), this.getObject(gem.row, gem.col - 1), this.getObject(gem.row, gem.col + 1) };
     }
 
     /// <summary>

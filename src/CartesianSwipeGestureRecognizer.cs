@@ -9,9 +9,9 @@ public class CartesianSwipeGestureRecognizer : GestureRecognizer {
     private int _swipeMinDistance = 5;
     private int _ambigiousSwipeMiniDistance = 50;
 
-    protected override void processTouchMove(TouchInformation param1) {
+    protected override void processTouchMove(TouchInformation touch) {
         GestureObject obj = null;
-        base.processTouchMove(param1);
+        base.processTouchMove(touch);
         if(_beginTarget != null) {
             Vector3 dif = _endPoint - _beginPoint;
             if(canRecognizeAsSwipe(dif)) {
@@ -40,17 +40,17 @@ public class CartesianSwipeGestureRecognizer : GestureRecognizer {
         }
     }
 
-    private bool canRecognizeAsSwipe(Vector3 param1) {
+    private bool canRecognizeAsSwipe(Vector3 move) {
         float ratio = 0;
         // With a zero y the division gives infinity, or NaN when both are zero; then the plain
         // minimum applies, and a zero move fails it.
-        ratio = Mathf.Abs(param1.x/param1.y);
+        ratio = Mathf.Abs(move.x/move.y);
         if(ratio > 0.5 && ratio < 2) {
             // The limits are squared lengths: 50 is about 7 units on the diagonal, 5 about 2.2
             // elsewhere.
-            return param1.sqrMagnitude > _ambigiousSwipeMiniDistance;
+            return move.sqrMagnitude > _ambigiousSwipeMiniDistance;
         }
 
-        return param1.sqrMagnitude > _swipeMinDistance;
+        return move.sqrMagnitude > _swipeMinDistance;
     }
 }

@@ -17,7 +17,7 @@ public class CloneBlockerManager
 	public CloneBlockerManager(Board board)
 	{
 		this._board = board;
-		this._board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValidMoveComplete));
+		this._board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
 		this.countMoveNoBlocker = 0;
 	}
 
@@ -54,11 +54,11 @@ public class CloneBlockerManager
 	{
 		List<BaseGemObject> list = new List<BaseGemObject>();
 		GridElement[,] gridArray = this._board.gemArray;
-		int length = gridArray.GetLength(0);
-		int length2 = gridArray.GetLength(1);
-		for (int i = 0; i < length; i++)
+		int rows = gridArray.GetLength(0);
+		int cols = gridArray.GetLength(1);
+		for (int i = 0; i < rows; i++)
 		{
-			for (int j = 0; j < length2; j++)
+			for (int j = 0; j < cols; j++)
 			{
 				GridElement gridElement = gridArray[i, j];
 				if (gridElement && gridElement.baseObject)
@@ -113,11 +113,11 @@ public class CloneBlockerManager
 	{
 		List<BaseGemObject> list = new List<BaseGemObject>();
 		GridElement[,] gridArray = this._board.gemArray;
-		int length = gridArray.GetLength(0);
-		int length2 = gridArray.GetLength(1);
-		for (int i = 0; i < length; i++)
+		int rows = gridArray.GetLength(0);
+		int cols = gridArray.GetLength(1);
+		for (int i = 0; i < rows; i++)
 		{
-			for (int j = 0; j < length2; j++)
+			for (int j = 0; j < cols; j++)
 			{
 				GridElement gridElement = gridArray[i, j];
 				if (gridElement && gridElement.baseObject && gridElement.baseObject.Type == "CloneBlockerGenerate")
@@ -142,11 +142,11 @@ public class CloneBlockerManager
 	private bool hasCloneBlocker()
 	{
 		GridElement[,] gridArray = this._board.gemArray;
-		int length = gridArray.GetLength(0);
-		int length2 = gridArray.GetLength(1);
-		for (int i = 0; i < length; i++)
+		int rows = gridArray.GetLength(0);
+		int cols = gridArray.GetLength(1);
+		for (int i = 0; i < rows; i++)
 		{
-			for (int j = 0; j < length2; j++)
+			for (int j = 0; j < cols; j++)
 			{
 				GridElement gridElement = gridArray[i, j];
 				if (gridElement && gridElement.baseObject && gridElement.baseObject.Type == "CloneBlocker")
@@ -160,6 +160,6 @@ public class CloneBlockerManager
 
 	public void removeListener()
 	{
-		this._board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValidMoveComplete));
+		this._board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
 	}
 }

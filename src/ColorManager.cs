@@ -37,38 +37,38 @@ public class ColorManager
 	/// <summary>
 	/// A null weight table means a uniform pick from all seven colours.
 	/// </summary>
-	public static string selectColor(Dictionary<string, float> param1)
+	public static string selectColor(Dictionary<string, float> colorsWeight)
 	{
-		if (param1 == null)
+		if (colorsWeight == null)
 		{
 			return ColorManager.randomSelect();
 		}
-		return ColorManager.rouletteSelect(param1);
+		return ColorManager.rouletteSelect(colorsWeight);
 	}
 
-	public static void ResetRandomColor(Dictionary<string, float> param1)
+	public static void ResetRandomColor(Dictionary<string, float> colorsWeight)
 	{
-		ColorManager.randomColor = ColorManager.selectColor(param1);
+		ColorManager.randomColor = ColorManager.selectColor(colorsWeight);
 	}
 
 	private static string rouletteSelect(Dictionary<string, float> _colorsWeight)
 	{
-		float num = 0f;
-		foreach (KeyValuePair<string, float> keyValuePair in _colorsWeight)
+		float total = 0f;
+		foreach (KeyValuePair<string, float> entry in _colorsWeight)
 		{
-			num += _colorsWeight[keyValuePair.Key];
+			total += _colorsWeight[entry.Key];
 		}
 		// Example: weights Red 1, Blue 3 give a total of 4. A draw in [0,1) picks Red, and [1,4)
 		// picks Blue.
-		float num2 = UnityEngine.Random.Range(0f, num);
-		float num3 = 0f;
-		foreach (KeyValuePair<string, float> keyValuePair2 in _colorsWeight)
+		float draw = UnityEngine.Random.Range(0f, total);
+		float sum = 0f;
+		foreach (KeyValuePair<string, float> entry in _colorsWeight)
 		{
-			num3 += _colorsWeight[keyValuePair2.Key];
+			sum += _colorsWeight[entry.Key];
 			// A draw equal to the total (or a total of 0) takes the colour that reaches it.
-			if (num2 < num3 || num3 >= num)
+			if (draw < sum || sum >= total)
 			{
-				return keyValuePair2.Key;
+				return entry.Key;
 			}
 		}
 		// Reached only when there is no colour at all.
@@ -79,9 +79,8 @@ public class ColorManager
 	{
 		if (ColorManager.GemMaterials != null && ColorManager.GemMaterials.Length > 0)
 		{
-			int num = UnityEngine.Random.Range(0, ColorManager.GemMaterials.Length);
-			string result = ColorManager.GemMaterials[num];
-			return result;
+			int index = UnityEngine.Random.Range(0, ColorManager.GemMaterials.Length);
+			return ColorManager.GemMaterials[index];
 		}
 		return null;
 	}

@@ -23,9 +23,9 @@ public class DropDownManager
 	{
 		this.collectDropObject = new List<int>();
 		this._board = board;
-		this._board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValidMoveComplete));
-		this._board.eventDispatcher.addEventListener(BoardEvent.DROP_OBJECT_COLLECT, new EventDispatcher.EventDelegate(this.onDropObjectCollect));
-		this._board.eventDispatcher.addEventListener(BoardEvent.STEP, new EventDispatcher.EventDelegate(this.onStepIncrement));
+		this._board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
+		this._board.eventDispatcher.addEventListener(BoardEvent.DROP_OBJECT_COLLECT, this.onDropObjectCollect);
+		this._board.eventDispatcher.addEventListener(BoardEvent.STEP, this.onStepIncrement);
 		if (this._board.CurrentLevel.SettingObject.ContainsKey("DropElement"))
 		{
 			this.RespawnInterval = this._board.CurrentLevel.SettingObject["DropElement"].interval;
@@ -41,9 +41,7 @@ public class DropDownManager
 		{
 			for (int i = 0; i < this.collectDropObject.Count; i++)
 			{
-				List<int> list;
-				int index;
-				(list = this.collectDropObject)[index = i] = list[index] + 1;
+				this.collectDropObject[i]++;
 			}
 		}
 	}
@@ -62,43 +60,43 @@ public class DropDownManager
 	{
 	}
 
-	public bool DoWeNeedDropElement(int param1, int param2)
+	public bool DoWeNeedDropElement(int row, int col)
 	{
-		int num = 0;
+		int remainder = 0;
 		if (this.RespawnInterval > 0)
 		{
 			// A spawn is due when the step count is a multiple of the interval, for example steps
 			// 5, 10 and 15 with an interval of 5.
-			num = this._board._limitManager.Step % this.RespawnInterval;
+			remainder = this._board._limitManager.Step % this.RespawnInterval;
 		}
-		int num2 = this.findIndexCollect(this.collectDropObject, this.RespawnInterval);
+		int collectIndex = this.findIndexCollect(this.collectDropObject, this.RespawnInterval);
 		// afterCollect 0 spawns on the interval. afterCollect 1 spawns once a collection has
 		// waited at least the interval. At most one spawn happens per move, and only while a goal
 		// still lacks items and the cell holds a collector.
-		if (!this._hasSpawn && ((this.RespawnInterval > 0 && num == 0 && this.afterCollect == 0) || (num2 >= 0 && this.afterCollect == 1)) && this.hasGoal() && this.hasCollectorOnGrid(param1, param2))
+		if (!this._hasSpawn && ((this.RespawnInterval > 0 && remainder == 0 && this.afterCollect == 0) || (collectIndex >= 0 && this.afterCollect == 1)) && this.hasGoal() && this.hasCollectorOnGrid(row, col))
 		{
-			if (num2 >= 0)
+			if (collectIndex >= 0)
 			{
 				// This consumes the collection that triggered the spawn, so each collection yields
 				// one spawn.
-				this.collectDropObject.RemoveAt(num2);
+				this.collectDropObject.RemoveAt(collectIndex);
 			}
 			return true;
 		}
 		return false;
 	}
 
-	public bool hasCollectorOnGrid(int param1, int param2)
+	public bool hasCollectorOnGrid(int row, int col)
 	{
-		Grid value = this._board.CurrentLevel.getValue(param1, param2);
+		Grid value = this._board.CurrentLevel.getValue(row, col);
 		return value != null && value.obj.type == "DropElement";
 	}
 
-	private int findIndexCollect(List<int> param1, int param2)
+	private int findIndexCollect(List<int> collects, int interval)
 	{
-		for (int i = 0; i < param1.Count; i++)
+		for (int i = 0; i < collects.Count; i++)
 		{
-			if (param1[i] >= param2)
+			if (collects[i] >= interval)
 			{
 				return i;
 			}
@@ -115,14 +113,14 @@ public class DropDownManager
 			if (missionLevel.Type == "DropElement")
 			{
 				int index = int.Parse(missionLevel.Color);
-				int num = 0;
+				int onBoard = 0;
 				if (countElementOnBoard.ContainsKey(index))
 				{
-					num = countElementOnBoard[index];
+					onBoard = countElementOnBoard[index];
 				}
 				// A goal still needs items when the ones collected plus those already on the board
 				// fall short of the target.
-				if (missionLevel.CurrentCount + num < missionLevel.Count)
+				if (missionLevel.CurrentCount + onBoard < missionLevel.Count)
 				{
 					return true;
 				}
@@ -133,32 +131,30 @@ public class DropDownManager
 
 	public Dictionary<int, int> GetCountElementOnBoard()
 	{
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		Dictionary<int, int> counts = new Dictionary<int, int>();
 		GridElement[,] gridArray = this._board.gemArray;
-		int length = gridArray.GetLength(0);
-		int length2 = gridArray.GetLength(1);
-		for (int i = 0; i < length; i++)
+		int rows = gridArray.GetLength(0);
+		int cols = gridArray.GetLength(1);
+		for (int i = 0; i < rows; i++)
 		{
-			for (int j = 0; j < length2; j++)
+			for (int j = 0; j < cols; j++)
 			{
 				GridElement gridElement = gridArray[i, j];
 				if (gridElement && gridElement.baseObject && gridElement.baseObject.Type == "DropElement")
 				{
 					int id = (gridElement.baseObject as DropElement).id;
-					if (dictionary.ContainsKey(id))
+					if (counts.ContainsKey(id))
 					{
-						Dictionary<int, int> dictionary2;
-						int key;
-						(dictionary2 = dictionary)[key = id] = dictionary2[key] + 1;
+						counts[id]++;
 					}
 					else
 					{
-						dictionary[id] = 1;
+						counts[id] = 1;
 					}
 				}
 			}
 		}
-		return dictionary;
+		return counts;
 	}
 
 	public int FindId()
@@ -170,15 +166,15 @@ public class DropDownManager
 		{
 			if (missionLevel.Type == "DropElement")
 			{
-				int num = int.Parse(missionLevel.Color);
-				int num2 = 0;
-				if (countElementOnBoard.ContainsKey(num))
+				int id = int.Parse(missionLevel.Color);
+				int onBoard = 0;
+				if (countElementOnBoard.ContainsKey(id))
 				{
-					num2 = countElementOnBoard[num];
+					onBoard = countElementOnBoard[id];
 				}
-				if (missionLevel.CurrentCount + num2 < missionLevel.Count)
+				if (missionLevel.CurrentCount + onBoard < missionLevel.Count)
 				{
-					list.Add(num);
+					list.Add(id);
 				}
 			}
 		}
@@ -194,8 +190,8 @@ public class DropDownManager
 
 	public void removeListener()
 	{
-		this._board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, new EventDispatcher.EventDelegate(this.onValidMoveComplete));
-		this._board.eventDispatcher.removeEventListener(BoardEvent.DROP_OBJECT_COLLECT, new EventDispatcher.EventDelegate(this.onDropObjectCollect));
-		this._board.eventDispatcher.removeEventListener(BoardEvent.STEP, new EventDispatcher.EventDelegate(this.onStepIncrement));
+		this._board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, this.onValidMoveComplete);
+		this._board.eventDispatcher.removeEventListener(BoardEvent.DROP_OBJECT_COLLECT, this.onDropObjectCollect);
+		this._board.eventDispatcher.removeEventListener(BoardEvent.STEP, this.onStepIncrement);
 	}
 }

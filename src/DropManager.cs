@@ -30,7 +30,7 @@ public class DropManager
     /// Fills the board from every spawn point until no new piece can fall into that column. Bonus
     /// levels never spawn. Returns true if at least one piece was added.
     /// </summary>
-    public bool addNewGem(int param1)
+    public bool addNewGem(int mode)
     {
         if (_board.LevelType == BaseLevel.TYPE_BONUS)
         {
@@ -62,7 +62,7 @@ public class DropManager
             BaseGemObject _oldObject = _board.getObject(row, col);
             while (true)
             {
-                path = determinePathFall(row, col, param1, 0, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
+                path = determinePathFall(row, col, mode, 0, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
                 if (path == null)
                 {
                     break;
@@ -75,7 +75,7 @@ public class DropManager
                 _board.gemArray[lastPoint.x, lastPoint.y].baseObject = testObject;
                 // If a further piece can still fall, a weighted normal piece is spawned. Otherwise
                 // this is the last piece for the column, and it may become a drop element.
-                if (determinePathFall(row, col, param1, 0, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector) != null)
+                if (determinePathFall(row, col, mode, 0, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector) != null)
                 {
                     newObject = spawnNormalObject(row + 1, col);
                 }
@@ -115,7 +115,7 @@ public class DropManager
     /// pass from the lowest altitude up. Other modes also slide sideways and repeat until a pass
     /// moves nothing.
     /// </summary>
-    public bool affectAbove(int param1)
+    public bool affectAbove(int mode)
     {
         bool moved = false;
         bool hasSpawnPoint = _board.spawnerPoint.Count > 0;
@@ -125,7 +125,7 @@ public class DropManager
         int[] indexGameObjects = new int[_board.Width * _board.Height];
         var positions = getPositionsWithAltitude();
         AltitudePosition position;
-        switch (param1)
+        switch (mode)
         {
             case 1:
                 positions.Sort((a, b) => a.altitude.CompareTo(b.altitude));
@@ -133,7 +133,7 @@ public class DropManager
                 while (index < positions.Count)
                 {
                     position = positions[index];
-                    moved = dropObject(position.row, position.col, param1, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector) ? true : moved;
+                    moved = dropObject(position.row, position.col, mode, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector) || moved;
                     index++;
                 }
 
@@ -163,9 +163,9 @@ public class DropManager
                         position = positions[index];
                         if (blocked[position.row * _board.Width + position.col] == 0)
                         {
-                            var fell = dropObject(position.row, position.col, param1, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
-                            dropped = fell ? true : dropped;
-                            moved = dropped ? true : moved;
+                            var fell = dropObject(position.row, position.col, mode, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
+                            dropped = fell || dropped;
+                            moved = dropped || moved;
                             if (fell)
                             {
                                 var belowRow = position.row + 1;
@@ -342,7 +342,7 @@ public class DropManager
     /// Counts how many cells below a spawn column can still take a piece. The rules match
     /// determinePathFall, but slot claims and portals are not followed.
     /// </summary>
-    public int GetCountSpawnCol(int row, int col, int param3, bool param7 = false)
+    public int GetCountSpawnCol(int row, int col, int mode, bool hasSpawnPoint = false)
     {
         var count = 0;
         bool stop = false;
@@ -354,14 +354,14 @@ public class DropManager
                 break;
             }
 
-            if (checkOnEmpty(row, col) && param3 == 1)
+            if (checkOnEmpty(row, col) && mode == 1)
             {
             }
             else if (checkOnNull(row, col))
             {
                 count++;
             }
-            else if (param3 != 1 && !isSpawnLocation(row, col, param7) && !Portal.IsPortalOut(row, col, _board))
+            else if (mode != 1 && !isSpawnLocation(row, col, hasSpawnPoint) && !Portal.IsPortalOut(row, col, _board))
             {
                 if (checkOnNull(row, col - 1))
                 {
@@ -395,7 +395,7 @@ public class DropManager
     /// move. Each change of direction adds a point, and a straight run only moves the last point.
     /// Direction 1 is down, 2 is left, 3 is right and 4 is a portal jump.
     /// </summary>
-    public List<PathFallPoint> determinePathFall(int _row, int _col, int param3, int index, int[] IndexGameObjects,
+    public List<PathFallPoint> determinePathFall(int _row, int _col, int mode, int index, int[] IndexGameObjects,
         bool hasPortal, bool hasSpawnPoint, bool hasCollector)
     {
         int col = _col;
@@ -409,12 +409,12 @@ public class DropManager
         var checkPortal = hasPortal;
         int portalIn;
         var visitedPortals = new Dictionary<int, int>();
-        float _PortalInFloat = 0f;
+        float portalInY = 0f;
         while (row < _board.CurrentLevel.GetGridHeigth())
         {
             Vector2 portalOut;
-            var index2 = _board.CurrentLevel.getIndex(row, col);
-            if (checkCollector && _board.collector.IndexOf(index2) != -1)
+            var gridIndex = _board.CurrentLevel.getIndex(row, col);
+            if (checkCollector && _board.collector.IndexOf(gridIndex) != -1)
             {
                 break;
             }
@@ -426,7 +426,7 @@ public class DropManager
                 {
                     // The screen Y of the portal entry, stored on the exit point so the fall
                     // animation can show the piece leaving through the portal.
-                    _PortalInFloat = (row * Const.GridSize * Const.scale + row + 1.5f + (Const.GridSize / 2 * Const.scale)) * -1 + Const.OffsetY;
+                    portalInY = (row * Const.GridSize * Const.scale + row + 1.5f + (Const.GridSize / 2 * Const.scale)) * -1 + Const.OffsetY;
                     portalOut = Portal.getPortalOutFromIn(portalIn, _board);
                     lastDirection = 0;
                     row = (int)portalOut.x;
@@ -453,7 +453,7 @@ public class DropManager
             canFall = false;
             // Sideways slides never start from spawn cells, portal exits or bonus levels, so
             // pieces do not slip out of where they enter.
-            if (checkOnEmpty(row, col) && param3 == 1)
+            if (checkOnEmpty(row, col) && mode == 1)
             {
                 // Do Nothing
             }
@@ -461,7 +461,7 @@ public class DropManager
             {
                 canFall = true;
             }
-            else if (param3 != 1 && !isSpawnLocation(row, col, hasSpawnPoint) && !Portal.IsPortalOut(row, col, _board) &&
+            else if (mode != 1 && !isSpawnLocation(row, col, hasSpawnPoint) && !Portal.IsPortalOut(row, col, _board) &&
                      !(_board.LevelType == BaseLevel.TYPE_BONUS))
             {
                 if (checkOnNull(row, col - 1))
@@ -493,7 +493,7 @@ public class DropManager
                     Debug.Log("dsa");
                 }
 
-                if (param3 != 1)
+                if (mode != 1)
                 {
                     try
                     {
@@ -548,7 +548,7 @@ public class DropManager
                     if (direction == 4)
                     {
                         point.PortalOut = true;
-                        point.PortalIn = _PortalInFloat;
+                        point.PortalIn = portalInY;
                     }
 
                     path.Add(point);
@@ -574,24 +574,24 @@ public class DropManager
     /// Starts the drop animation and moves the piece in the grid from its old cell to the last
     /// point of the path.
     /// </summary>
-    public void MotionObject(BaseGemObject param1, List<PathFallPoint> param2, int param3 = 0)
+    public void MotionObject(BaseGemObject gem, List<PathFallPoint> path, int spawnRow = 0)
     {
-        createAnimationFromPath(param1, param2, param3);
-        int targetRow = param2[param2.Count - 1].x;
-        int targetCol = param2[param2.Count - 1].y;
-        _board.gemArray[param1.row, param1.col].baseObject = null;
-        param1.row = targetRow;
-        param1.col = targetCol;
-        _board.AddToGemArray(param1);
+        createAnimationFromPath(gem, path, spawnRow);
+        int targetRow = path[path.Count - 1].x;
+        int targetCol = path[path.Count - 1].y;
+        _board.gemArray[gem.row, gem.col].baseObject = null;
+        gem.row = targetRow;
+        gem.col = targetCol;
+        _board.AddToGemArray(gem);
     }
 
 
     /// <summary>
     /// Delay of 0.01 per unit. For example, 5 gives 0.05.
     /// </summary>
-    public static float getDelay(float param1)
+    public static float getDelay(float units)
     {
-        return 0.01f * param1;
+        return 0.01f * units;
     }
 
     private void createAnimationFromPath(BaseGemObject gem, List<PathFallPoint> path, int spawnRow)
@@ -719,9 +719,9 @@ public class AltitudeLocator
 
     private Board board;
 
-    public AltitudeLocator(Board param1)
+    public AltitudeLocator(Board board)
     {
-        board = param1;
+        this.board = board;
     }
 
     public List<AltitudePosition> getPositionsByAltitude()
@@ -860,8 +860,8 @@ public class AltitudeLocator
         {
             if (candidate.row == row && candidate.col == col)
             {
-                var _checkNull = board.getObject(row, col);
-                if (_checkNull != null && _checkNull.canMove == false)
+                var piece = board.getObject(row, col);
+                if (piece != null && piece.canMove == false)
                 {
                     return null;
                 }

@@ -166,21 +166,21 @@ public class GestureManager : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
     /// <summary>
     /// Adding new recognizer, will be called after its job is done to make it available for other actions.
     /// </summary>
-    /// <param name="param1"></param>
-    public void addGestureRecognizer(GestureRecognizer param1)
+    /// <param name="recognizer"></param>
+    public void addGestureRecognizer(GestureRecognizer recognizer)
     {
-        param1.gestureManager = this;
-        _gestureRecognizers.Add(param1);
+        recognizer.gestureManager = this;
+        _gestureRecognizers.Add(recognizer);
     }
 
     /// <summary>
     /// Touch info being processed here.
     /// </summary>
-    /// <param name="param1"></param>
-    public void onTouch(TouchInformation param1)
+    /// <param name="touch"></param>
+    public void onTouch(TouchInformation touch)
     {
         //  Проверяем на начало нажатия
-        if (param1.phase == TouchPhase.Began)
+        if (touch.phase == TouchPhase.Began)
         {
             //  В случае начала, проводим реинициализацию для начала чистого распознования
             startRecognize();
@@ -195,7 +195,7 @@ public class GestureManager : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
                 // this touch.
                 if (!_isRecognized)
                 {
-                    gestureRecognizer.process(param1);
+                    gestureRecognizer.process(touch);
 
                     if (gestureRecognizer.isRecognized)
                     {

@@ -25,7 +25,7 @@ public class GestureRecognizer
         set { _gestureManager = value; }
     }
 
-    public void process(TouchInformation param1)
+    public void process(TouchInformation info)
     {
         // Once recognized or stopped, further touches are ignored until start() is called.
         if (_isRecognized)
@@ -33,7 +33,6 @@ public class GestureRecognizer
             return;
         }
 
-        var info = param1;
         if (info.phase == TouchPhase.Began)
         {
             processTouchBegin(info);
@@ -54,9 +53,9 @@ public class GestureRecognizer
     /// Uses the board attached through gestureManager; it throws if addGestureRecognizer was never
     /// called.
     /// </summary>
-    protected virtual void processTouchBegin(TouchInformation param1)
+    protected virtual void processTouchBegin(TouchInformation touch)
     {
-        _beginPoint = param1.position;
+        _beginPoint = touch.position;
         // If more than one gem passes TestTouch, the last one visited becomes the target. If none
         // does, _beginTarget keeps its previous value.
         foreach (GridElement item in _gestureManager.board.gemArray)
@@ -64,7 +63,7 @@ public class GestureRecognizer
             // The gem array may hold empty cells, and those are skipped.
             if (item != null)
             {
-                if (item.baseObject.TestTouch(param1))
+                if (item.baseObject.TestTouch(touch))
                 {
                     _beginTarget = item.baseObject;
                 }
@@ -72,14 +71,14 @@ public class GestureRecognizer
         }
     }
 
-    protected virtual void processTouchMove(TouchInformation param1)
+    protected virtual void processTouchMove(TouchInformation touch)
     {
-        _endPoint = param1.position;
+        _endPoint = touch.position;
     }
 
-    protected virtual void processTouchEnd(TouchInformation param1)
+    protected virtual void processTouchEnd(TouchInformation touch)
     {
-        _endPoint = param1.position;
+        _endPoint = touch.position;
     }
 
     /// <summary>

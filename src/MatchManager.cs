@@ -303,10 +303,10 @@ public class MatchManager
         List<BaseGemObject> hMatch = getHorizontalMatch(gameObject);
         List<BaseGemObject> vMatch = getVerticalMatch(gameObject);
 
-        int num = 0;
+        int longest = 0;
         if (vMatch != null && vMatch.Count > 0)
         {
-            num = Mathf.Max(num, vMatch.Count);
+            longest = Mathf.Max(longest, vMatch.Count);
             vMatch.Sort( // form 1 to 9 
                 delegate(BaseGemObject a, BaseGemObject b) { return a.row.CompareTo(b.row); }
             );
@@ -314,19 +314,19 @@ public class MatchManager
 
         if (hMatch != null && hMatch.Count > 0)
         {
-            num = Mathf.Max(num, hMatch.Count);
+            longest = Mathf.Max(longest, hMatch.Count);
             hMatch.Sort( // form 1 to 9 
                 delegate(BaseGemObject a, BaseGemObject b) { return a.col.CompareTo(b.col); }
                 );
         }
 
-        if (num == 0)
+        if (longest == 0)
         {
             return null;
         }
 
         ComboMatches matchCombo = null;
-        if (num >= 5)
+        if (longest >= 5)
         {
             matchCombo = new ComboMatch5();
         }
@@ -374,7 +374,7 @@ public class MatchManager
     {
         int upperRow;
         int lowerRow;
-        int num;
+        int row;
 
         lowerRow = gameObject.row - 1;
         BaseGemObject current;
@@ -407,13 +407,13 @@ public class MatchManager
         if (upperRow - lowerRow > 3)
         {
             List<BaseGemObject> list = new List<BaseGemObject>();
-            num = lowerRow + 1;
+            row = lowerRow + 1;
 
-            while (num < upperRow)
+            while (row < upperRow)
             {
-                current = _board.getObject(num, gameObject.col);
+                current = _board.getObject(row, gameObject.col);
                 list.Add(current);
-                num++;
+                row++;
             }
 
             return list;
@@ -429,7 +429,7 @@ public class MatchManager
     {
         int upperCol;
         int lowerCol;
-        int num;
+        int col;
 
         lowerCol = gameObject.col - 1;
         BaseGemObject current;
@@ -460,12 +460,12 @@ public class MatchManager
         if ((upperCol - lowerCol) > 3)
         {
             List<BaseGemObject> list = new List<BaseGemObject>();
-            num = lowerCol + 1;
-            while (num < upperCol)
+            col = lowerCol + 1;
+            while (col < upperCol)
             {
-                current = _board.getObject(gameObject.row, num);
+                current = _board.getObject(gameObject.row, col);
                 list.Add(current);
-                num++;
+                col++;
             }
 
             return list;
@@ -620,12 +620,11 @@ public class MatchManager
         MatchList.Add(gem);
         if (Row == gem.row || Col == gem.col)
         {
-            BaseGemObject[] nn = _board.getNeighbors(gem);
-            foreach (BaseGemObject missling in nn)
+            foreach (BaseGemObject neighbor in _board.getNeighbors(gem))
             {
-                if (missling != null && missling.canMatch)
+                if (neighbor != null && neighbor.canMatch)
                 {
-                    ConstructMatchList(color, missling, missling.row, missling.col, MatchList);
+                    ConstructMatchList(color, neighbor, neighbor.row, neighbor.col, MatchList);
                 }
             }
         }

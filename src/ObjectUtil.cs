@@ -52,17 +52,17 @@ public static class ObjectUtil {
     /// </summary>
     public static TKey rouletteSelect<TKey>(IDictionary<TKey, float> _colorsWeight )
     {
-        float num = 0f;
+        float total = 0f;
         foreach (KeyValuePair<TKey, float> kvp in _colorsWeight)
         {
-            num += _colorsWeight[kvp.Key];
+            total += _colorsWeight[kvp.Key];
         }
-        float value = UnityEngine.Random.Range(0f, num);
-        float num2 = 0f;
+        float value = UnityEngine.Random.Range(0f, total);
+        float sum = 0f;
         foreach (KeyValuePair<TKey, float> kvp in _colorsWeight)
         {
-            num2 += _colorsWeight[kvp.Key];
-            if (value < num2)
+            sum += _colorsWeight[kvp.Key];
+            if (value < sum)
             {
                 return kvp.Key;
             }

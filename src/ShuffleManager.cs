@@ -281,24 +281,23 @@ public class ShuffleManager
     }
 
     /// <summary>
-    /// Gem i of param1 takes the cell whose key belongs to gem i of param2. Both lists are assumed
+    /// Gem i of gems takes the cell whose key belongs to gem i of places. Both lists are assumed
     /// to be the same length.
     /// </summary>
-    private void putObjects(List<BaseGemObject> param1, List<BaseGemObject> param2)
+    private void putObjects(List<BaseGemObject> gems, List<BaseGemObject> places)
     {
         int i = 0;
-        List<int> list = new List<int>();
+        List<int> keys = new List<int>();
 
-        foreach (BaseGemObject gameObject in param2)
+        foreach (BaseGemObject gameObject in places)
         {
-            int item = gameObject.key;
-            list.Add(item);
+            keys.Add(gameObject.key);
         }
 
-        for (; i < list.Count; i++)
+        for (; i < keys.Count; i++)
         {
-            BaseGemObject gameObject = param1[i];
-            RowColPoint rowColPoint = _board.getRowColByKey(list[i]);
+            BaseGemObject gameObject = gems[i];
+            RowColPoint rowColPoint = _board.getRowColByKey(keys[i]);
             gameObject.row = rowColPoint.row;
             gameObject.col = rowColPoint.col;
             _board.AddToGemArray(gameObject);

@@ -31,9 +31,9 @@ public class TouchInformation
     {
     }
 
-    public static TouchInformation convert(Touch param1)
+    public static TouchInformation convert(Touch touch)
     {
-        return new TouchInformation(param1);
+        return new TouchInformation(touch);
     }
 
     public static TouchInformation convert(Vector3 position, TouchPhase _phase)
