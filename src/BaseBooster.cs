@@ -51,7 +51,6 @@ public class BaseBooster : EventDispatcher
     /// </summary>
     public static BoosterUnlockedData getBoosterUnlocked(int level)
     {
-        BoosterUnlockedData result = null;
         switch (level)
         {
             case 6:
@@ -97,7 +96,7 @@ public class BaseBooster : EventDispatcher
             case 75:
                 return new BoosterUnlockedData(3, BOOSTER_BLUE_OSIRIS);
         }
-        return result;
+        return null;
     }
 
 
@@ -146,13 +145,12 @@ public class BaseBooster : EventDispatcher
     public virtual void UnselectedBooster()
     {
         GridElement[,] oArray = Singleton<GameManager>.Instance.board.gemArray;
-        GridElement _ob;
-        int num = Singleton<GameManager>.Instance.CurrentLevel().GetGridWidth();
-        int num2 = Singleton<GameManager>.Instance.CurrentLevel().GetGridHeigth();
+        int width = Singleton<GameManager>.Instance.CurrentLevel().GetGridWidth();
+        int height = Singleton<GameManager>.Instance.CurrentLevel().GetGridHeigth();
         this.SelectedGem = null;
-        for (int i = 0; i < num2; i++)
+        for (int i = 0; i < height; i++)
         {
-            for (int j = 0; j < num; j++)
+            for (int j = 0; j < width; j++)
             {
                 if (oArray[i, j] != null && oArray[i, j].baseObject != null)
                 {                    

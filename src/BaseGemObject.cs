@@ -94,16 +94,16 @@ public class BaseGemObject : MonoBehaviour,
 
     }
 
-    public void AddToQueueAnimation(GameAnimation param1)
+    public void AddToQueueAnimation(GameAnimation animation)
     {
-        Animations.Add(param1);
+        Animations.Add(animation);
         // The animation is added to the list before the piece is queued, so the manager finds it
         // there.
         _animationManager.queueAnimation(this);
     }
     public SettingsAnimation settingAnimation;
 
-    public bool invsible()
+    public bool invisible()
     {
         return _invisible;
     }
@@ -113,7 +113,7 @@ public class BaseGemObject : MonoBehaviour,
         if (Mask != null)
         {
             Mask.gameObject.SetActive(false);
-            // Hiding the mask gives pointer input back to the gem. VisibleMaskLightRyacatTarget
+            // Hiding the mask gives pointer input back to the gem. VisibleMaskLightRaycastTarget
             // takes it away.
             imageGem.raycastTarget = true;
         }
@@ -128,7 +128,7 @@ public class BaseGemObject : MonoBehaviour,
         }
     }
 
-    public void VisibleMaskLightRyacatTarget()
+    public void VisibleMaskLightRaycastTarget()
     {
         if (Mask != null)
         {
@@ -156,14 +156,14 @@ public class BaseGemObject : MonoBehaviour,
     public void DeleteBlocker()
     {
         // The entries of getNeighbors may be null.
-        var aList = _board.getNeighbors(this);
-        if (aList != null)
+        var neighbors = _board.getNeighbors(this);
+        if (neighbors != null)
         {
-            for (var i = aList.Length - 1; i >= 0; i--)
+            for (var i = neighbors.Length - 1; i >= 0; i--)
             {
-                if (aList[i] != null && aList[i].destroyedInNeighboring)
+                if (neighbors[i] != null && neighbors[i].destroyedInNeighboring)
                 {
-                    aList[i].NeighborDestructor(this);
+                    neighbors[i].NeighborDestructor(this);
                 }
             }
         }
@@ -176,7 +176,7 @@ public class BaseGemObject : MonoBehaviour,
         _board.gemArray[row, col].Destructor(gameObj.DelayAnimation);
     }
 
-    public void onAimatedComplete()
+    public void onAnimatedComplete()
     {
         StepMotion = false;
     }
@@ -208,8 +208,8 @@ public class BaseGemObject : MonoBehaviour,
 
     public BaseGemObject isNeighborCombo()
     {
-        var aList = _board.getNeighbors(this);
-        foreach (var obj in aList)
+        var neighbors = _board.getNeighbors(this);
+        foreach (var obj in neighbors)
         {
             if (obj != null && obj.isCombo())
             {
@@ -223,18 +223,13 @@ public class BaseGemObject : MonoBehaviour,
     public bool isCombo()
     {
         // A piece is a combo when its Type appears in ComboMatches.PRIORITY.
-        if (System.Array.IndexOf(ComboMatches.PRIORITY, Type) != -1)
-        {
-            return true;
-        }
-
-        return false;
+        return System.Array.IndexOf(ComboMatches.PRIORITY, Type) != -1;
     }
 
     public BaseGemObject isNeighborColor()
     {
-        var aList = _board.getNeighbors(this);
-        foreach (var obj in aList)
+        var neighbors = _board.getNeighbors(this);
+        foreach (var obj in neighbors)
         {
             // Unity's bool check also skips destroyed objects. Neighbours with no color are
             // ignored.
@@ -252,7 +247,7 @@ public class BaseGemObject : MonoBehaviour,
         GameAnimation anim = new GameAnimation();
         anim.CreateMotion(this, toX, toY);
         AddToQueueAnimation(anim);
-        // StepMotion stays true until onAimatedComplete clears it.
+        // StepMotion stays true until onAnimatedComplete clears it.
         StepMotion = true;
         lastMove = Time.time;
     }
@@ -313,7 +308,7 @@ public class BaseGemObject : MonoBehaviour,
         refreshSprite();
     }
 
-    public virtual bool JustKill(BaseGemObject[] param1)
+    public virtual bool JustKill(BaseGemObject[] swapped)
     {
         return false;
     }
@@ -324,8 +319,7 @@ public class BaseGemObject : MonoBehaviour,
         {
             // The integer Random.Range excludes its maximum, so r runs from 0 to Length - 1.
             var r = Random.Range(0, GemMaterials.Length);
-            var newMaterials = GemMaterials[r];
-            return newMaterials;
+            return GemMaterials[r];
         }
 
         return null;
@@ -337,7 +331,7 @@ public class BaseGemObject : MonoBehaviour,
         // MatchToDestroy.
         if (NeedAnim) {
             GameAnimation anim = new GameAnimation();
-            anim.createExsplotion(getSettingAnimation());
+            anim.createExplosion(getSettingAnimation());
             AddToQueueAnimation(anim);
         }
         else if(countMatch>=MatchToDestroy)
@@ -520,12 +514,7 @@ public class BaseGemObject : MonoBehaviour,
         int spriteWidth = 175;
         int spriteHeight = 175;
 
-        if (touchX > spriteX && touchX < spriteX + spriteWidth && touchY > spriteY && touchY < spriteY + spriteHeight)
-        {
-            return true;
-        }
-
-        return false;
+        return touchX > spriteX && touchX < spriteX + spriteWidth && touchY > spriteY && touchY < spriteY + spriteHeight;
     }
     
     public void OnBeginDrag(PointerEventData eventData)

@@ -1643,7 +1643,7 @@ public class Board : MonoBehaviour
             for (int j = 0; j < yLen; j++)
             {
                 element = grid[i, j];
-                element.onAimatedComplete();
+                element.onAnimatedComplete();
             }
         }
     }

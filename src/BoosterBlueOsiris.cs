@@ -45,9 +45,9 @@ public class BoosterBlueOsiris : BaseBooster
     private void transmutation()
     {
         var _objectEffect = this.selectedGemList();
-        foreach (var gamOb in _objectEffect)
+        foreach (var gem in _objectEffect)
         {
-            gamOb.CreateAnimationChangeColor(colorsSelect);
+            gem.CreateAnimationChangeColor(colorsSelect);
         }
     }
 
@@ -100,8 +100,7 @@ public class BoosterBlueOsiris : BaseBooster
         }
         else
         {
-            var dict = this._board.CurrentLevel.ColorsWeight;
-            return ColorManager.selectColor(dict);
+            return ColorManager.selectColor(this._board.CurrentLevel.ColorsWeight);
         }
     }
 }

@@ -59,8 +59,8 @@ public class BoosterGrayGor : BaseBooster
         current = this._board.getObjectGridElement(MainGem.row, MainGem.col);
         GridElement element = current;
 
-        int countMolni = getLevelCount();
-        for (int i = 0; i < countMolni; i++)
+        int hopCount = getLevelCount();
+        for (int i = 0; i < hopCount; i++)
         {
             // A hop with no valid neighbour keeps the same element and still uses up one of the
             // hops.
@@ -134,10 +134,9 @@ public class BoosterGrayGor : BaseBooster
         // appear 0.06 s apart to look like travel.
         for (int i = 0; i < points.Count; i++)
         {
-            Vector3 rotat = start - points[i];
-            Vector3 pos = start;
+            Vector3 direction = start - points[i];
             int count = UnityEngine.Random.Range(1, 6);
-            MovieClipLoop ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, pos);
+            MovieClipLoop ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, start);
             var sprite = _board.spriteCollection.getSpritePrefix("GorLightning", "GorLightning" + count, "Gor" + count + "_", 35, 22, 5);
             ExplodeAnim.setTextures(sprite);
             ExplodeAnim.SetFirstFrame();
@@ -145,7 +144,7 @@ public class BoosterGrayGor : BaseBooster
             ExplodeAnim.startLoopFrame = 5;
             ExplodeAnim.endloopFrame = 11;
             movieClips.Add(ExplodeAnim);
-            ExplodeAnim.transform.up = rotat;
+            ExplodeAnim.transform.up = direction;
 
             if (ExplodeAnim)
             {
@@ -194,24 +193,24 @@ public class BoosterGrayGor : BaseBooster
         }
         Singleton<GameManager>.Instance._soundManager.playSound(SoundManager.SOUND_GOR_ACTIVATION);
 
-        MovieClipLoop MolnyiK = _board.factory.CreateAnimation<MovieClipLoop>("AnimationBase", null, current.transform.localPosition);
+        MovieClipLoop lightningRing = _board.factory.CreateAnimation<MovieClipLoop>("AnimationBase", null, current.transform.localPosition);
         var sprite = _board.spriteCollection.getSpritePrefix("GorLightning", "GorLightningKrug", "GorC_", 35, 22, 5);
-        MolnyiK.setTextures(sprite);
-        MolnyiK.SetFirstFrame();
-        MolnyiK.isSetNativeSize = true;
-        MolnyiK.startLoopFrame = 4;
-        MolnyiK.endloopFrame = 11;
+        lightningRing.setTextures(sprite);
+        lightningRing.SetFirstFrame();
+        lightningRing.isSetNativeSize = true;
+        lightningRing.startLoopFrame = 4;
+        lightningRing.endloopFrame = 11;
 
-        if (MolnyiK)
+        if (lightningRing)
         {
-            MolnyiK.transform.localPosition = current.transform.localPosition;
-            MolnyiK.init(16);
-            movieClips.Add(MolnyiK);
+            lightningRing.transform.localPosition = current.transform.localPosition;
+            lightningRing.init(16);
+            movieClips.Add(lightningRing);
 
             Singleton<GameManager>.Instance.juggler.delayCall(delegate
             {
-                _board.addEffect(MolnyiK.gameObject);
-                Singleton<GameManager>.Instance.juggler.add(MolnyiK);
+                _board.addEffect(lightningRing.gameObject);
+                Singleton<GameManager>.Instance.juggler.add(lightningRing);
 
             }, 0.12f);
 
@@ -246,18 +245,17 @@ public class BoosterGrayGor : BaseBooster
 
         for (int i = 0; i < points.Count; i++)
         {
-            Vector3 rotat = start - points[i];
-            Vector3 pos = start;
+            Vector3 direction = start - points[i];
             int count = UnityEngine.Random.Range(1, 6);
-            MovieClipLoop ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, pos);
-            var sprite1 = _board.spriteCollection.getSpritePrefix("GorLightning", "GorLightning" + count, "Gor" + count + "_", 35, 22, 5);
-            ExplodeAnim.setTextures(sprite1);
+            MovieClipLoop ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, start);
+            var segmentSprites = _board.spriteCollection.getSpritePrefix("GorLightning", "GorLightning" + count, "Gor" + count + "_", 35, 22, 5);
+            ExplodeAnim.setTextures(segmentSprites);
             ExplodeAnim.SetFirstFrame();
             ExplodeAnim.isSetNativeSize = true;
             ExplodeAnim.startLoopFrame = 5;
             ExplodeAnim.endloopFrame = 11;
             movieClips.Add(ExplodeAnim);
-            ExplodeAnim.transform.up = rotat;
+            ExplodeAnim.transform.up = direction;
 
             if (ExplodeAnim)
             {
@@ -341,15 +339,14 @@ public class BoosterGrayGor : BaseBooster
 		{
 			GridElement[,] oArray = Singleton<GameManager>.Instance.board.gemArray;
             GridElement _ob;
-            GridElement[,] _oArrays = oArray;
-            var iBound = _oArrays.GetLength(0);
-            var jBound = _oArrays.GetLength(1);
+            var iBound = oArray.GetLength(0);
+            var jBound = oArray.GetLength(1);
 
             for (int i = 0; i < iBound; i++)
             {
                 for (int j = 0; j < jBound; j++)
                 {
-                    _ob = _oArrays[i, j];
+                    _ob = oArray[i, j];
                     if (_ob != null && _ob.baseObject != null)
                     {
                         _ob.baseObject.VisibleMaskLight();

@@ -42,16 +42,15 @@ public class BoosterGreenHathor : BaseBooster
         if (count > 0)
         {
             // Half-width of the run: level 1 gives 5 cells, so 2 on each side of the gem.
-            int level_count = (count - 1) / 2;
+            int halfWidth = (count - 1) / 2;
 
-            for (int i = MainGem.col + level_count; i >= (MainGem.col - level_count); i--)
+            for (int i = MainGem.col + halfWidth; i >= (MainGem.col - halfWidth); i--)
             {
                 var gridElement = _board.getObjectGridElement(MainGem.row, i);
                 // Cells off the board come back empty and are skipped, as are objects that refuse
                 // booster damage.
                 if (gridElement && gridElement.baseObject.canDestroyByBooster)
                 {
-                    float duration = durationAnimation - (durationAnimation / (count - 1)) * i;
                     _board._animationManager.HathorAnim(gridElement);
                 }
             }
@@ -85,14 +84,12 @@ public class BoosterGreenHathor : BaseBooster
         var count = getLevelCount();
         if (count > 0)
         {
-            int level_count = (count - 1) / 2;
+            int halfWidth = (count - 1) / 2;
             if (SelectedGem != null && SelectedGem != gem)
             {
                 GridElement[,] gridArray = Singleton<GameManager>.Instance.board.gemArray;
-                GridElement gridElement;
-                foreach (var item in gridArray)
+                foreach (GridElement gridElement in gridArray)
                 {
-                    gridElement = item;
                     if (gridElement != null && gridElement.baseObject != null)
                     {
                         gridElement.baseObject.VisibleMaskLight();
@@ -103,7 +100,7 @@ public class BoosterGreenHathor : BaseBooster
 
             if (SelectedGem == null)
             {
-                for (int i = gem.col + level_count; i >= (gem.col - level_count); i--)
+                for (int i = gem.col + halfWidth; i >= (gem.col - halfWidth); i--)
                 {
                     var gridElement = _board.getObjectGridElement(gem.row, i);
                     if (gridElement && gridElement.baseObject != null)

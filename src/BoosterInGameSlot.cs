@@ -32,7 +32,7 @@ public class BoosterInGameSlot : MonoBehaviour, IPointerDownHandler, IPointerEnt
     [SerializeField]
     private GameObject BoosterCount;
 
-    private Transform _transofrm;
+    private Transform _transform;
     private Vector3 _localScale;
     public TMP_Text countText;
 
@@ -74,9 +74,9 @@ public class BoosterInGameSlot : MonoBehaviour, IPointerDownHandler, IPointerEnt
         boosterImage.sprite = spriteCollection.getAtlas("BaseGemObject").GetSprite(booster.TextureName());
         boosterImage.SetNativeSize();
         boosterImage.gameObject.SetActive(true);
-        _transofrm = gameObject.transform;
+        _transform = gameObject.transform;
         // The rest scale is saved so the pulse tween can start from it and go back to it.
-        _localScale = _transofrm.localScale;
+        _localScale = _transform.localScale;
 
         CountCollect = booster.getCollectCount();
         toolTip.close();
@@ -120,14 +120,14 @@ public class BoosterInGameSlot : MonoBehaviour, IPointerDownHandler, IPointerEnt
         }
     }
 
-    public void UpdateCount(int countZ)
+    public void UpdateCount(int collected)
     {
-        count = countZ;
-        countText.text = countZ.ToString();
+        count = collected;
+        countText.text = collected.ToString();
         // Fill is count divided by CountCollect. With CountCollect 20 and 5 gems the fill is 0.25.
         // CountCollect 0 divides by zero.
         float percent = 1f / CountCollect;
-        float value = countZ * percent;
+        float value = collected * percent;
         // The fill is clamped to 1, and the fill-up sound plays on every update that happens once
         // the slot is full.
         if (value >= 1f)
@@ -148,9 +148,9 @@ public class BoosterInGameSlot : MonoBehaviour, IPointerDownHandler, IPointerEnt
             isSelected = true;
             if (loopTween == null)
             {
-                _transofrm.localScale = _localScale;
+                _transform.localScale = _localScale;
                 // A yoyo loop that never ends, growing the scale by 0.1 on each axis over 0.4 s.
-                loopTween = DOTween.To(() => _transofrm.localScale, x => _transofrm.localScale = x, new Vector3(_localScale.x + 0.1f, _localScale.y + 0.1f, _localScale.z + 0.1f), 0.4f).SetLoops(-1, LoopType.Yoyo);
+                loopTween = DOTween.To(() => _transform.localScale, x => _transform.localScale = x, new Vector3(_localScale.x + 0.1f, _localScale.y + 0.1f, _localScale.z + 0.1f), 0.4f).SetLoops(-1, LoopType.Yoyo);
                 loopTween.Play();
             }
         }
@@ -164,7 +164,7 @@ public class BoosterInGameSlot : MonoBehaviour, IPointerDownHandler, IPointerEnt
             loopTween.Kill();
             loopTween = null;
             // Eases back to the saved rest scale instead of jumping there.
-            DOTween.To(() => _transofrm.localScale, x => _transofrm.localScale = x, _localScale, 0.4f);
+            DOTween.To(() => _transform.localScale, x => _transform.localScale = x, _localScale, 0.4f);
         }
     }
 

@@ -45,27 +45,27 @@ public class BoosterOrangeIsida : BaseBooster
     /// </summary>
     private void createFeather(GridElement gridElement)
     {
-        FeathersIsida fireBall = _board.factory.CreateObject("feathersright").GetComponent<FeathersIsida>();
+        FeathersIsida feather = _board.factory.CreateObject("feathersright").GetComponent<FeathersIsida>();
 
         Transform point = model.getRandonPoint();
 
-        fireBall.transform.localPosition = _board.EffectContainer.transform.InverseTransformPoint(point.position);
+        feather.transform.localPosition = _board.EffectContainer.transform.InverseTransformPoint(point.position);
 
-        var p = fireBall.particle;
-        var rot = (fireBall.transform.localPosition - gridElement.transform.localPosition);
+        var particle = feather.particle;
+        var direction = (feather.transform.localPosition - gridElement.transform.localPosition);
         // Points the feather along the line between its start and the target cell.
-        fireBall.transform.up = rot;
-        _board.addEffect(fireBall.gameObject);
-        var mainp = p.main;
+        feather.transform.up = direction;
+        _board.addEffect(feather.gameObject);
+        var mainModule = particle.main;
 
-        var distance = Vector3.Distance(fireBall.transform.localPosition, MainGem.transform.localPosition);
+        var distance = Vector3.Distance(feather.transform.localPosition, MainGem.transform.localPosition);
 
         // Flight time grows with distance at 600 units per second, so 300 units takes 0.5 s. The
         // distance is measured to the chosen gem, not to this cell.
         var duration = distance / 600f;
 
         // Particles die slightly before the flight ends.
-        mainp.startLifetime = new ParticleSystem.MinMaxCurve(duration * 0.85f);
+        mainModule.startLifetime = new ParticleSystem.MinMaxCurve(duration * 0.85f);
 
         // The start is read again from the model point each time, so the flight follows the point
         // if it moves.
@@ -74,14 +74,14 @@ public class BoosterOrangeIsida : BaseBooster
             return _board.EffectContainer.transform.InverseTransformPoint(point.position);
         }, (x) =>
         {
-            fireBall.transform.localPosition = x;
+            feather.transform.localPosition = x;
         }, gridElement.transform.localPosition, duration).SetEase(Ease.Linear).OnStart(() =>
         {
-            fireBall.transform.localPosition = _board.EffectContainer.transform.InverseTransformPoint(point.position);
-            _board.addEffect(fireBall.gameObject);
+            feather.transform.localPosition = _board.EffectContainer.transform.InverseTransformPoint(point.position);
+            _board.addEffect(feather.gameObject);
         }).OnComplete(() =>
         {
-            Object.Destroy(fireBall.gameObject);
+            Object.Destroy(feather.gameObject);
             gridElement.Destructor(0);
         });
     }
@@ -92,9 +92,9 @@ public class BoosterOrangeIsida : BaseBooster
         if (count > 0)
         {
             // Level 1 gives 5 cells, 2 above and 2 below the chosen gem.
-            int level_count = (count - 1) / 2;
+            int halfHeight = (count - 1) / 2;
 
-            for (int i = MainGem.row + level_count; i >= (MainGem.row - level_count); i--)
+            for (int i = MainGem.row + halfHeight; i >= (MainGem.row - halfHeight); i--)
             {
                 GridElement gridElement = _board.getObjectGridElement(i, MainGem.col);
 
@@ -131,14 +131,12 @@ public class BoosterOrangeIsida : BaseBooster
         var count = getLevelCount();
         if (count > 0)
         {
-            int level_count = (count - 1) / 2;
+            int halfHeight = (count - 1) / 2;
             if (SelectedGem != null && SelectedGem != gem)
             {
                 GridElement[,] gridArray = Singleton<GameManager>.Instance.board.gemArray;
-                GridElement gridElement;
-                foreach (var item in gridArray)
+                foreach (GridElement gridElement in gridArray)
                 {
-                    gridElement = item;
                     if (gridElement != null && gridElement.baseObject != null)
                     {
                         gridElement.baseObject.VisibleMaskLight();
@@ -149,7 +147,7 @@ public class BoosterOrangeIsida : BaseBooster
 
             if (SelectedGem == null)
             {
-                for (int i = gem.row + level_count; i >= (gem.row - level_count); i--)
+                for (int i = gem.row + halfHeight; i >= (gem.row - halfHeight); i--)
                 {
                     var gridElement = _board.getObjectGridElement(i, gem.col);
                     if (gridElement && gridElement.baseObject != null)

@@ -147,12 +147,12 @@ public class BoosterPanel : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
     public void UnselectedBooster()
     { 
         // Clears the booster masks from every gem cell; empty cells are skipped.
-        int weight = board.gemArray.GetLength(0);
-        int height = board.gemArray.GetLength(1);
+        int rows = board.gemArray.GetLength(0);
+        int cols = board.gemArray.GetLength(1);
         GridElement element;
-        for (int i = 0; i < weight; i++)
+        for (int i = 0; i < rows; i++)
         {
-            for ( int j =0; j < height; j++)
+            for ( int j =0; j < cols; j++)
             {
                 element = board.gemArray[i, j];
                 if (element != null && element.baseObject != null)

@@ -84,11 +84,11 @@ public class BoosterPurpleAnubis : BaseBooster
     public void onComplete(GameObject fireBall, GridElement grid, Color color)
     {
         Object.Destroy(fireBall.gameObject);
-        GameObject eff = _board.factory.CreateObject("FireBallDestroyed");
-        eff.GetComponent<ParticleChangeColor>().changeColor(color);
-        eff.transform.localPosition = grid.transform.localPosition;
+        GameObject burst = _board.factory.CreateObject("FireBallDestroyed");
+        burst.GetComponent<ParticleChangeColor>().changeColor(color);
+        burst.transform.localPosition = grid.transform.localPosition;
         grid.Destructor(0);
-        _board.addEffect(eff);
+        _board.addEffect(burst);
     }
 
     /// <summary>
@@ -230,10 +230,8 @@ public class BoosterPurpleAnubis : BaseBooster
         if (SelectedGem == null)
         {
             GridElement[,] gridArray = Singleton<GameManager>.Instance.board.gemArray;
-            GridElement gridElement;
-            foreach (var item in gridArray)
+            foreach (GridElement gridElement in gridArray)
             {
-                gridElement = item;
                 if (gridElement != null && gridElement.baseObject != null)
                 {
                     gridElement.baseObject.VisibleMaskLight();

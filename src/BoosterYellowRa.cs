@@ -14,7 +14,7 @@ public class BoosterYellowRa : BaseBooster
     /// True while the swap is running, so UnselectedBooster keeps the marked gem and the
     /// BoosterUsed flag.
     /// </summary>
-    public bool twoStad;
+    public bool secondStage;
 
     private float DELAY_TIME_ATTACK = 2.0f;
     private float DELAY_COMPLETE = 2.6f;
@@ -38,7 +38,7 @@ public class BoosterYellowRa : BaseBooster
             // swap ends.
             if (this.selectedGem == null)
             {
-                twoStad = false;
+                secondStage = false;
                 this.selectedGem = MainGem;
                 SelectedGem = null;
                 SelectBoosterHint(selectedGem);
@@ -46,7 +46,7 @@ public class BoosterYellowRa : BaseBooster
             }
             else
             {
-                twoStad = true;
+                secondStage = true;
                 Singleton<GameManager>.Instance.board.eventDispatcher.dispatchEventWith(GameEvents.BOOSTER_USED);
 
                 RemoveReference();
@@ -71,7 +71,7 @@ public class BoosterYellowRa : BaseBooster
                 {
                     selectBoosterHint = false;
                     BoosterUsedComplete();
-                    twoStad = false;
+                    secondStage = false;
                 });
             }
         }
@@ -80,7 +80,7 @@ public class BoosterYellowRa : BaseBooster
     public override void UnselectedBooster()
     {
         base.UnselectedBooster();
-        if (!twoStad)
+        if (!secondStage)
         {
             _board.BoosterUsed = false;
             selectBoosterHint = false;
@@ -120,13 +120,11 @@ public class BoosterYellowRa : BaseBooster
     public void showMask()
     {
         GridElement[,] gridArray = Singleton<GameManager>.Instance.board.gemArray;
-        GridElement gridElement;
-        foreach (var item in gridArray)
+        foreach (GridElement gridElement in gridArray)
         {
-            gridElement = item;
             if (gridElement != null && gridElement.baseObject != null)
             {
-                gridElement.baseObject.VisibleMaskLightRyacatTarget();
+                gridElement.baseObject.VisibleMaskLightRaycastTarget();
             }
         }
         // Only the two swapped gems stay uncovered.
@@ -150,10 +148,8 @@ public class BoosterYellowRa : BaseBooster
             if (SelectedGem == null || SelectedGem != gem)
             {
                 GridElement[,] gridArray = Singleton<GameManager>.Instance.board.gemArray;
-                GridElement gridElement;
-                foreach (var item in gridArray)
+                foreach (GridElement gridElement in gridArray)
                 {
-                    gridElement = item;
                     if (gridElement != null && gridElement.baseObject != null)
                     {
                         // Before the first pick cells get the normal mask; after it they get the
@@ -164,7 +160,7 @@ public class BoosterYellowRa : BaseBooster
                         }
                         else
                         {
-                            gridElement.baseObject.VisibleMaskLightRyacatTarget();
+                            gridElement.baseObject.VisibleMaskLightRaycastTarget();
                         }
                     }
                 }

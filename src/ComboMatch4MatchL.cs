@@ -12,7 +12,7 @@ public class ComboMatch4MatchL : ComboMatches
 
     public override void ComboEffect()
     {
-        BaseGemObject addGameObject;
+        BaseGemObject found;
 
         for (int i = 1; i >= -1; i--)
         {
@@ -26,14 +26,14 @@ public class ComboMatch4MatchL : ComboMatches
         {
             // In each of the three rows the scan starts just left of the centre and the first gem
             // found sets off a row clear. The break limits this to one gem per row.
-            for (int j = _CurrnetLevel.GetGridWidth() / 2 - 1; j < _CurrnetLevel.GetGridWidth(); j++)
+            for (int j = _CurrentLevel.GetGridWidth() / 2 - 1; j < _CurrentLevel.GetGridWidth(); j++)
             {
-                addGameObject = _board.getObject(MainGem.row + i, j);
+                found = _board.getObject(MainGem.row + i, j);
 
-                if(addGameObject != null)
+                if(found != null)
                 {
-                    _board.gemArray[addGameObject.row, addGameObject.col].Destructor();
-                    ComboMatchEffect.RowDestruction(addGameObject);
+                    _board.gemArray[found.row, found.col].Destructor();
+                    ComboMatchEffect.RowDestruction(found);
                     break;
                 }
             }
@@ -43,14 +43,14 @@ public class ComboMatch4MatchL : ComboMatches
         {
             // The columns work the same way: the scan starts just above the middle row and stops
             // at the first gem found.
-            for (int j = _CurrnetLevel.GetGridHeigth() / 2 - 1; j < _CurrnetLevel.GetGridHeigth(); j++)
+            for (int j = _CurrentLevel.GetGridHeigth() / 2 - 1; j < _CurrentLevel.GetGridHeigth(); j++)
             {
-                addGameObject = _board.getObject(j, MainGem.col + i);
+                found = _board.getObject(j, MainGem.col + i);
 
-                if(addGameObject != null)
+                if(found != null)
                 {
-                    _board.gemArray[addGameObject.row, addGameObject.col].Destructor();
-                    ComboMatchEffect.ColDestruction(addGameObject);
+                    _board.gemArray[found.row, found.col].Destructor();
+                    ComboMatchEffect.ColDestruction(found);
                     break;
                 }
             }

@@ -53,16 +53,16 @@ public class ComboMatch5 : ComboMatches
 
         current = SecondaryGem;
 
-        GridElement firts = _board.getObjectGridElement(current.row, current.col);
+        GridElement last = _board.getObjectGridElement(current.row, current.col);
 
         // Builds a chain from nearest to nearest: each step takes the closest remaining gem to the
         // previous one, so the blast hops across the board instead of scanning row by row.
         while (to.Count > 0)
         {
-            firts = Search(firts);
-            destroyedGems.Enqueue(firts);
+            last = Search(last);
+            destroyedGems.Enqueue(last);
 
-            to.Remove(firts);
+            to.Remove(last);
         }
         GameAnimation animation = new GameAnimation();
         animation.type = "ExplodeMatch5";
@@ -77,20 +77,20 @@ public class ComboMatch5 : ComboMatches
     private GridElement Search(GridElement first)
     {
         float distance = 5000f;
-        GridElement to = null;
+        GridElement nearest = null;
 
         Vector3 firstPos = first.transform.localPosition;
 
         foreach (var item in this.to)
         {
             Vector3 secondPos = item.transform.localPosition;
-            float dis = Vector3.Distance(firstPos, secondPos);
-            if (dis < distance)
+            float gap = Vector3.Distance(firstPos, secondPos);
+            if (gap < distance)
             {
-                distance = dis;
-                to = item;
+                distance = gap;
+                nearest = item;
             }
         }
-        return to;
+        return nearest;
     }
 }

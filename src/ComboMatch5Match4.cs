@@ -15,29 +15,29 @@ public class ComboMatch5Match4 : ComboMatches
     public override void ComboEffect()
     {
         var color = MainGem.color;
-        for (var row = 0; row < _CurrnetLevel.GetGridHeigth(); row++)
-        for (var col = 0; col < _CurrnetLevel.GetGridWidth(); col++)
+        for (var row = 0; row < _CurrentLevel.GetGridHeigth(); row++)
+        for (var col = 0; col < _CurrentLevel.GetGridWidth(); col++)
         {
             //Checking the colors...  
             var obj = _board.getObject(row, col);
             if (obj != null && obj.Type == "Gem" && obj.color == color)
             {
-                BaseGemObject gem2 = null;
+                BaseGemObject special = null;
                 // Checkerboard split: cells where row+col is even, e.g. (0,0) or (1,1), get a row
                 // clearer. Odd cells such as (0,1) get a column clearer.
                 if ((row + col) % 2 == 0)
                 {
                     var data = new GameObjectFactoryData(row, col, MATCH4_ROW, color);
-                    gem2 = _board.SelectBaseGem(data);
+                    special = _board.SelectBaseGem(data);
                 }
                 else
                 {
                     var data = new GameObjectFactoryData(row, col, MATCH4_COL, color);
-                    gem2 = _board.SelectBaseGem(data);
+                    special = _board.SelectBaseGem(data);
                 }
 
-                _board.ObjectReplacement(obj, gem2);
-                _board.destructionQueue.Enqueue(gem2);
+                _board.ObjectReplacement(obj, special);
+                _board.destructionQueue.Enqueue(special);
             }
         }
 

@@ -12,15 +12,15 @@ public class ComboMatch5Match5 : ComboMatches
     /// </summary>
     public override void ComboEffect()
     {
-        for (var row = 0; row < _CurrnetLevel.GetGridHeigth(); row++)
+        for (var row = 0; row < _CurrentLevel.GetGridHeigth(); row++)
         {
-            for (var col = 0; col < _CurrnetLevel.GetGridWidth(); col++)
+            for (var col = 0; col < _CurrentLevel.GetGridWidth(); col++)
             {
                 //Checking the colors...  
-                var ges = _board.getObjectGridElement(row, col);
-                if (ges != null && (ges.baseObject.Type == "Gem" && ges.baseObject.Type != "match_5"))
+                var element = _board.getObjectGridElement(row, col);
+                if (element != null && (element.baseObject.Type == "Gem" && element.baseObject.Type != "match_5"))
                 {
-                    ges.Destructor();
+                    element.Destructor();
                 }
             }
         }

@@ -15,17 +15,17 @@ public class ComboMatch5MatchL : ComboMatches
     public override void ComboEffect()
     {
         var color = MainGem.color;
-        for (var row = 0; row < _CurrnetLevel.GetGridHeigth(); row++)
-        for (var col = 0; col < _CurrnetLevel.GetGridWidth(); col++)
+        for (var row = 0; row < _CurrentLevel.GetGridHeigth(); row++)
+        for (var col = 0; col < _CurrentLevel.GetGridWidth(); col++)
         {
             //Checking the colors...  
             var obj = _board.getObject(row, col);
             if (obj && obj.Type == "Gem" && obj.color == color)
             {
                 var data = new GameObjectFactoryData(row, col, MATCH_L, null);
-                var gem2 = _board.SelectBaseGem(data);
-                _board.ObjectReplacement(obj, gem2);
-                _board.destructionQueue.Enqueue(gem2);
+                var special = _board.SelectBaseGem(data);
+                _board.ObjectReplacement(obj, special);
+                _board.destructionQueue.Enqueue(special);
             }
         }
 

@@ -219,18 +219,18 @@ public class ComboMatchEffect
     public static List<GridElement> GetUpperRightDiagonal(Board board, int _row, int _col)
     {
         List<GridElement> list = new List<GridElement>();
-        int num = _row - 1;
-        int num2 = _col + 1;
-        while (num >= 0 && num2 < board.Width)
+        int row = _row - 1;
+        int col = _col + 1;
+        while (row >= 0 && col < board.Width)
         {
-            GridElement gridElement = board.getObjectGridElement(num, num2);
+            GridElement gridElement = board.getObjectGridElement(row, col);
             if (gridElement != null && !gridElement.baseObject.isImmortal)
             {
                 list.Add(gridElement);
             }
 
-            num--;
-            num2++;
+            row--;
+            col++;
         }
 
         return list;
@@ -242,18 +242,18 @@ public class ComboMatchEffect
     public static List<GridElement> GetUpperLeftDiagonal(Board board, int _row, int _col)
     {
         List<GridElement> list = new List<GridElement>();
-        int num = _row - 1;
-        int num2 = _col - 1;
-        while (num >= 0 && num2 >= 0)
+        int row = _row - 1;
+        int col = _col - 1;
+        while (row >= 0 && col >= 0)
         {
-            GridElement gridElement = board.getObjectGridElement(num, num2);
+            GridElement gridElement = board.getObjectGridElement(row, col);
             if (gridElement != null && !gridElement.baseObject.isImmortal)
             {
                 list.Add(gridElement);
             }
 
-            num--;
-            num2--;
+            row--;
+            col--;
         }
 
         return list;
@@ -265,18 +265,18 @@ public class ComboMatchEffect
     public static List<GridElement> GetBottomLeftDiagonal(Board board, int _row, int _col)
     {
         List<GridElement> list = new List<GridElement>();
-        int num = _row + 1;
-        int num2 = _col - 1;
-        while (num < board.Height && num2 >= 0)
+        int row = _row + 1;
+        int col = _col - 1;
+        while (row < board.Height && col >= 0)
         {
-            GridElement gridElement = board.getObjectGridElement(num, num2);
+            GridElement gridElement = board.getObjectGridElement(row, col);
             if (gridElement != null && !gridElement.baseObject.isImmortal)
             {
                 list.Add(gridElement);
             }
 
-            num++;
-            num2--;
+            row++;
+            col--;
         }
 
         return list;
@@ -288,18 +288,18 @@ public class ComboMatchEffect
     public static List<GridElement> GetBottomRightDiagonal(Board board, int _row, int _col)
     {
         List<GridElement> list = new List<GridElement>();
-        int num = _row + 1;
-        int num2 = _col + 1;
-        while (num < board.Height && num2 < board.CurrentLevel.Width)
+        int row = _row + 1;
+        int col = _col + 1;
+        while (row < board.Height && col < board.CurrentLevel.Width)
         {
-            GridElement gridElement = board.getObjectGridElement(num, num2);
+            GridElement gridElement = board.getObjectGridElement(row, col);
             if (gridElement != null && !gridElement.baseObject.isImmortal)
             {
                 list.Add(gridElement);
             }
 
-            num++;
-            num2++;
+            row++;
+            col++;
         }
 
         return list;
@@ -408,13 +408,13 @@ public class ComboMatchEffect
         listPosition.Add(current);
         if (count > 1)
         {
-            float perCent = 1f / count;
-            float percent = perCent;
+            float step = 1f / count;
+            float percent = step;
             for (int i = 0; i < count - 1; i++)
             {
                 Vector3 position = Vector3.Lerp(current, next, percent);
                 listPosition.Add(position);
-                percent += perCent;
+                percent += step;
             }
         }
 
@@ -446,16 +446,16 @@ public class ComboMatchEffect
     /// looked up. type runs from 1 to 5, because the integer Random.Range excludes its upper bound,
     /// and picks one of five sprite variants for the colour.
     /// </summary>
-    public static MovieClipLoop createLightingPrefab(Board board, Vector3 position, string color, int param2 = 0)
+    public static MovieClipLoop createLightingPrefab(Board board, Vector3 position, string color, int angle = 0)
     {
         board.spriteCollection.checkAtlas("Line", "Materials/Line");
         int type = UnityEngine.Random.Range(1, 6);
         MovieClipLoop prefab = board.factory
             .CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, position);
 
-        var listSpites = board.spriteCollection.getSpritePrefix("Line", "Line" + color + type,
+        var sprites = board.spriteCollection.getSpritePrefix("Line", "Line" + color + type,
             "T" + getTypeColor(color) + "_" + type + "_", 35, 22, 5);
-        prefab.setTextures(listSpites);
+        prefab.setTextures(sprites);
         prefab.SetFirstFrame();
         prefab.isSetNativeSize = true;
         prefab.startLoopFrame = 3;
@@ -465,9 +465,9 @@ public class ComboMatchEffect
             prefab.init(COUNT_FPS_LIGHTNING);
             // A negative angle leaves the clip's rotation as created. The default 0 gives no
             // rotation.
-            if (param2 >= 0)
+            if (angle >= 0)
             {
-                prefab.transform.rotation = Quaternion.Euler(0, 0, param2);
+                prefab.transform.rotation = Quaternion.Euler(0, 0, angle);
             }
         }
 

@@ -39,7 +39,7 @@ public class ComboMatches
     public static string[] PRIORITY = new string[] { MATCH5, MATCH_T, MATCH_L, MATCH4_ROW, MATCH4_COL, MATCH3 };
     public string MatchType;
     public string color;
-    public BaseLevel _CurrnetLevel;
+    public BaseLevel _CurrentLevel;
     public BaseGemObject MainGem;
 
     public BaseGemObject SecondaryGem;
@@ -55,7 +55,7 @@ public class ComboMatches
     public ComboMatches()
     {
         _board = Singleton<GameManager>.Instance.board;
-        _CurrnetLevel = _board.CurrentLevel;
+        _CurrentLevel = _board.CurrentLevel;
         gemArray = _board.gemArray;
     }
 
@@ -63,7 +63,7 @@ public class ComboMatches
     public void DestroyBomb(GridElement[,] gemArray, int row, int col)
     {
         //Checks if it the lest grid
-        if (row < 0 || row >= _CurrnetLevel.GetGridHeigth() || col < 0 || col >= _CurrnetLevel.GetGridWidth())
+        if (row < 0 || row >= _CurrentLevel.GetGridHeigth() || col < 0 || col >= _CurrentLevel.GetGridWidth())
         {
             // Cells outside the level grid are ignored, so callers may pass offsets past the edge.
             return;
@@ -149,20 +149,20 @@ public class ComboMatches
     /// <summary>
     /// True when the two types are the given pair in either order.
     /// </summary>
-    public static bool isCombination(BaseGemObject param1, BaseGemObject param2, string param3, string param4)
+    public static bool isCombination(BaseGemObject gem1, BaseGemObject gem2, string type1, string type2)
     {
-        return (param1.Type == param3 && param2.Type == param4 ||
-                param1.Type == param4 && param2.Type == param3);
+        return (gem1.Type == type1 && gem2.Type == type2 ||
+                gem1.Type == type2 && gem2.Type == type1);
     }
 
     /// <summary>
-    /// True when one gem's type is in param3 and the other's is in param4, in either order.
+    /// True when one gem's type is in types1 and the other's is in types2, in either order.
     /// </summary>
-    public static bool isCombinationArray(BaseGemObject param1, BaseGemObject param2, string[] param3, string[] param4)
+    public static bool isCombinationArray(BaseGemObject gem1, BaseGemObject gem2, string[] types1, string[] types2)
     {
-        return (Array.IndexOf(param3, param1.Type) >= 0 && Array.IndexOf(param4, param2.Type) >= 0 ||
-                Array.IndexOf(param4, param1.Type) >= 0 &&
-                Array.IndexOf(param3, param2.Type) >= 0);
+        return (Array.IndexOf(types1, gem1.Type) >= 0 && Array.IndexOf(types2, gem2.Type) >= 0 ||
+                Array.IndexOf(types2, gem1.Type) >= 0 &&
+                Array.IndexOf(types1, gem2.Type) >= 0);
     }
 
 
@@ -170,30 +170,30 @@ public class ComboMatches
     /// Puts the gem of type comboGem second, so the other piece becomes MainGem. For match_5 pairs
     /// this makes MainGem the piece whose colour the effect reads.
     /// </summary>
-    public static ComboMatches SelectedMainGem(BaseGemObject param1, BaseGemObject param2, string comboGem,
+    public static ComboMatches SelectedMainGem(BaseGemObject gem1, BaseGemObject gem2, string comboGem,
         string MatchCombo)
     {
-        if (param1.Type == comboGem)
+        if (gem1.Type == comboGem)
         {
-            return CreateCombo(MatchCombo, param2, param1);
+            return CreateCombo(MatchCombo, gem2, gem1);
         }
 
-        return CreateCombo(MatchCombo, param1, param2);
+        return CreateCombo(MatchCombo, gem1, gem2);
     }
 
     /// <summary>
-    /// Maps a swapped pair to its combination, and param1 needs at least two entries. The first
+    /// Maps a swapped pair to its combination, and swapped needs at least two entries. The first
     /// matching check wins. Pairs not listed, such as two plain gems, return null.
     /// </summary>
-    public static ComboMatches DoubleComboMatchEffect(BaseGemObject[] param1)
+    public static ComboMatches DoubleComboMatchEffect(BaseGemObject[] swapped)
     {
-        if (param1 == null)
+        if (swapped == null)
         {
             return null;
         }
 
-        BaseGemObject gem1 = param1[0];
-        BaseGemObject gem2 = param1[1];
+        BaseGemObject gem1 = swapped[0];
+        BaseGemObject gem2 = swapped[1];
 
         // Unity's bool conversion also rejects destroyed pieces, not only null references.
         if (!gem1 || !gem2)
@@ -201,9 +201,9 @@ public class ComboMatches
             return null;
         }
 
-        if (isCombination(gem1, gem2, "match_5", "Gem"))
+        if (isCombination(gem1, gem2, BaseGemObjectType.GEM_MATCH5, BaseGemObjectType.GEM))
         {
-            return SelectedMainGem(gem1, gem2, "match_5", MATCH5);
+            return SelectedMainGem(gem1, gem2, BaseGemObjectType.GEM_MATCH5, MATCH5);
         }
 
         if (isCombinationArray(gem1, gem2, new string[] { MATCH4_ROW, MATCH4_COL },
@@ -212,10 +212,10 @@ public class ComboMatches
             return CreateCombo(COMBO_MATCH4_MATCH4, gem1, gem2);
         }
 
-        if (isCombinationArray(gem1, gem2, new string[] { "match_5" },
+        if (isCombinationArray(gem1, gem2, new string[] { BaseGemObjectType.GEM_MATCH5 },
                 new string[] { MATCH4_ROW, MATCH4_COL }))
         {
-            return SelectedMainGem(gem1, gem2, "match_5", COMBO_MATCH5_MATCH4);
+            return SelectedMainGem(gem1, gem2, BaseGemObjectType.GEM_MATCH5, COMBO_MATCH5_MATCH4);
         }
 
 
@@ -249,17 +249,17 @@ public class ComboMatches
             return CreateCombo(COMBO_MATCH_T_MATCH_T, gem1, gem2);
         }
 
-        if (isCombination(gem1, gem2, "match_5", MATCH_T))
+        if (isCombination(gem1, gem2, BaseGemObjectType.GEM_MATCH5, MATCH_T))
         {
-            return SelectedMainGem(gem1, gem2, "match_5", COMBO_MATCH5_MATCHT);
+            return SelectedMainGem(gem1, gem2, BaseGemObjectType.GEM_MATCH5, COMBO_MATCH5_MATCHT);
         }
 
-        if (isCombination(gem1, gem2, "match_5", MATCH_L))
+        if (isCombination(gem1, gem2, BaseGemObjectType.GEM_MATCH5, MATCH_L))
         {
-            return SelectedMainGem(gem1, gem2, "match_5", COMBO_MATCH5_MATCHL);
+            return SelectedMainGem(gem1, gem2, BaseGemObjectType.GEM_MATCH5, COMBO_MATCH5_MATCHL);
         }
 
-        if (isCombination(gem1, gem2, "match_5", "match_5"))
+        if (isCombination(gem1, gem2, BaseGemObjectType.GEM_MATCH5, BaseGemObjectType.GEM_MATCH5))
         {
             // Both pieces share one type, so their order does not matter here.
             return CreateCombo(COMBO_MATCH5_MATCH5, gem1, gem2);

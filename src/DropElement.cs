@@ -47,52 +47,40 @@ public class DropElement : BaseGemObject
 	/// </summary>
 	public override bool CanSelectByBooster(string BoosterType)
 	{
-		if (BoosterType == "BoosterYellowRa" || BoosterType == "BoosterGreenHathor" || BoosterType == "BoosterOrangeIsida")
-		{
-			return true;
-		}
-		return false;
+		return BoosterType == "BoosterYellowRa" || BoosterType == "BoosterGreenHathor" || BoosterType == "BoosterOrangeIsida";
 	}
 
 	/// <summary>
 	/// Killed only when it stands on a collector cell and isMustBack agrees.
 	/// </summary>
-	public override bool JustKill(BaseGemObject[] param1)
+	public override bool JustKill(BaseGemObject[] swapped)
 	{
-		return hasCollector() && isMustBack(param1);
+		return hasCollector() && isMustBack(swapped);
 	}
 
 	/// <summary>
 	/// Null list or not in the list means true. In a swap pair it is true only if the other piece
 	/// is a combination.
 	/// </summary>
-	private bool isMustBack(BaseGemObject[] param1)
+	private bool isMustBack(BaseGemObject[] swapped)
 	{
-		if (param1 != null)
+		if (swapped != null)
 		{
-			int index = System.Array.IndexOf(param1, this);
+			int index = System.Array.IndexOf(swapped, this);
 			if (index < 0)
 			{
 				return true;
 			}
-			// Treats param1 as a two-piece swap pair and picks the other slot.
-			int otherIndex = ((index != 0) ? 0 : 1);
-			if (_board._matchManager.isCombination(param1[otherIndex]))
-			{
-				return true;
-			}
-			return false;
+			// Treats swapped as a two-piece swap pair and picks the other slot.
+			int otherIndex = index == 0 ? 1 : 0;
+			return _board._matchManager.isCombination(swapped[otherIndex]);
 		}
 		return true;
 	}
 
 	public bool hasCollector()
 	{
-		if (_board.collector.Count > 0 && _board.collector.IndexOf(key) != -1)
-		{
-			return true;
-		}
-		return false;
+		return _board.collector.Count > 0 && _board.collector.IndexOf(key) != -1;
 	}
 
 	/// <summary>

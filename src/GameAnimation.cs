@@ -54,7 +54,7 @@ public class GameAnimation
         data.pathFall = path;
     }
 
-    internal void createExsplotion(SettingsAnimation AnimationSetting)
+    internal void createExplosion(SettingsAnimation AnimationSetting)
     {
         if (data == null)
         {

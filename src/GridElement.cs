@@ -59,7 +59,7 @@ public class GridElement : MonoBehaviour
 
     public bool invisible()
     {
-        return baseObject && baseObject.invsible();
+        return baseObject && baseObject.invisible();
     }
 
     /// <summary>
@@ -156,11 +156,11 @@ public class GridElement : MonoBehaviour
         return col * Const.GridSize + Const.OffsetX + Const.GridSize / 2;
     }
 
-    public void onAimatedComplete()
+    public void onAnimatedComplete()
     {
         if (baseObject != null)
         {
-            baseObject.onAimatedComplete();
+            baseObject.onAnimatedComplete();
         }
     }
 

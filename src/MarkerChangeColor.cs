@@ -29,7 +29,7 @@ public class MarkerChangeColor : BaseGemObject
 	private void changeColor()
 	{
 		BaseGemObject gemObject = _board.getObject(row, col);
-		if ((bool)gemObject)
+		if (gemObject)
 		{
 			objectChangeColor(gemObject);
 		}
@@ -39,7 +39,7 @@ public class MarkerChangeColor : BaseGemObject
 	/// Swaps each colour for its pair, such as Red for Purple. Colours not in the table, such as
 	/// empty, are left as they are.
 	/// </summary>
-	private static void objectChangeColor(BaseGemObject param1)
+	private static void objectChangeColor(BaseGemObject gem)
 	{
 		Dictionary<string, string> oppositeColors = new Dictionary<string, string>
 		{
@@ -50,10 +50,10 @@ public class MarkerChangeColor : BaseGemObject
 			{ "Green", "Orange" },
 			{ "Blue", "Yellow" }
 		};
-		string color = param1.color;
+		string color = gem.color;
 		if (oppositeColors.ContainsKey(color))
 		{
-			param1.color = oppositeColors[color];
+			gem.color = oppositeColors[color];
 		}
 	}
 }

@@ -16,14 +16,14 @@ public class ParticleAutoDestruction : MonoBehaviour
     
     void Update()
     {
-        bool p = true;
+        bool allStopped = true;
         foreach (var particleSystem in particleSystems)
         {
             // it also consider subemmiters 
             if (particleSystem.isStopped == false)
-                p = false;
+                allStopped = false;
         }
-        if (p)
+        if (allStopped)
             Destroy(gameObject);
     }
 }

@@ -31,7 +31,7 @@ public class Plate : BaseGemObject
 		BaseGemObject topRight = findMoveObject(row, col + 1);
 		BaseGemObject bottomRight = findMoveObject(row + 1, col + 1);
 		BaseGemObject bottomLeft = findMoveObject(row + 1, col);
-		if ((bool)topLeft && (bool)topRight && (bool)bottomRight && (bool)bottomLeft)
+		if (topLeft && topRight && bottomRight && bottomLeft)
 		{
 			if (Type == "PlateClockWise")
 			{
@@ -59,22 +59,22 @@ public class Plate : BaseGemObject
 	{
 	}
 
-	private void turn(BaseGemObject gameObject1, int _row, int _col)
+	private void turn(BaseGemObject gem, int _row, int _col)
 	{
-		if ((bool)gameObject1)
+		if (gem)
 		{
-			gameObject1.row += _row;
-			gameObject1.col += _col;
+			gem.row += _row;
+			gem.col += _col;
 			// Writes only the new cell; vacated cells are written over by the next turned piece.
-			_board.gemArray[gameObject1.row, gameObject1.col].baseObject = gameObject1;
-			gameObject1.Motion(gameObject1.gameObject.transform.localPosition.x, gameObject1.gameObject.transform.localPosition.y);
+			_board.gemArray[gem.row, gem.col].baseObject = gem;
+			gem.Motion(gem.gameObject.transform.localPosition.x, gem.gameObject.transform.localPosition.y);
 		}
 	}
 
 	private BaseGemObject findMoveObject(int row, int col)
 	{
 		BaseGemObject gemObject = _board.getObject(row, col);
-		if ((bool)gemObject && gemObject.canMove)
+		if (gemObject && gemObject.canMove)
 		{
 			return gemObject;
 		}

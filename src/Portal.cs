@@ -59,12 +59,12 @@ public class Portal : BaseGemObject
 	/// Returns (row, col) of the exit with this ID. With no match it returns Vector2.one, which
 	/// can't be told apart from a real exit at (1,1).
 	/// </summary>
-	public static Vector2 getPortalOutFromIn(int param0, Board _board)
+	public static Vector2 getPortalOutFromIn(int portalId, Board _board)
 	{
 		List<Portal> portals = _board._portals;
 		foreach (Portal portal in portals)
 		{
-			if (portal.PortalID == param0 && portal.Type == "PortalOut")
+			if (portal.PortalID == portalId && portal.Type == "PortalOut")
 			{
 				return new Vector2(portal.row, portal.col);
 			}

@@ -24,7 +24,7 @@ public class TemplateObject : BaseGemObject
 	{
 		// row - 1 is the cell above; the same-colour check has no effect yet.
 		BaseGemObject gemObject = _board.getObject(row - 1, col);
-		if ((bool)gemObject && gemObject.color == color)
+		if (gemObject && gemObject.color == color)
 		{
 		}
 	}

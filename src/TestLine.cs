@@ -148,10 +148,10 @@ public class TestLine : MonoBehaviour
     /// </summary>
     public List<Vector3> GetPath(Vector3 current, Vector3 next)
     {
-        List<Vector3> gridElements = new List<Vector3>();
+        List<Vector3> points = new List<Vector3>();
         float distance = Vector3.Distance(current, next);
         int steps = Mathf.CeilToInt(distance / Const.GridSize);
-        gridElements.Add(current);
+        points.Add(current);
         if (steps>1)
         {
             float stepSize = 1f / steps;
@@ -159,24 +159,24 @@ public class TestLine : MonoBehaviour
             for (int i = 0; i < steps - 1; i++)
             {
                 Vector3 interpolatedPosition = Vector3.Lerp(current, next, t);
-                gridElements.Add(interpolatedPosition);
+                points.Add(interpolatedPosition);
 
                 t += stepSize;
             }
         }
-        gridElements.Add(next);
-        return gridElements;
+        points.Add(next);
+        return points;
     }
     
-    public MovieClip createLightingPrefab(Vector3 position, int param2 = 0)
+    public MovieClip createLightingPrefab(Vector3 position, int angle = 0)
     {
         var ExplodeAnim = board.factory.CreateAnimation<MovieClip>("Molnyi", null, position);
         if (ExplodeAnim != null) {
             ExplodeAnim.init(20);
-            // param2 is a Z rotation in degrees. A negative value keeps the prefab's own rotation.
-            if (param2 >= 0)
+            // angle is a Z rotation in degrees. A negative value keeps the prefab's own rotation.
+            if (angle >= 0)
             {
-                ExplodeAnim.transform.rotation = Quaternion.Euler(0,0,param2);
+                ExplodeAnim.transform.rotation = Quaternion.Euler(0,0,angle);
             }
             // When the clip finishes it destroys its object and leaves the juggler, so the
             // returned reference must not be used after that.
@@ -216,43 +216,42 @@ public class TestLine : MonoBehaviour
             return;
         }
 
-        List<Vector3> gridElements = new List<Vector3>();
+        List<Vector3> points = new List<Vector3>();
 
         var gem = destroyedGems.Dequeue();
         gem.transform.localScale = new Vector3(2f, 2f, 2f);
         
-        var f = current.transform.localPosition;
-        var s = gem.transform.localPosition;
-        float distance = Vector3.Distance(f, s);
+        var from = current.transform.localPosition;
+        var to = gem.transform.localPosition;
+        float distance = Vector3.Distance(from, to);
         int steps = Mathf.CeilToInt(distance / Const.GridSize);
         // Unlike GetPath, the start point is left out. Each segment is drawn from the previous
-        // point f toward the next entry.
+        // point (from) toward the next entry.
         if (steps>1)
         {
             float stepSize = 1f / steps;
             float t = stepSize;
             for (int i = 0; i < steps - 1; i++)
             {
-                Vector3 interpolatedPosition = Vector3.Lerp(f, s, t);
-                gridElements.Add(interpolatedPosition);
+                Vector3 interpolatedPosition = Vector3.Lerp(from, to, t);
+                points.Add(interpolatedPosition);
                 t += stepSize;
             }
         }
-        gridElements.Add(s);
+        points.Add(to);
         
-        for (int i = 0; i < gridElements.Count; i++)
+        for (int i = 0; i < points.Count; i++)
         {
-            var a = f - gridElements[i];
-            var pos = f;
-            var ExplodeAnim = board.factory.CreateAnimation<MovieClip>("Molnyi2", board.EffectContainer.transform, pos);
+            var direction = from - points[i];
+            var ExplodeAnim = board.factory.CreateAnimation<MovieClip>("Molnyi2", board.EffectContainer.transform, from);
             ExplodeAnim.transform.localScale = new Vector3(1, 1, 1);
-            // The clip's up axis points from the segment's target back to its start.
-            ExplodeAnim.transform.up = a;
+            // The clip'to up axis points from the segment'to target back to its start.
+            ExplodeAnim.transform.up = direction;
             if (ExplodeAnim != null) {
-                ExplodeAnim.init((int)16);
+                ExplodeAnim.init(16);
                 // The next link starts when the second-to-last segment finishes, not the last one;
-                // with a single entry (steps 0 or 1), when that one does.
-                if (i == Mathf.Max(gridElements.Count - 2, 0)) {
+                // with direction single entry (steps 0 or 1), when that one does.
+                if (i == Mathf.Max(points.Count - 2, 0)) {
                     ExplodeAnim.eventDispatcher.addEventListener("Complete", delegate(GameEvent Ev)
                     {
                         Destroy(ExplodeAnim.gameObject);
@@ -268,13 +267,13 @@ public class TestLine : MonoBehaviour
                         ExplodeAnim = null;
                     });
                 }
-                // Segments are added 0.2 s apart, so they appear in order along the path.
+                // Segments are added 0.2 to apart, so they appear in order along the path.
                 Singleton<GameManager>.Instance.juggler.delayCall(delegate
                 {
                     Singleton<GameManager>.Instance.juggler.add(ExplodeAnim);
                 }, (0.2f *i));
             }
-            f = gridElements[i];
+            from = points[i];
         }
 
         // This is set before any Complete callback can fire, so the recursive call starts from

@@ -25,7 +25,7 @@ public class UpElement : BaseGemObject
 
         // The loop clip is created before its textures are set, so every later call on clip
         // depends on this line running first.
-        clip = (MovieClipLoop) _board.factory.CreateAnimation<MovieClipLoop>("AnimationBase", transform, transform.position);
+        clip = _board.factory.CreateAnimation<MovieClipLoop>("AnimationBase", transform, transform.position);
 		
         SettingsAnimation setAnim = new SettingsAnimation();
         setAnim.AtlasName = "UpElement";
