@@ -27,14 +27,13 @@ public class BoardTestPanel : MonoBehaviour
 		else if (board.LevelType == BaseLevel.TYPE_BONUS)
 		{
 			GridElement[,] gemArray = board.gemArray;
-			GridElement[,] array = gemArray;
-			int length = array.GetLength(0);
-			int length2 = array.GetLength(1);
-			for (int i = 0; i < length; i++)
+			int rows = gemArray.GetLength(0);
+			int cols = gemArray.GetLength(1);
+			for (int i = 0; i < rows; i++)
 			{
-				for (int j = 0; j < length2; j++)
+				for (int j = 0; j < cols; j++)
 				{
-					GridElement gridElement = array[i, j];
+					GridElement gridElement = gemArray[i, j];
 					if (gridElement != null)
 					{
 						gridElement.Destructor(0f);

@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 public class ExitGame : BaseWindow
 {
 	[Inject]
-	private PopUpManager popUpManger;
+	private PopUpManager popUpManager;
 
 	public TMP_Text TextExit;
 

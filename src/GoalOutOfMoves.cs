@@ -19,13 +19,13 @@ public class GoalOutOfMoves : MonoBehaviour
 	public void init(MissionLevel goal)
 	{
 		Board board = Singleton<GameManager>.Instance.board;
-		slotCheckBox.SetActive(value: false);
+		slotCheckBox.SetActive(false);
 		if (goal != null)
 		{
 			if (goal.isComplete())
 			{
-				count.gameObject.SetActive(value: false);
-				slotCheckBox.SetActive(value: true);
+				count.gameObject.SetActive(false);
+				slotCheckBox.SetActive(true);
 			}
 			else
 			{

@@ -25,7 +25,7 @@ public class GoalSlotBoss : MonoBehaviour
         {
             // Drop goals use a sprite named by type plus colour, goals without a colour use the
             // type name, and the rest use the colour name.
-            goalImage.sprite = board.spriteCollection.getAtlas("BaseGemObject").GetSprite(goal.Type + (goal.Color));
+            goalImage.sprite = board.spriteCollection.getAtlas("BaseGemObject").GetSprite(goal.Type + goal.Color);
         }
         else if (string.IsNullOrEmpty(goal.Color))
         {

@@ -105,7 +105,7 @@ public class GoalSlotInGame : MonoBehaviour, ICollectObject {
     }
 
     public bool isCompleteGoal() {
-        return currentCount >= goalCount ? true : false;
+        return currentCount >= goalCount;
     }
 
     public void AnimationChecked() {

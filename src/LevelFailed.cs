@@ -10,7 +10,7 @@ public class LevelFailed : BaseWindow
 	[Inject]
 	private FactoryPanel factory;
 	[Inject]
-	private PopUpManager popUpMAnager;
+	private PopUpManager popUpManager;
 	[Inject]
 	private SpriteAtlasCollection spriteAtlas;
 
@@ -84,12 +84,12 @@ public class LevelFailed : BaseWindow
 	public void LoadSceneMap()
 	{
 		
-		popUpMAnager.LoadScene("Map", true);
+		popUpManager.LoadScene("Map", true);
 	}
 	
 	public void LoadSceneGameRoom()
 	{
 		
-		popUpMAnager.LoadScene("GameRoom", true);
+		popUpManager.LoadScene("GameRoom", true);
 	}
 }

@@ -44,7 +44,7 @@ public class OverlayMask : MonoBehaviour
         type = _type;
         Board board = Singleton<GameManager>.Instance.board;
         clearHollows();
-        if (type == Tutorial.TUTOTIAL_TYPE_BOARD || type == Tutorial.TUTOTIAL_TYPE_INFORMATION)
+        if (type == Tutorial.TUTORIAL_TYPE_BOARD || type == Tutorial.TUTORIAL_TYPE_INFORMATION)
         {
             foreach (MaskObject hollow in hollows)
             {
@@ -72,7 +72,7 @@ public class OverlayMask : MonoBehaviour
                 _hollows.Add(_gameObject);
             }
         }
-        else if (type == Tutorial.TUTOTIAL_TYPE_BOOSTER)
+        else if (type == Tutorial.TUTORIAL_TYPE_BOOSTER)
         {
             // A booster step uses only the first mask entry's key.
             BoosterInGameSlot booster = board.PanelBoosters.getBoosterSlot(hollows[0].key);
@@ -93,13 +93,13 @@ public class OverlayMask : MonoBehaviour
     public void changeParentObject()
     {
         // Information steps move nothing to the front.
-        if (type == Tutorial.TUTOTIAL_TYPE_BOOSTER)
+        if (type == Tutorial.TUTORIAL_TYPE_BOOSTER)
         {
             Board board = Singleton<GameManager>.Instance.board;
             board.PanelBoosters.transform.SetParent(changeParent.transform, false);
             board.PanelBoosters.visiblePanel(string.Empty, true);
         }
-        else if (type == Tutorial.TUTOTIAL_TYPE_BOARD)
+        else if (type == Tutorial.TUTORIAL_TYPE_BOARD)
         {
             foreach (GameObject _gameObject in gameObjectChangeParent)
             {

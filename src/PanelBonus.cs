@@ -33,7 +33,7 @@ public class PanelBonus : MonoBehaviour
         // The starting board is the bottom snapshot, so back() always needs at least two entries:
         // the current board and the one before it.
         snapshots.Push(new SnapshotData(board));
-        board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, createSpanshot);
+        board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, createSnapshot);
         
         ButtonNext.gameObject.SetActive(false);
 
@@ -48,7 +48,7 @@ public class PanelBonus : MonoBehaviour
         SkipText.text = localization.getText("Skip");
     }
 
-    public void createSpanshot(GameEvent ev)
+    public void createSnapshot(GameEvent ev)
     {
         snapshots.Push(new SnapshotData(board));
     }
@@ -77,12 +77,11 @@ public class PanelBonus : MonoBehaviour
         // Re-entry guard; the flag is cleared at the end even when the popped snapshot is null.
         isBack = true;
         // The top snapshot is the current state and is thrown away; the one below it is restored.
-        SnapshotData snapshotRemove = snapshots.Pop();
+        snapshots.Pop();
         SnapshotData snapshot = snapshots.Pop();
         if (snapshot != null)
         {
-            List<GameObjectFactoryData> dataLust = snapshot.snapshot;
-            foreach (GameObjectFactoryData data in dataLust)
+            foreach (GameObjectFactoryData data in snapshot.snapshot)
             {
 
                 var o = board.getObject(data.row, data.col);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 public class PanelInGameMenu : BaseWindow 
 {
 	[Inject]
-	private PopUpManager popUpManger;
+	private PopUpManager popUpManager;
 
 	private Board board;
     public TMPro.TMP_Text BackToGameText;
@@ -46,7 +46,7 @@ public class PanelInGameMenu : BaseWindow
 		if(!isPressButton)
 		{
 
-			PanelConfirmation msBox = popUpManger.ShowOnly("PanelConfirmation", false, GameObject.Find("CanvasWindow").transform, Singleton<GameManager>.Instance.localization.getText("ConfirmationQuitMainMenu")) as PanelConfirmation;
+			PanelConfirmation msBox = popUpManager.ShowOnly("PanelConfirmation", false, GameObject.Find("CanvasWindow").transform, Singleton<GameManager>.Instance.localization.getText("ConfirmationQuitMainMenu")) as PanelConfirmation;
             // Despite its name, GotoMap loads the GameRoom scene.
             msBox.onOKAction=GotoMap;
 			
@@ -57,7 +57,7 @@ public class PanelInGameMenu : BaseWindow
 		if(!isPressButton)
 		{
 			isPressButton = true;
-			popUpManger.show("OptionsInGame", false, GameObject.Find("CanvasWindow").transform);
+			popUpManager.show("OptionsInGame", false, GameObject.Find("CanvasWindow").transform);
 			OnDeactivated(false);
 		}
 	}
@@ -79,7 +79,7 @@ public class PanelInGameMenu : BaseWindow
         if(!isPressButton)
         {
             isPressButton = true;
-            popUpManger.LoadScene("GameRoom", true);
+            popUpManager.LoadScene("GameRoom", true);
         }
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SettingsButton : MonoBehaviour {
     [Inject]
-    private PopUpManager popUpManger;
+    private PopUpManager popUpManager;
 
     private void Awake() {
         MonoInjectionExtension.Inject(this);
@@ -20,7 +20,7 @@ public class SettingsButton : MonoBehaviour {
         if (board.DetrmineBoardState() == false) {
             board.eventDispatcher.dispatchEventWith(BoardEvent.BOARD_PAUSE);
 
-            popUpManger.show("InGameMenu", false, GameObject.Find("CanvasWindow").transform);
+            popUpManager.show("InGameMenu", false, GameObject.Find("CanvasWindow").transform);
         }
     }
 }

@@ -23,7 +23,7 @@ public class Star : MonoBehaviour {
             // Starts 3x large and turned 45 degrees; ends at 3/3.3, about 0.91x.
             starImage.transform.localScale = new Vector3(3f, 3f);
             Color alpha = starImage.color;
-            alpha.a = DECREASE_ANIMATION_DURATION;
+            alpha.a = 0.3f;
             starImage.color = alpha;
             // Read before the turn so the tween rotates back to the original angle.
             Quaternion rotation = starImage.transform.rotation;

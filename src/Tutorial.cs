@@ -16,13 +16,13 @@ public class Tutorial : EventDispatcher
     public FactoryPanel factory;
     public TutorialStep currentStep;
 
-    public static string TUTOTIAL_START = "tutorial_start";
-    public static string TUTOTIAL_FINISH = "tutorial_finish";
-    public static string TUTOTIAL_CLOSED = "tutorial_closed";
+    public static string TUTORIAL_START = "tutorial_start";
+    public static string TUTORIAL_FINISH = "tutorial_finish";
+    public static string TUTORIAL_CLOSED = "tutorial_closed";
 
-    public static string TUTOTIAL_TYPE_INFORMATION = "inform";
-    public static string TUTOTIAL_TYPE_BOOSTER = "booster";
-    public static string TUTOTIAL_TYPE_BOARD = "board";
+    public static string TUTORIAL_TYPE_INFORMATION = "inform";
+    public static string TUTORIAL_TYPE_BOOSTER = "booster";
+    public static string TUTORIAL_TYPE_BOARD = "board";
     public Tutorial(TutorialLevel tutorial)
     {
         factory = GameObject.Find("FactoryPopup").GetComponent<FactoryPanel>();
@@ -55,21 +55,21 @@ public class Tutorial : EventDispatcher
             }
             tutorialView.gameObject.SetActive(true);
             tutorialView.ShowView(currentStep, level);
-            if (currentStep.Type == TUTOTIAL_TYPE_BOOSTER)
+            if (currentStep.Type == TUTORIAL_TYPE_BOOSTER)
             {
                 // Booster steps move forward on booster selection, board steps on a valid move,
                 // and information steps on OK.
                 Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.SELECTED_BOOSTER, onSelectBooster);
             }
-            else if (currentStep.Type == TUTOTIAL_TYPE_BOARD)
+            else if (currentStep.Type == TUTORIAL_TYPE_BOARD)
             {
-                Singleton<GameManager>.Instance.board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValideMoveComlete);
+                Singleton<GameManager>.Instance.board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);
                 // Board steps also hide the view on the first animation COMPLETE or when a booster
                 // is used, without moving to the next step.
                 Singleton<GameManager>.Instance._animationManager.eventDispatcher.addEventListener(GameEvents.COMPLETE, onEventComplete);
                 Singleton<GameManager>.Instance.board.eventDispatcher.addEventListener(GameEvents.BOOSTER_USED, onBoosterUsed);
             }
-            else if (currentStep.Type == TUTOTIAL_TYPE_INFORMATION)
+            else if (currentStep.Type == TUTORIAL_TYPE_INFORMATION)
             {
                 tutorialView.ShowOk();
                 tutorialView.buttonOK.onClick.AddListener(onButtonOK);
@@ -78,7 +78,7 @@ public class Tutorial : EventDispatcher
         }
         else
         {
-            dispatchEventWith(TUTOTIAL_FINISH);
+            dispatchEventWith(TUTORIAL_FINISH);
         }
     }
 
@@ -100,9 +100,9 @@ public class Tutorial : EventDispatcher
         tutorialView.gameObject.SetActive(false);
     }
 
-    void onValideMoveComlete(GameEvent ev)
+    void onValidMoveComplete(GameEvent ev)
     {
-        Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValideMoveComlete);
+        Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);
         tutorStep++;
         View(tutorStep);
     }
@@ -120,7 +120,7 @@ public class Tutorial : EventDispatcher
             Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(GameEvents.BOOSTER_USED, onBoosterUsed);
             Singleton<GameManager>.Instance._animationManager.eventDispatcher.removeEventListener(GameEvents.COMPLETE, onEventComplete);
             Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.SELECTED_BOOSTER, onSelectBooster);
-            Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValideMoveComlete);
+            Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);
             tutorialView.buttonSkip.onClick.RemoveAllListeners();
             Object.Destroy(tutorialView.gameObject);
             tutorialView = null;
@@ -128,22 +128,22 @@ public class Tutorial : EventDispatcher
         // Skipping before the last step reports CLOSED; otherwise it reports FINISH.
         if (tutorStep < steps.Count)
         {
-            dispatchEventWith(TUTOTIAL_CLOSED);
+            dispatchEventWith(TUTORIAL_CLOSED);
         }
         else
         {
-            dispatchEventWith(TUTOTIAL_FINISH);
+            dispatchEventWith(TUTORIAL_FINISH);
         }
 
     }
     /// <summary>
     /// Despite its name, the parameter is a step id.
     /// </summary>
-    public TutorialStep GetTutorialStep(int levelID)
+    public TutorialStep GetTutorialStep(int stepID)
     {
         foreach (TutorialStep el in steps)
         {
-            if (el.stepID == levelID)
+            if (el.stepID == stepID)
                 return el;
         }
         return null;
@@ -174,7 +174,7 @@ public class Tutorial : EventDispatcher
             Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(GameEvents.BOOSTER_USED, onBoosterUsed);
             Singleton<GameManager>.Instance._animationManager.eventDispatcher.removeEventListener(GameEvents.COMPLETE, onEventComplete);
             Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.SELECTED_BOOSTER, onSelectBooster);
-            Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValideMoveComlete);
+            Singleton<GameManager>.Instance.board.eventDispatcher.removeEventListener(BoardEvent.VALID_MOVE_COMPLETE, onValidMoveComplete);
             tutorialView.buttonSkip.onClick.RemoveAllListeners();
             Object.Destroy(tutorialView.gameObject);
             tutorialView = null;

@@ -33,11 +33,7 @@ public class TutorialController
             return false;
         }
 
-        if (System.Array.IndexOf(LevelTutorial, levelID) != -1)
-        {
-            return true;
-        }
-        return false;
+        return System.Array.IndexOf(LevelTutorial, levelID) != -1;
     }
 
     public void LoadTutor(int levelID)
@@ -46,8 +42,8 @@ public class TutorialController
         CurrentTutorial = GetTutorial(levelID);
         if (CurrentTutorial != null)
         {
-            CurrentTutorial.addEventListener(Tutorial.TUTOTIAL_CLOSED, tutorialClosed);
-            CurrentTutorial.addEventListener(Tutorial.TUTOTIAL_FINISH, tutorialFinished);
+            CurrentTutorial.addEventListener(Tutorial.TUTORIAL_CLOSED, tutorialClosed);
+            CurrentTutorial.addEventListener(Tutorial.TUTORIAL_FINISH, tutorialFinished);
 
             CurrentTutorial.View();
         }
@@ -70,8 +66,8 @@ public class TutorialController
 
         if (CurrentTutorial != null)
         {
-            CurrentTutorial.removeEventListener(Tutorial.TUTOTIAL_FINISH, tutorialFinished);
-            CurrentTutorial.removeEventListener(Tutorial.TUTOTIAL_CLOSED, tutorialClosed);
+            CurrentTutorial.removeEventListener(Tutorial.TUTORIAL_FINISH, tutorialFinished);
+            CurrentTutorial.removeEventListener(Tutorial.TUTORIAL_CLOSED, tutorialClosed);
             CurrentTutorial.dispose();
             CurrentTutorial = null;
         }

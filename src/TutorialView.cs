@@ -26,7 +26,7 @@ public class TutorialView : MonoBehaviour
 	
 	public void ShowView(TutorialStep step, int tutorialID = 0)
 	{
-		float x = 0, y = 0, x_b = 0, y_b = 0;
+		float x = 0, y = 0, boardX = 0, boardY = 0;
 		_step = step;
 		// The skip button is hidden for tutorial 1 and is not shown again anywhere in this view.
 		if(tutorialID == 1)
@@ -51,14 +51,14 @@ public class TutorialView : MonoBehaviour
 			y = 1 - step.handY - 0.5f;
 
 		if(step.boardX <= 0.5)
-			x_b = step.boardX - 0.5f;
+			boardX = step.boardX - 0.5f;
 		else
-			x_b = 0.5f - (1-step.boardX);
+			boardX = 0.5f - (1-step.boardX);
 		
 		if(step.boardY <= 0.5)
-			y_b = 0.5f - step.boardY;
+			boardY = 0.5f - step.boardY;
 		else
-			y_b = 1 - step.boardY - 0.5f;
+			boardY = 1 - step.boardY - 0.5f;
 		
 		var scale = imageHand.transform.localScale;
 		// The sign is flipped only when it disagrees with the wanted facing, so calling this again
@@ -84,15 +84,15 @@ public class TutorialView : MonoBehaviour
 		}
 		
 		imageHand.transform.localPosition = new Vector3(x * 1440, y * 1080);
-		imageTutorBoard.transform.localPosition = new Vector3(x_b * 1440, y_b * 1080);
+		imageTutorBoard.transform.localPosition = new Vector3(boardX * 1440, boardY * 1080);
 
 		// Booster steps replace the computed hand position. The hand snaps to the slot named by
 		// the first mask key, so mask must not be empty, and then moves left by one hand width.
-		if(step.Type == Tutorial.TUTOTIAL_TYPE_BOOSTER)
+		if(step.Type == Tutorial.TUTORIAL_TYPE_BOOSTER)
 		{
-			var _board = GameManager.Instance.board;
-			var _booster = _board.PanelBoosters.getBoosterSlot(step.mask[0].key);
-			imageHand.transform.position = _booster.transform.position;
+			var board = GameManager.Instance.board;
+			var boosterSlot = board.PanelBoosters.getBoosterSlot(step.mask[0].key);
+			imageHand.transform.position = boosterSlot.transform.position;
 			Vector3 pos = imageHand.transform.localPosition;
 			pos.x -= imageHand.rectTransform.sizeDelta.x * 1;
 			imageHand.transform.localPosition = pos;

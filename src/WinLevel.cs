@@ -13,7 +13,7 @@ public class WinLevel : BaseWindow {
     private SpriteAtlasCollection spriteAtlas;
 
     [Inject]
-    private PopUpManager factory;
+    private PopUpManager popUpManager;
 
     [Inject]
     private FactoryPanel factoryPanel;
@@ -128,7 +128,7 @@ public class WinLevel : BaseWindow {
     }
 
     public void LoadComics() {
-        factory.LoadScene("Comics", true);
+        popUpManager.LoadScene("Comics", true);
     }
 
     public void GoToMap() {
@@ -158,10 +158,10 @@ public class WinLevel : BaseWindow {
     }
 
     public void LoadSceneMap() {
-        factory.LoadScene("Map", true);
+        popUpManager.LoadScene("Map", true);
     }
 
     public void LoadSceneGameRoom() {
-        factory.LoadScene("GameRoom", true);
+        popUpManager.LoadScene("GameRoom", true);
     }
 }
