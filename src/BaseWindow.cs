@@ -39,10 +39,10 @@ public class BaseWindow : MonoBehaviour
 	{
 		if (scaleGameobject == null)
 		{
-			scaleGameobject = base.gameObject;
+			scaleGameobject = gameObject;
 		}
 		// Pushes the window far toward the camera on z so it draws in front of world objects.
-		base.transform.localPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, -3000f);
+		transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, -3000f);
 		// Half scale is the start point of the open tween; OnAnimationIn grows it to 1.
 		scaleGameobject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
 	}
@@ -74,7 +74,7 @@ public class BaseWindow : MonoBehaviour
 		DOTween.To(() => scaleGameobject.transform.localScale, delegate(Vector3 x)
 		{
 			scaleGameobject.transform.localScale = x;
-		}, new Vector3(0.5f, 0.5f, 0.5f), 0.5f).SetEase(Ease.InCirc).OnComplete(OnAnimationOutEnd);
+		}, new Vector3(0.5f, 0.5f, 0.5f), CLOSE_POPUP_DURATION).SetEase(Ease.InCirc).OnComplete(OnAnimationOutEnd);
 	}
 
 	/// <summary>
@@ -83,7 +83,7 @@ public class BaseWindow : MonoBehaviour
 	/// </summary>
 	public void OnActivated()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		if (!isVisible)
 		{
 			isVisible = true;
@@ -101,7 +101,7 @@ public class BaseWindow : MonoBehaviour
 			OnAnimationIn();
 			OnShow();
 		}
-		base.transform.SetAsLastSibling();
+		transform.SetAsLastSibling();
 	}
 
 	/// <summary>
@@ -119,7 +119,7 @@ public class BaseWindow : MonoBehaviour
 		{
 			if (fade != null)
 			{
-				fade.CrossFadeAlpha(0f, 0.5f, ignoreTimeScale: false);
+				fade.CrossFadeAlpha(0f, CLOSE_POPUP_DURATION, ignoreTimeScale: false);
 			}
 			OnAnimationOut();
 			close();
@@ -144,7 +144,7 @@ public class BaseWindow : MonoBehaviour
 		Singleton<GameManager>.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.SHOW_PANEL);
 		if (fade != null)
 		{
-			fade.gameObject.SetActive(value: true);
+			fade.gameObject.SetActive(true);
 		}
 		initListener();
 	}
@@ -154,7 +154,7 @@ public class BaseWindow : MonoBehaviour
 	/// </summary>
 	public virtual void init(params object[] prms)
 	{
-		base.gameObject.SetActive(value: false);
+		gameObject.SetActive(false);
 		isVisible = false;
 	}
 
@@ -181,11 +181,11 @@ public class BaseWindow : MonoBehaviour
 	{
 		if (hide)
 		{
-			base.gameObject.SetActive(value: false);
+			gameObject.SetActive(false);
 		}
 		else
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			UnityEngine.Object.Destroy(gameObject);
 		}
 		if (onHide != null)
 		{

@@ -22,7 +22,7 @@ public class BonusWheel : MonoBehaviour
 
 	private void Awake()
 	{
-		Wheel = base.transform.Find("Wheel").gameObject;
+		Wheel = transform.Find("Wheel").gameObject;
 		PrizeChance.Add(Prizes.destroy5inRow, 10);
 		PrizeChance.Add(Prizes.destroyBomb, 40);
 		PrizeChance.Add(Prizes.destroyHorLine, 50);
@@ -69,12 +69,12 @@ public class BonusWheel : MonoBehaviour
 		Quaternion localRotation = Wheel.transform.localRotation;
 		// Stop angle is the sector centre shifted a quarter turn, taken within 0-360 as the
 		// wheel's angle is; e.g. prizeToGet 3 stops at 3*45-22-90 = 23 degrees, 1 at 293.
-		if (localRotation.eulerAngles.z >= (float)((prizeToGet * 45 - 22 - 90 + 360) % 360) && isStart)
+		if (localRotation.eulerAngles.z >= (prizeToGet * 45 - 22 - 90 + 360) % 360 && isStart)
 		{
 			isStart = false;
 			GetPrizePanel = UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Popups/GetPrize")) as GameObject;
-			GetPrizePanel.transform.SetParent(GameObject.Find("GameUI").transform, worldPositionStays: false);
-			GetPrizePanel.SetActive(value: true);
+			GetPrizePanel.transform.SetParent(GameObject.Find("GameUI").transform, false);
+			GetPrizePanel.SetActive(true);
 		}
 		if (NeedToRotate)
 		{

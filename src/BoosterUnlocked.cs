@@ -41,10 +41,10 @@ public class BoosterUnlocked : BaseWindow
 		DescriptionText.text = localization.getText("BoosterUnlockDescription");
 		ButtonNextText.text = localization.getText("WinLevelNext");
 		ButtonGetText.text = localization.getText("Get");
-		BoosterModel component = factoryPanel.CreateObject(boosterUnlockedData.name).GetComponent<BoosterModel>();
-		component.init(boosterUnlockedData.level);
-		component.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
-		component.transform.SetParent(rootForBooster.transform, worldPositionStays: false);
+		BoosterModel model = factoryPanel.CreateObject(boosterUnlockedData.name).GetComponent<BoosterModel>();
+		model.init(boosterUnlockedData.level);
+		model.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+		model.transform.SetParent(rootForBooster.transform, false);
 		// Set in init, after Awake and before OnActivated plays the open sound, so the unlock
 		// sound is used.
 		soundOpenName = SoundManager.SOUND_BOOSTER_UNLOCK_WINDOW;

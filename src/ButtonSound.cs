@@ -39,16 +39,16 @@ public class ButtonSound : MonoBehaviour
 	{
 		_isAnimationComplete = false;
 		
-		EventTrigger et;
+		EventTrigger trigger;
 		EventTrigger.Entry entry;
 		// Adds a trigger at runtime so every pointer-down plays the sound and starts the squash
 		// animation.
-		et = this.gameObject.AddComponent<EventTrigger>();
+		trigger = this.gameObject.AddComponent<EventTrigger>();
 		entry = new EventTrigger.Entry();
 		entry.eventID = EventTriggerType.PointerDown;
 		entry.callback.AddListener((eventData) => { onSound(); });
 		entry.callback.AddListener((eventData) => { onJellyButton(); });
-		et.triggers.Add(entry);
+		trigger.triggers.Add(entry);
 	}
 
 	private void onJellyButton()
@@ -69,20 +69,20 @@ public class ButtonSound : MonoBehaviour
 		// caught in the middle of a tween.
 		DOTween.Kill(gameObject.transform);
 		Vector3 currentScale = transform.localScale;
-		Sequence seq1 = DOTween.Sequence();
+		Sequence seq = DOTween.Sequence();
 		// Each step moves the scale by a preset offset times 0.84 (1.2 times 0.7), and each step
 		// time is scaled by 0.6. Together the steps make the squash and stretch.
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.167f * animScaleY * animScaleX, currentScale.y + -0.092f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.InBack));
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.103f * animScaleY * animScaleX, currentScale.y + -0.046f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.128f * animScaleY * animScaleX, currentScale.y + 0.13f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.166f * animScaleY * animScaleX, currentScale.y + 0.201f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.008f * animScaleY * animScaleX, currentScale.y + -0.01f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.167f * animScaleY * animScaleX, currentScale.y + -0.092f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.InBack));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.103f * animScaleY * animScaleX, currentScale.y + -0.046f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.128f * animScaleY * animScaleX, currentScale.y + 0.13f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + -0.166f * animScaleY * animScaleX, currentScale.y + 0.201f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.008f * animScaleY * animScaleX, currentScale.y + -0.01f * animScaleY * animScaleX, currentScale.z), 0.1f * timeAnimScale).SetEase(Ease.Linear));
 		// The click fires near the end of the squash, not on pointer-down, so the listeners run
 		// after the visible press.
-		seq1.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.072f * animScaleY * animScaleX, currentScale.y + -0.098f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear).OnComplete(onPress));
+		seq.Append(gameObject.transform.DOScale(new Vector3(currentScale.x + 0.072f * animScaleY * animScaleX, currentScale.y + -0.098f * animScaleY * animScaleX, currentScale.z), 0.065f * timeAnimScale).SetEase(Ease.Linear).OnComplete(onPress));
 		// The last step goes back to the base scale and lets the button be pressed again.
-		seq1.Append(gameObject.transform.DOScale(currentScale, 0.1f * timeAnimScale).SetEase(Ease.Linear).OnComplete(onComleteAnimation));
-		seq1.Play();
+		seq.Append(gameObject.transform.DOScale(currentScale, 0.1f * timeAnimScale).SetEase(Ease.Linear).OnComplete(onCompleteAnimation));
+		seq.Play();
 	}
 
 	private void onSound(){
@@ -101,7 +101,7 @@ public class ButtonSound : MonoBehaviour
         }
 	}
 
-	private void onComleteAnimation()
+	private void onCompleteAnimation()
 	{
 		_isAnimationComplete = false;
     }

@@ -9,8 +9,8 @@ public class CanvasLoader : MonoBehaviour
 	{
 		// Aspect times ten, truncated; only aspects from 1.2 up to just under 1.3 match width, all
 		// others match height.
-		int num = (int)(Camera.main.aspect * 10f);
-		if (num == 12)
+		int aspectTenths = (int)(Camera.main.aspect * 10f);
+		if (aspectTenths == 12)
 		{
 			canvasScaler.matchWidthOrHeight = 0f;
 		}

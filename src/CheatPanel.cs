@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 public class CheatPanel : BaseWindow
 {
 	[Inject]
-	private PopUpManager popupManager;
+	private PopUpManager popUpManager;
 
 	public TMP_InputField epsisode;
 
@@ -34,49 +34,49 @@ public class CheatPanel : BaseWindow
 	public void changeLevelNumber()
 	{
 		// int.Parse throws on non-numeric input.
-		int num = int.Parse(levelNumber.text);
-		Singleton<GameManager>.Instance.User.CurrentLevel = int.Parse(levelNumber.text);
+		int level = int.Parse(levelNumber.text);
+		Singleton<GameManager>.Instance.User.CurrentLevel = level;
 		// Episode number from level; e.g. level 42 is in episode 2, level 43 in episode 3.
-		int num2 = num / 21 + 1;
-		if (num % 21 == 0)
+		int episode = level / 21 + 1;
+		if (level % 21 == 0)
 		{
-			num2 = num / 21;
+			episode = level / 21;
 		}
 		Singleton<GameManager>.Instance.User.saveEpisode.Clear();
-		for (int i = 1; i < num2; i++)
+		for (int i = 1; i < episode; i++)
 		{
 			Singleton<GameManager>.Instance.User.createNewSaveEpisode(i);
 			DataSaveEpisode saveEpisode = Singleton<GameManager>.Instance.User.getSaveEpisode(i);
 			saveEpisode.isBossOpen = true;
 			saveEpisode.BonusLevelPassed = true;
-			int num3 = 1 + (i - 1) * 21;
-			int num4 = 1 + (i - 1) * 21 + 21;
+			int firstLevel = 1 + (i - 1) * 21;
+			int endLevel = 1 + (i - 1) * 21 + 21;
 			// Covers the 21 levels of episode i; e.g. episode 2 is levels 22 to 42.
-			for (int j = num3; j < num4; j++)
+			for (int j = firstLevel; j < endLevel; j++)
 			{
 				DataSaveLevel saveLevel = Singleton<GameManager>.Instance.User.getSaveLevel(i, j);
-				saveLevel.type = "passed";
+				saveLevel.type = DataSaveLevel.PASSED;
 			}
 		}
-		Singleton<GameManager>.Instance.User.createNewSaveEpisode(num2);
-		DataSaveEpisode saveEpisode2 = Singleton<GameManager>.Instance.User.getSaveEpisode(num2);
-		for (int k = 1 + (num2 - 1) * 21; k <= num; k++)
+		Singleton<GameManager>.Instance.User.createNewSaveEpisode(episode);
+		DataSaveEpisode levelEpisode = Singleton<GameManager>.Instance.User.getSaveEpisode(episode);
+		for (int k = 1 + (episode - 1) * 21; k <= level; k++)
 		{
 			if (k % 21 == 0)
 			{
-				saveEpisode2.isBossOpen = true;
+				levelEpisode.isBossOpen = true;
 			}
 			// Bonus flag is set only if the range reaches a level whose number is divisible by 10.
 			if (k % 10 == 0)
 			{
-				saveEpisode2.BonusLevelPassed = true;
+				levelEpisode.BonusLevelPassed = true;
 			}
-			DataSaveLevel saveLevel2 = Singleton<GameManager>.Instance.User.getSaveLevel(num2, k);
-			saveLevel2.type = "passed";
+			DataSaveLevel passedLevel = Singleton<GameManager>.Instance.User.getSaveLevel(episode, k);
+			passedLevel.type = DataSaveLevel.PASSED;
 		}
-		saveEpisode2.selectedLevel = num;
-		DataSaveLevel saveLevel3 = Singleton<GameManager>.Instance.User.getSaveLevel(num2, num);
-		saveLevel3.type = "open";
+		levelEpisode.selectedLevel = level;
+		DataSaveLevel openLevel = Singleton<GameManager>.Instance.User.getSaveLevel(episode, level);
+		openLevel.type = DataSaveLevel.OPEN;
 		OnDeactivated();
 	}
 
@@ -94,7 +94,7 @@ public class CheatPanel : BaseWindow
 
 	public void openTestWindow()
 	{
-		popupManager.show("TestWindow");
+		popUpManager.show("TestWindow");
 	}
 
 	public void changeExpPanda()

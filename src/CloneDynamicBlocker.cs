@@ -19,7 +19,7 @@ public class CloneDynamicBlocker : BaseGemObject
 		canDestroyByBooster = true;
 		destroyedInNeighboring = true;
 		AnimationDestroyedName = "AnimationCloneBlocker";
-		clip = _board.factory.CreateAnimation<MovieClip>("AnimationCloneBlockerClone", base.transform, base.transform.position);
+		clip = _board.factory.CreateAnimation<MovieClip>("AnimationCloneBlockerClone", transform, transform.position);
 		// The clone animation is built at init and held on its first frame until it is played.
 		clip.init(16);
 		clip.SetFirstFrame();

@@ -1,14 +1,14 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 
-public class CloseWindow : MonoBehaviour, IPointerDownHandler, IEventSystemHandler
+public class CloseWindow : MonoBehaviour, IPointerDownHandler
 {
 	private GameObject panel;
 
 	private void Start()
 	{
 		// The closed panel is always this object's direct parent.
-		panel = base.transform.parent.gameObject;
+		panel = transform.parent.gameObject;
 	}
 
 	public void OnPointerDown(PointerEventData data)
@@ -18,7 +18,7 @@ public class CloseWindow : MonoBehaviour, IPointerDownHandler, IEventSystemHandl
 			// Only the left button closes; the panel is destroyed at once, without the BaseWindow
 			// close animation.
 			panel.SetActive(false);
-			Object.Destroy(panel.gameObject);
+			Object.Destroy(panel);
 		}
 	}
 

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 public class Comics : MonoBehaviour
 {
 	[Inject]
-	public PopUpManager factory;
+	public PopUpManager popUpManager;
 
 	private void Awake()
 	{
@@ -22,6 +22,6 @@ public class Comics : MonoBehaviour
 
 	public void LoadSceneMap()
 	{
-		factory.LoadScene("Map");
+		popUpManager.LoadScene("Map");
 	}
 }

@@ -17,9 +17,9 @@ public class ComicsManager : MonoBehaviour
     {
 
         // All frames start hidden so only played frames become visible.
-        foreach (ComicsFrame g in comicsFrame)
+        foreach (ComicsFrame frame in comicsFrame)
         {
-            g.canvas.alpha = 0;
+            frame.canvas.alpha = 0;
         }
         playComics();
     }

@@ -11,7 +11,7 @@ public class ComicsRoot : MonoBehaviour, IPointerDownHandler
     public TMP_Text ButtonSkipText;
     public TMP_Text ButtonNextText;
     public ComicsManager comicsManager;
-    [Inject] private PopUpManager popUpmanager;
+    [Inject] private PopUpManager popUpManager;
 
     /// <summary>
     /// Injection must run before Start uses factory; if the game was not initialised, a default
@@ -35,8 +35,8 @@ public class ComicsRoot : MonoBehaviour, IPointerDownHandler
     void Start()
     {
         // The comic prefab name is "Comics" + comicsID, for example "Comics5".
-        int i = Singleton<GameManager>.Instance.gameCache.comicsID;
-        GameObject comics = factory.CreateObject("Comics"+ i, null);
+        int comicsID = Singleton<GameManager>.Instance.gameCache.comicsID;
+        GameObject comics = factory.CreateObject("Comics"+ comicsID, null);
         comics.transform.SetParent(rootForComics.transform, false);
         comicsManager = comics.GetComponent<ComicsManager>();
 
@@ -52,11 +52,11 @@ public class ComicsRoot : MonoBehaviour, IPointerDownHandler
         if (Singleton<GameManager>.Instance.gameCache.comicsID == 5)
         {
             Singleton<GameManager>.Instance.state = GameState.Map;
-            popUpmanager.LoadScene("Credits");
+            popUpManager.LoadScene("Credits");
         }
         else {
             Singleton<GameManager>.Instance.state = GameState.Map;
-            popUpmanager.LoadScene("Map");
+            popUpManager.LoadScene("Map");
         }
     }
 

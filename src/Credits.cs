@@ -41,7 +41,7 @@ public class Credits : MonoBehaviour, IPointerDownHandler
     /// the preloader.
     /// </summary>
     public bool showWindow = false;
-    [Inject] private PopUpManager popUp;
+    [Inject] private PopUpManager popUpManager;
 
     private void Awake()
     {
@@ -60,25 +60,25 @@ public class Credits : MonoBehaviour, IPointerDownHandler
         {
             if (Singleton<GameManager>.Instance.gameCache.comicsID == 5)
             {
-                var window = popUp.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
+                var window = popUpManager.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
                 // Closing the message box also loads the preloader.
                 window.onHide = GotoPreloader;
                 showWindow = true;
             }
             else
             {
-                popUp.LoadScene("Preloader");
+                popUpManager.LoadScene("Preloader");
             }
         }
         else
         {
-            popUp.LoadScene("Preloader");
+            popUpManager.LoadScene("Preloader");
         }
     }
 
     void GotoPreloader()
     {
-        popUp.LoadScene("Preloader");
+        popUpManager.LoadScene("Preloader");
     }
 
 	public void OnButton()
@@ -87,18 +87,18 @@ public class Credits : MonoBehaviour, IPointerDownHandler
         {
             if (Singleton<GameManager>.Instance.gameCache.comicsID == 5)
             {
-                var window = popUp.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
+                var window = popUpManager.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
                 window.onHide = GotoPreloader;
                 showWindow = true;
             }
             else
             {
-                popUp.LoadScene("Preloader");
+                popUpManager.LoadScene("Preloader");
             }
         }
         else
         {
-            popUp.LoadScene("Preloader");
+            popUpManager.LoadScene("Preloader");
         }
     }
 
@@ -141,18 +141,18 @@ public class Credits : MonoBehaviour, IPointerDownHandler
             {
                 if (Singleton<GameManager>.Instance.gameCache.comicsID == 5)
                 {
-                    var window = popUp.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
+                    var window = popUpManager.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("GameFinished"));
                     window.onHide = GotoPreloader;
                     showWindow = true;
                 }
                 else
                 {
-                    popUp.LoadScene("Preloader");
+                    popUpManager.LoadScene("Preloader");
                 }
             }
             else
             {
-                popUp.LoadScene("Preloader");
+                popUpManager.LoadScene("Preloader");
             }
         } );
     }

@@ -49,13 +49,6 @@ public class Demo : MonoBehaviour
         instance = Instantiate(effects[selected], transform.position, Quaternion.identity);
 
         // The flag describes the instance just created and is read on the next switch.
-        if(instance.GetComponent<ParticleAutoDestruction>())
-        {
-            loopedEffect = false;
-        }
-        else
-        {
-            loopedEffect = true;
-        }
+        loopedEffect = !instance.GetComponent<ParticleAutoDestruction>();
     }
 }

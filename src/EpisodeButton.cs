@@ -13,7 +13,7 @@ using Adic;
 public class EpisodeButton: MonoBehaviour, IPointerEnterHandler, IPointerExitHandler
 {
     [Inject]
-    PopUpManager popUpmanager;
+    PopUpManager popUpManager;
 
     [Inject]
 	MapBottomPanel mapBottomPanel;
@@ -44,7 +44,7 @@ public class EpisodeButton: MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             Singleton<GameManager>.Instance.levelManager.CheckNewEpisode(episodeID);
             Singleton<GameManager>.Instance.gameCache.reset();
             Singleton<GameManager>.Instance.gameCache.episode = episodeID;
-            popUpmanager.LoadScene("GameRoom", true);
+            popUpManager.LoadScene("GameRoom", true);
         }
         else
         {
@@ -106,9 +106,9 @@ public class EpisodeButton: MonoBehaviour, IPointerEnterHandler, IPointerExitHan
         }
         DOVirtual.DelayedCall(waypointImage.Count * DELAY_WAYPOINT, () => {
             Singleton<GameManager>.Instance._soundManager.playSoundOnce(SoundManager.SOUND_PYRAMID_OPEN);
-            UIDissolve close_dissolve = close.GetComponent<UIDissolve>();
+            UIDissolve closeDissolve = close.GetComponent<UIDissolve>();
 
-            DOTween.To(() => close_dissolve.location, x => close_dissolve.location = x, 1, 3)
+            DOTween.To(() => closeDissolve.location, x => closeDissolve.location = x, 1, 3)
             .OnComplete(() => {
                 map.UnBlockRaycast();
             });

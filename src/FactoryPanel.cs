@@ -101,94 +101,94 @@ public class FactoryPanel : MonoBehaviour
 	/// </summary>
 	public GameObject create(string Popup, Transform parent, params object[] prms)
 	{
-		GameObject gameObject = prefabs.Find((GameObject x) => x.gameObject.name == Popup);
-		if (gameObject != null)
+		GameObject prefab = prefabs.Find(x => x.name == Popup);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
-			gameObject2.transform.SetParent(parent, worldPositionStays: false);
+			GameObject instance = Object.Instantiate(prefab);
+			instance.transform.SetParent(parent, false);
 			// Last sibling draws on top of earlier siblings in UI order.
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
 
 	public T CreateAnimation<T>(string p, Transform parent, Vector3 pos)
 	{
-		GameObject gameObject = CreateAnimation(p, parent, pos);
-		if (gameObject != null)
+		GameObject prefab = CreateAnimation(p, parent, pos);
+		if (prefab != null)
 		{
-			return gameObject.GetComponent<T>();
+			return prefab.GetComponent<T>();
 		}
 		return default(T);
 	}
 
 	public GameObject CreateAnimation(string name, Transform parent, Vector3 pos)
 	{
-		GameObject gameObject = prefabAnimation.Find((GameObject x) => x.gameObject.name == name);
-		if (gameObject != null)
+		GameObject prefab = prefabAnimation.Find(x => x.name == name);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
+			GameObject instance = Object.Instantiate(prefab);
 			// A null parent leaves the instance at scene root, where pos acts as a world position.
-			if ((bool)parent)
+			if (parent)
 			{
-				GameObjectUtil.SetupParent(gameObject2, parent);
+				GameObjectUtil.SetupParent(instance, parent);
 			}
-			gameObject2.transform.localPosition = pos;
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.localPosition = pos;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
 
 	public GameObject CreateSpine(string name, Transform parent = null)
 	{
-		GameObject gameObject = prefabSpineAnimation.Find((GameObject x) => x.gameObject.name == name);
-		if (gameObject != null)
+		GameObject prefab = prefabSpineAnimation.Find(x => x.name == name);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
+			GameObject instance = Object.Instantiate(prefab);
 			if (parent != null)
 			{
-				gameObject2.transform.SetParent(parent, worldPositionStays: false);
+				instance.transform.SetParent(parent, false);
 			}
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
 
 	public GameObject CreateGoods(string name, Transform parent = null)
 	{
-		GameObject gameObject = goods.Find((GameObject x) => x.gameObject.name == name);
-		if (gameObject != null)
+		GameObject prefab = goods.Find(x => x.name == name);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
+			GameObject instance = Object.Instantiate(prefab);
 			// The name is copied so later name lookups find the instance without the "(Clone)"
 			// suffix.
-			gameObject2.name = gameObject.name;
+			instance.name = prefab.name;
 			if (parent != null)
 			{
-				GameObjectUtil.SetupParent(gameObject2, parent);
+				GameObjectUtil.SetupParent(instance, parent);
 			}
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
 
 	public GameObject MapObject(string name, Transform parent = null)
 	{
-		GameObject gameObject = mapObjects.Find((GameObject x) => x.gameObject.name == name);
-		if (gameObject != null)
+		GameObject prefab = mapObjects.Find(x => x.name == name);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
-			gameObject2.name = gameObject.name;
+			GameObject instance = Object.Instantiate(prefab);
+			instance.name = prefab.name;
 			if (parent != null)
 			{
-				gameObject2.transform.SetParent(parent, worldPositionStays: false);
+				instance.transform.SetParent(parent, false);
 			}
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
@@ -202,34 +202,34 @@ public class FactoryPanel : MonoBehaviour
 		{
 			return null;
 		}
-		GameObject gameObject = goods[name];
-		if (gameObject != null)
+		GameObject prefab = goods[name];
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
-			gameObject2.name = gameObject.name;
+			GameObject instance = Object.Instantiate(prefab);
+			instance.name = prefab.name;
 			if (parent != null)
 			{
-				GameObjectUtil.SetupParent(gameObject2, parent);
+				GameObjectUtil.SetupParent(instance, parent);
 			}
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}
 
 	public GameObject CreateObject(string name, Transform parent = null)
 	{
-		GameObject gameObject = objects.Find((GameObject x) => x.gameObject.name == name);
-		if (gameObject != null)
+		GameObject prefab = objects.Find(x => x.name == name);
+		if (prefab != null)
 		{
-			GameObject gameObject2 = Object.Instantiate(gameObject);
-			gameObject2.name = gameObject.name;
+			GameObject instance = Object.Instantiate(prefab);
+			instance.name = prefab.name;
 			if (parent != null)
 			{
-				GameObjectUtil.SetupParent(gameObject2, parent);
+				GameObjectUtil.SetupParent(instance, parent);
 			}
-			gameObject2.transform.SetAsLastSibling();
-			return gameObject2;
+			instance.transform.SetAsLastSibling();
+			return instance;
 		}
 		return null;
 	}

@@ -64,30 +64,30 @@ public class Friends
     /// </summary>
     public List<User> GetFriendAppByLevel(int level)
     {
-        List<User> Friends = new List<User>();
+        List<User> friends = new List<User>();
         foreach (User u in FriendsApp)
         {
             if (u.GetScore(level) > 0)
             {
-                Friends.Add(u);
+                friends.Add(u);
             }
         }
-        return Friends;
+        return friends;
     }
 
     //returns all friends who came to the current episode episodeID
     public List<User> GetFriendAppByEpisode(int episodeID)
     {
         // Compares against the episode of each friend's CurrentLevel, 15 levels per episode.
-        List<User> Friends = new List<User>();
+        List<User> friends = new List<User>();
         foreach (User u in FriendsApp)
         {
             if (u.getEpisode() == episodeID)
             {
-                Friends.Add(u);
+                friends.Add(u);
             }
         }
-        return Friends;
+        return friends;
     }
 
     //Returns a friend whose score on the level lies between scoreStart and scoreEnd
@@ -95,11 +95,11 @@ public class Friends
     {
         // Bounds are exclusive, and the first match in list order wins. For example, bounds 100
         // and 200 skip a score of exactly 200.
-        List<User> Friends = GetFriendAppByLevel(level);
-        foreach (User u in Friends)
+        List<User> friends = GetFriendAppByLevel(level);
+        foreach (User u in friends)
         {
-            float sc = u.GetScore(level);
-            if (sc > scoreStart && sc < scoreEnd)
+            float score = u.GetScore(level);
+            if (score > scoreStart && score < scoreEnd)
             {
                 return u;
             }
@@ -112,27 +112,27 @@ public class Friends
     {
         // Each entry has the keys "score" (a float) and "user" (a User); friends scoring 0 are
         // left out.
-        List<Dictionary<string, object>> Friends = new List<Dictionary<string, object>>();
+        List<Dictionary<string, object>> friends = new List<Dictionary<string, object>>();
         foreach (User u in FriendsApp)
         {
-            float sc = u.GetScore(level);
-            if (sc > 0)
+            float score = u.GetScore(level);
+            if (score > 0)
             {
                 Dictionary<string, object> friendDict = new Dictionary<string, object>();
-                friendDict["score"] = sc;
+                friendDict["score"] = score;
                 friendDict["user"] = u;
-                Friends.Add(friendDict);
+                friends.Add(friendDict);
             }
         }
-        return Friends;
+        return friends;
     }
     //Returns which friend has now passed this level equal to our
     public User GetFriendPassedLevel(int level)
     {
         // A friend who has a score on the level and whose CurrentLevel equals it; returns the
         // first match or null.
-        List<User> Friends = GetFriendAppByLevel(level);
-        foreach (User u in Friends)
+        List<User> friends = GetFriendAppByLevel(level);
+        foreach (User u in friends)
         {
             if (u.CurrentLevel == level)
             {

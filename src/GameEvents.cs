@@ -78,7 +78,7 @@ public class GameEvents
     /// <summary>
     /// The field name and value differ in spelling; matching uses the value.
     /// </summary>
-    public static string CHANGLE_CURRENT_PROFLE = "ChangeCurrentProfile";
+    public static string CHANGE_CURRENT_PROFILE = "ChangeCurrentProfile";
 
     public static string CREATE_NEW_PROFILE = "CreateNewProfile";
 

@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class GameModePanel : BaseWindow
 {
 	[Inject]
-	private PopUpManager factory;
+	private PopUpManager popUpManager;
 
 	public Image CheckBoxRelaxMode;
 
@@ -111,11 +111,11 @@ public class GameModePanel : BaseWindow
 			Singleton<GameManager>.Instance.gameCache.comicsID = 0;
 			Singleton<GameManager>.Instance.User.newUser = false;
 			Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
-			factory.LoadScene("Comics");
+			popUpManager.LoadScene("Comics");
 		}
 		else
 		{
-			factory.LoadScene("Map");
+			popUpManager.LoadScene("Map");
 		}
 	}
 
@@ -129,9 +129,9 @@ public class GameModePanel : BaseWindow
 		if (gameMode != GameMode.Relax)
 		{
 			gameMode = GameMode.Relax;
-			CheckBoxRelaxMode.gameObject.SetActive(value: true);
-			CheckBoxCasualMode.gameObject.SetActive(value: false);
-			CheckBoxExpertMode.gameObject.SetActive(value: false);
+			CheckBoxRelaxMode.gameObject.SetActive(true);
+			CheckBoxCasualMode.gameObject.SetActive(false);
+			CheckBoxExpertMode.gameObject.SetActive(false);
 		}
 	}
 
@@ -140,9 +140,9 @@ public class GameModePanel : BaseWindow
 		if (gameMode != GameMode.Casual)
 		{
 			gameMode = GameMode.Casual;
-			CheckBoxRelaxMode.gameObject.SetActive(value: false);
-			CheckBoxCasualMode.gameObject.SetActive(value: true);
-			CheckBoxExpertMode.gameObject.SetActive(value: false);
+			CheckBoxRelaxMode.gameObject.SetActive(false);
+			CheckBoxCasualMode.gameObject.SetActive(true);
+			CheckBoxExpertMode.gameObject.SetActive(false);
 		}
 	}
 
@@ -151,9 +151,9 @@ public class GameModePanel : BaseWindow
 		if (gameMode != GameMode.Expert)
 		{
 			gameMode = GameMode.Expert;
-			CheckBoxRelaxMode.gameObject.SetActive(value: false);
-			CheckBoxCasualMode.gameObject.SetActive(value: false);
-			CheckBoxExpertMode.gameObject.SetActive(value: true);
+			CheckBoxRelaxMode.gameObject.SetActive(false);
+			CheckBoxCasualMode.gameObject.SetActive(false);
+			CheckBoxExpertMode.gameObject.SetActive(true);
 		}
 	}
 

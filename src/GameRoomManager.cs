@@ -25,7 +25,7 @@ public class GameRoomManager : MonoBehaviour {
 	/// Duration of one ring step in seconds; the next-level reveal in newLevelAnimated waits 1.2 s
 	/// plus this so it fires after the step has finished.
 	/// </summary>
-	public static  float TIME_MOTION_SACRCOFAG = 2.5f;
+	public static  float TIME_MOTION_SARCOFAG = 2.5f;
 
 	public GameRoomPoint[] gameRoomPoints;
 
@@ -130,10 +130,10 @@ public class GameRoomManager : MonoBehaviour {
 		// Shift that brings the open level to point 0: it equals 2 - idOpenLevel, and
 		// getNextGameRoomPoint then takes one more step forward, so a button at point p ends at p
 		// + 1 - idOpenLevel (wrapped). With idOpenLevel 3, a button at point 2 lands on point 0.
-		int summa = 1 - idOpenLevel + 1;
+		int shift = 1 - idOpenLevel + 1;
 		foreach (var level in levels)
 		{
-			GameRoomPoint currentGameRoomPoint = getNextGameRoomPoint(level.IdGamePointRoom + summa);
+			GameRoomPoint currentGameRoomPoint = getNextGameRoomPoint(level.IdGamePointRoom + shift);
 			
 			//устанавливаем левелы на фон либо на передний план
 			if (Array.IndexOf(idForeGround, currentGameRoomPoint.id) >= 0)
@@ -223,7 +223,7 @@ public class GameRoomManager : MonoBehaviour {
 		// gameRoomPoints[i], saveLevels[i] and progressBarSlots[i].
 		levels = new List<LevelButton>();
 		for(int i = 0; i < gameRoomPoints.Length; i++) {
-			GameObject levelObject = (GameObject)factoryPanel.CreateObject("LevelButton"+episode, null);
+			GameObject levelObject = factoryPanel.CreateObject("LevelButton"+episode, null);
 			LevelButton level = levelObject.GetComponent<LevelButton>();
 			level.setIdGamePointRoomOnStart(gameRoomPoints[i].id);
 			level.setIdGamePointRoomOnComplete();
@@ -256,7 +256,7 @@ public class GameRoomManager : MonoBehaviour {
 				idOpenLevel = i+1;
 			}
 			
-			if(level.type=="passed") {
+			if(level.type==DataSaveLevel.PASSED) {
 				progressBar.progressBarSlots[i].init(level.id,true);
 			}
 			else
@@ -300,16 +300,16 @@ public class GameRoomManager : MonoBehaviour {
 						nextLevelButton.setSelectedLevel(level.id+1);
 					}
 					idOpenLevel = i+1;
-					levels[i].init(level, "open",this);
+					levels[i].init(level, DataSaveLevel.OPEN,this);
 					currentLevelButton = levels[i];
 					currentProgressBar = progressBar.progressBarSlots[i];
 					currentProgressBar.init(level.id,false);
 				} else if (level.id < gameCache.level) {
-					levels[i].init(level, "passed",this);
+					levels[i].init(level, DataSaveLevel.PASSED,this);
 					progressBar.progressBarSlots[i].init(level.id,true);
 				} else {
 					progressBar.progressBarSlots[i].init(level.id,false);
-					levels[i].init(level, "closed",this);
+					levels[i].init(level, DataSaveLevel.CLOSED,this);
 				}
 			}
 		} else {
@@ -340,7 +340,7 @@ public class GameRoomManager : MonoBehaviour {
 				motion(true);
 			});
 			
-			DOVirtual.DelayedCall(1.2f+TIME_MOTION_SACRCOFAG, () => { 
+			DOVirtual.DelayedCall(1.2f+TIME_MOTION_SARCOFAG, () => { 
 				// открытие следующего левела с задержкой
 				nextLevelButton.activated();
 
@@ -415,10 +415,10 @@ public class GameRoomManager : MonoBehaviour {
 				level.transform.SetParent(rootForBackground.transform, false);
 			}
 
-			level.transform.DOScale(gameRoomPointNext.scale - 0.1f, TIME_MOTION_SACRCOFAG);
-			level.BackClose.DOFade(gameRoomPointNext.alpha,TIME_MOTION_SACRCOFAG);
+			level.transform.DOScale(gameRoomPointNext.scale - 0.1f, TIME_MOTION_SARCOFAG);
+			level.BackClose.DOFade(gameRoomPointNext.alpha,TIME_MOTION_SARCOFAG);
 
-			level.transform.DOPath(path, TIME_MOTION_SACRCOFAG, PathType.Linear, PathMode.Full3D, 10)
+			level.transform.DOPath(path, TIME_MOTION_SARCOFAG, PathType.Linear, PathMode.Full3D, 10)
 				.OnStart(() => { level.setIdGamePointRoomOnStart(gameRoomPointNext.id); })
 				.OnComplete(() =>
 				{
@@ -428,7 +428,7 @@ public class GameRoomManager : MonoBehaviour {
 		}
 
 		// Runs when the steps finish, because they all use the same duration.
-		DOVirtual.DelayedCall(TIME_MOTION_SACRCOFAG, onMotionComplete);
+		DOVirtual.DelayedCall(TIME_MOTION_SARCOFAG, onMotionComplete);
 	}
 
 	private void onMotionComplete()

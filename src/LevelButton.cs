@@ -97,12 +97,12 @@ public class LevelButton : MonoBehaviour, IPointerDownHandler
             LevelNumvberText.text = LevelID.ToString();
         }
 
-        if (type == "open")
+        if (type == DataSaveLevel.OPEN)
         {
             BackOpen.sprite = spriteCollection.getAtlas("GameRoom" + episode).GetSprite("LevelButtonActive");
             BackOpen.SetNativeSize();
         }
-        else if (type == "passed")
+        else if (type == DataSaveLevel.PASSED)
         {
             BackOpen.sprite = spriteCollection.getAtlas("GameRoom" + episode).GetSprite("LevelButtonOpen");
             LeftEye.Play();
@@ -110,7 +110,7 @@ public class LevelButton : MonoBehaviour, IPointerDownHandler
             BackOpen.SetNativeSize();
             ShowGems(true);
         }
-        else if (type == "closed")
+        else if (type == DataSaveLevel.CLOSED)
         {
             BackOpen.sprite = spriteCollection.getAtlas("GameRoom" + episode).GetSprite("LevelButtonActive");
             Lock.sprite = spriteCollection.getAtlas("GameRoom" + episode).GetSprite("LevelButtonLock");
@@ -261,7 +261,7 @@ public class LevelButton : MonoBehaviour, IPointerDownHandler
     public void startDust()
     {
         Dust.Play();
-        Invoke("stopDust", GameRoomManager.TIME_MOTION_SACRCOFAG * 0.3f);
+        Invoke("stopDust", GameRoomManager.TIME_MOTION_SARCOFAG * 0.3f);
     }
 
     public void setActiveButton()

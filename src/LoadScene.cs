@@ -7,7 +7,7 @@ using Adic;
 public class LoadScene : MonoBehaviour
 {
     [Inject]
-	public PopUpManager factory;
+	public PopUpManager popUpManager;
     public MovieClip ExplodeAnim;
     private int pRounded = 0;
 	public GameObject LoadingBar;
@@ -39,9 +39,9 @@ public class LoadScene : MonoBehaviour
             timer += Time.deltaTime;
             dotsCounter++;
             if (dotsCounter > 3) dotsCounter = 1;
-            string tmp = s;
-            for (int i = 0; i < dotsCounter; i++) tmp += ".";
-            loading.text = tmp;
+            string text = s;
+            for (int i = 0; i < dotsCounter; i++) text += ".";
+            loading.text = text;
             yield return new WaitForSeconds(0.5f);
         }
     }
@@ -76,6 +76,6 @@ public class LoadScene : MonoBehaviour
     public void OnPressPlay()
     {
         PlayButton.GetComponent<Button>().onClick.RemoveAllListeners();
-        factory.LoadScene("Menu");
+        popUpManager.LoadScene("Menu");
     }
 }

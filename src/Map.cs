@@ -74,10 +74,10 @@ public class Map: MonoBehaviour, IPointerDownHandler {
 
 		if (userTutorials.Count > 0)
         {
-            GameObject fast = getTutorial(userTutorials);
-            if(fast != null)
+            GameObject tutorial = getTutorial(userTutorials);
+            if(tutorial != null)
             {
-                fast.transform.SetParent(rootForTutorial.transform, false);
+                tutorial.transform.SetParent(rootForTutorial.transform, false);
             }
 			
             
@@ -104,8 +104,7 @@ public class Map: MonoBehaviour, IPointerDownHandler {
                     }
                 }
                 // Prefab name is "TutorialMap" plus the tutorial id.
-                GameObject fast = factory.CreateObject("TutorialMap" + userTutorials[i].id, null);
-                return fast;
+                return factory.CreateObject("TutorialMap" + userTutorials[i].id, null);
             }
         }
         return null;

@@ -22,7 +22,7 @@ public class MapBoosterButton : MonoBehaviour, IPointerDownHandler, IPointerEnte
     private MapBoosterManager mapBoosterManager;
     public List<Image> ScaffoldingBack;
     public ParticleSystem particleDust;
-    private Transform _transofrm;
+    private Transform _transform;
     private Vector3 localScale;
     private Tween tween;
     public bool upgradeBooster = false;
@@ -34,8 +34,8 @@ public class MapBoosterButton : MonoBehaviour, IPointerDownHandler, IPointerEnte
     private void Awake()
     {
         this.Inject();
-        _transofrm = this.transform;
-        localScale = _transofrm.localScale;
+        _transform = this.transform;
+        localScale = _transform.localScale;
     }
     public void init(MapBoosterManager _mapBoosterManager)
     {
@@ -66,12 +66,8 @@ public class MapBoosterButton : MonoBehaviour, IPointerDownHandler, IPointerEnte
             // Pulses endlessly between the base scale and base + 0.15 on each axis, e.g. 1 to 1.15
             // over one second, to mark an available upgrade.
             tween = DOTween.To
-                                ( () => _transofrm.localScale,
-                                    x =>
-                                    {
-                                        _transofrm.localScale = x;
-                                        return;
-                                    },
+                                ( () => _transform.localScale,
+                                    x => _transform.localScale = x,
                                     new Vector3(localScale.x + 0.15f, localScale.y + 0.15f, localScale.z + 0.15f)
                                 , 1f).SetLoops(-1, LoopType.Yoyo);
         }
@@ -81,27 +77,18 @@ public class MapBoosterButton : MonoBehaviour, IPointerDownHandler, IPointerEnte
             // Eases back to the base scale in 0.4 s without storing the tween, so a later Kill on
             // the field does not stop it.
             DOTween.To
-                (() => _transofrm.localScale,
-                    x =>
-                    {
-                        _transofrm.localScale = x;
-                        return;
-                    },
+                (() => _transform.localScale,
+                    x => _transform.localScale = x,
                     new Vector3(localScale.x, localScale.y, localScale.z)
                 , 0.4f);
-            return;
         }
     }
     public void offActivate()
     {
         if (tween != null) tween.Kill(false);
         DOTween.To
-                (() => _transofrm.localScale,
-                    x =>
-                    {
-                        _transofrm.localScale = x;
-                        return;
-                    },
+                (() => _transform.localScale,
+                    x => _transform.localScale = x,
                     new Vector3(localScale.x, localScale.y, localScale.z)
                 , 0.4f);
     }
@@ -176,13 +163,13 @@ public class MapBoosterButton : MonoBehaviour, IPointerDownHandler, IPointerEnte
                 Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
             }
             checkActivate();
-            upgdateAnimation();
+            upgradeAnimation();
             // The cached level is still the old one here, so level + 1 is the number just reached.
             mapBoosterManager.text(Singleton<GameManager>.Instance.localization.getText("BoosterRestoreInformation") + " " + (level + 1));
         }
     }
 
-    private void upgdateAnimation()
+    private void upgradeAnimation()
     {
         for (int i = 0; i < ScaffoldingBack.Count; i++)
         {

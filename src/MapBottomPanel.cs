@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class MapBottomPanel : MonoBehaviour
 {
     [Inject]
-    private PopUpManager popUpmanager;
+    private PopUpManager popUpManager;
 
     public TMP_Text information;
     public TMP_Text buttonMenuText;
@@ -43,12 +43,12 @@ public class MapBottomPanel : MonoBehaviour
 
     public void onClickShowShop()
     {
-        popUpmanager.LoadScene("Menu", true);
+        popUpManager.LoadScene("Menu", true);
     }
 
     public void Quit()
     {
-        popUpmanager.LoadScene("Preloader", true);
+        popUpManager.LoadScene("Preloader", true);
     }
 
     public void showButtonUpdate()
@@ -76,6 +76,6 @@ public class MapBottomPanel : MonoBehaviour
         Singleton<GameManager>.Instance.levelManager.CheckNewEpisode(episode);
         Singleton<GameManager>.Instance.gameCache.reset();
         Singleton<GameManager>.Instance.gameCache.episode = episode;
-        popUpmanager.LoadScene("GameRoom", true);
+        popUpManager.LoadScene("GameRoom", true);
     }
 }

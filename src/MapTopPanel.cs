@@ -10,7 +10,7 @@ public class MapTopPanel : MonoBehaviour
 {
 
     [Inject]
-    private PopUpManager factory;
+    private PopUpManager popUpManager;
     public TMP_Text textUserBalance;
 
     private void Awake()
@@ -32,10 +32,7 @@ public class MapTopPanel : MonoBehaviour
         int balance = Singleton<GameManager>.Instance.gameCache.coinsGameRoom;
 
         DOTween.To(() => balance,
-            x => {
-                balance = x;
-                return;
-            },
+            x => balance = x,
             Singleton<GameManager>.Instance.User.UserBalance, 1f)
             .OnUpdate(delegate () { textUserBalance.text = balance.ToString(); })
             .OnComplete(delegate () { textUserBalance.text = balance.ToString(); Singleton<GameManager>.Instance.gameCache.coinsGameRoom = balance; });
@@ -43,7 +40,7 @@ public class MapTopPanel : MonoBehaviour
 
     public void CheatButton()
     {
-        factory.show("CheatPanel", false, GameObject.Find("Canvas").transform);
+        popUpManager.show("CheatPanel", false, GameObject.Find("Canvas").transform);
     }
 
     private void OnDestroy()

@@ -9,7 +9,7 @@ using UnityEngine.UI;
 /// </summary>
 public class MenuBottomPanel : MonoBehaviour {
     [Inject]
-    private PopUpManager factory;
+    private PopUpManager popUpManager;
 
     [Inject]
     private SpriteAtlasCollection spriteCollection;
@@ -55,9 +55,9 @@ public class MenuBottomPanel : MonoBehaviour {
     /// destroyed panel keeps getting events.
     /// </summary>
     private void Start() {
-        Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.CHANGLE_CURRENT_PROFLE, onChangeCurrentProfile);
+        Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.CHANGE_CURRENT_PROFILE, onChangeCurrentProfile);
 
-        Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.PROFILE_LOAD_FAIL, onProfileLoadFaild);
+        Singleton<GameManager>.Instance._GlobalEventDispatcher.addEventListener(GameEvents.PROFILE_LOAD_FAIL, onProfileLoadFailed);
 
         Singleton<GameManager>.Instance._soundManager.playMusic(SoundManager.MUSIC_MAP);
         // The logo atlas must be loaded before any sprite is read from it below.
@@ -77,7 +77,7 @@ public class MenuBottomPanel : MonoBehaviour {
         // current profile name.
         if (Singleton<GameManager>.Instance.profileManager.empty()) {
             Singleton<GameManager>.Instance.initDefault();
-            factory.show("PanelCreateProfile", false, null);
+            popUpManager.show("PanelCreateProfile", false, null);
         }
         else
             onChangeCurrentProfile(null);
@@ -85,15 +85,15 @@ public class MenuBottomPanel : MonoBehaviour {
         AnimationPanel();
     }
 
-    private void onProfileLoadFaild(GameEvent e) {
+    private void onProfileLoadFailed(GameEvent e) {
         string profile = e.data().ToString();
 
         if (Singleton<GameManager>.Instance.profileManager.empty()) {
             // Shown under the UI object only when the failed load leaves no profile; the message
             // box follows in every case.
-            factory.show("PanelCreateProfile", false, GameObject.Find("UI").transform);
+            popUpManager.show("PanelCreateProfile", false, GameObject.Find("UI").transform);
         }
-        factory.ShowOnly("PanelMessageBox", false, null, profile + " " + Singleton<GameManager>.Instance.localization.getText("profile_corrupted"));
+        popUpManager.ShowOnly("PanelMessageBox", false, null, profile + " " + Singleton<GameManager>.Instance.localization.getText("profile_corrupted"));
     }
 
     public void AnimationPanel() {
@@ -137,12 +137,12 @@ public class MenuBottomPanel : MonoBehaviour {
             if (Singleton<GameManager>.Instance.profileManager.empty())
             {
                 isPressButton = false;
-                factory.show("PanelCreateProfile", false, null);
+                popUpManager.show("PanelCreateProfile", false, null);
             } else {
                 Singleton<GameManager>.Instance.initProfile();
 
                 if (Singleton<GameManager>.Instance.profileManager.profile.UserModeGame == GameMode.NoviceSwap)
-                    factory.show("GameMode", false, null);
+                    popUpManager.show("GameMode", false, null);
                 else {
                     // First start of a new user shows the opening comics once; the flag is saved
                     // before the scene loads so it is not shown again.
@@ -150,9 +150,9 @@ public class MenuBottomPanel : MonoBehaviour {
                         Singleton<GameManager>.Instance.gameCache.comicsID = 0;
                         Singleton<GameManager>.Instance.User.newUser = false;
                         Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
-                        factory.LoadScene("Comics", true);
+                        popUpManager.LoadScene("Comics", true);
                     } else {
-                        factory.LoadScene("Map", true);
+                        popUpManager.LoadScene("Map", true);
                     }
                 }
             }
@@ -160,28 +160,28 @@ public class MenuBottomPanel : MonoBehaviour {
     }
 
     public void Tips() {
-        factory.show("Tips", false);
+        popUpManager.show("Tips", false);
     }
 
     public void Highscore() {
-        factory.show("Achievments", false);
+        popUpManager.show("Achievments", false);
     }
 
     public void Options() {
-        factory.show("Options", false);
+        popUpManager.show("Options", false);
     }
 
     public void ChangePlayer() {
-        factory.show("PanelProfiles", false);
+        popUpManager.show("PanelProfiles", false);
     }
 
     public void Exit() {
-        factory.show("ExitGamePanel", false);
+        popUpManager.show("ExitGamePanel", false);
     }
 
     public void OnDestroy() {
-        Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CHANGLE_CURRENT_PROFLE, onChangeCurrentProfile);
+        Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.CHANGE_CURRENT_PROFILE, onChangeCurrentProfile);
 
-        Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.PROFILE_LOAD_FAIL, onProfileLoadFaild);
+        Singleton<GameManager>.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.PROFILE_LOAD_FAIL, onProfileLoadFailed);
     }
 }

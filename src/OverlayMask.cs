@@ -30,11 +30,11 @@ public class OverlayMask : MonoBehaviour
     {
         // The hollows are destroyed but the list is never cleared, so it keeps growing with
         // destroyed entries; the null check skips those.
-        foreach (GameObject rect in _hollows)
+        foreach (GameObject hollow in _hollows)
         {
-            if (rect != null)
+            if (hollow != null)
             {
-                Destroy(rect);
+                Destroy(hollow);
             }
         }
     }
@@ -53,23 +53,23 @@ public class OverlayMask : MonoBehaviour
                 RowColPoint rowCol = board.getRowColByKey(System.Convert.ToInt32(hollow.key));
                 BaseGemObject gem = board.getObject(rowCol.row, rowCol.col);
 
-                GameObject _gameObject = Instantiate(prefabMask);
-                _gameObject.GetComponent<Image>().sprite = board.spriteCollection.getAtlas("BaseGemObject").GetSprite("grid");
-                _gameObject.GetComponent<Image>().SetNativeSize();
+                GameObject mask = Instantiate(prefabMask);
+                mask.GetComponent<Image>().sprite = board.spriteCollection.getAtlas("BaseGemObject").GetSprite("grid");
+                mask.GetComponent<Image>().SetNativeSize();
                 // Hollows over cells are scaled by Const.scale to match the board's gem scale;
                 // booster hollows are not scaled.
-                _gameObject.transform.localScale *= Const.scale;
-                _gameObject.transform.SetParent(rootForMask.transform, false);
-                _gameObject.transform.localPosition = gem.transform.localPosition;
+                mask.transform.localScale *= Const.scale;
+                mask.transform.SetParent(rootForMask.transform, false);
+                mask.transform.localPosition = gem.transform.localPosition;
 
                 // Only a mask with touch == 1 passes pointer-down to the gem under it; the other
                 // hollows only highlight.
                 if (hollow.touch == 1)
                 {
-                    _gameObject.GetComponent<MaskGameObject>().pointeDownGameObject = gem.gameObject;
+                    mask.GetComponent<MaskGameObject>().pointeDownGameObject = gem.gameObject;
                 }
 
-                _hollows.Add(_gameObject);
+                _hollows.Add(mask);
             }
         }
         else if (type == Tutorial.TUTORIAL_TYPE_BOOSTER)
@@ -78,14 +78,14 @@ public class OverlayMask : MonoBehaviour
             BoosterInGameSlot booster = board.PanelBoosters.getBoosterSlot(hollows[0].key);
             if (booster != null)
             {
-                GameObject _gameObject = Instantiate(prefabMask);
-                _gameObject.GetComponent<Image>().sprite = board.spriteCollection.getAtlas("GameUI").GetSprite("BoosterSlot");
-                _gameObject.GetComponent<Image>().SetNativeSize();
+                GameObject mask = Instantiate(prefabMask);
+                mask.GetComponent<Image>().sprite = board.spriteCollection.getAtlas("GameUI").GetSprite("BoosterSlot");
+                mask.GetComponent<Image>().SetNativeSize();
 
-                _gameObject.transform.SetParent(rootForMask.transform, false);
-                _gameObject.transform.position = booster.transform.position;
-                _gameObject.GetComponent<MaskGameObject>().pointeDownGameObject = booster.gameObject;
-                _hollows.Add(_gameObject);
+                mask.transform.SetParent(rootForMask.transform, false);
+                mask.transform.position = booster.transform.position;
+                mask.GetComponent<MaskGameObject>().pointeDownGameObject = booster.gameObject;
+                _hollows.Add(mask);
             }
         }
     }
@@ -101,9 +101,9 @@ public class OverlayMask : MonoBehaviour
         }
         else if (type == Tutorial.TUTORIAL_TYPE_BOARD)
         {
-            foreach (GameObject _gameObject in gameObjectChangeParent)
+            foreach (GameObject target in gameObjectChangeParent)
             {
-                _gameObject.transform.SetParent(changeParent.transform, false);
+                target.transform.SetParent(changeParent.transform, false);
             }
         }
 

@@ -59,19 +59,19 @@ public class PanelAchievments : BaseWindow {
         ButtonAwards.text = localize.getText("AwardsTitle");
         ButtonStatistics.text = localize.getText("StatisticTitle");
 
-		ProfileManager pM =  Singleton<GameManager>.Instance.profileManager;
+		ProfileManager profileManager =  Singleton<GameManager>.Instance.profileManager;
 		for (int i = 0; i < achivments.Length; i++)
 		{
-			AchivmentsSlot trident = factoryPanel.create<AchivmentsSlot>("AchievmentSlot", achivmentPoints[i].transform);
+			AchivmentsSlot slot = factoryPanel.create<AchivmentsSlot>("AchievmentSlot", achivmentPoints[i].transform);
 			// Achievements the profile already has are passed false and the rest true; with no
 			// profile manager every slot gets true.
-			if (pM != null && pM.profile.achievements.IndexOf(achivments[i]) >= 0)
+			if (profileManager != null && profileManager.profile.achievements.IndexOf(achivments[i]) >= 0)
 			{
-				trident.init(achivments[i], false);
+				slot.init(achivments[i], false);
             }
 			else 
 			{
-				trident.init(achivments[i], true);
+				slot.init(achivments[i], true);
 			}
 		}
 
@@ -95,10 +95,10 @@ public class PanelAchievments : BaseWindow {
 			// Статистику
 			foreach (string statsName in staticsts) 
 			{
-				StaticticsSlot cur = factoryPanel.create<StaticticsSlot>("StaticticsSlot", StatisticSlotRoot.transform);
-				if(cur != null)
+				StaticticsSlot slot = factoryPanel.create<StaticticsSlot>("StaticticsSlot", StatisticSlotRoot.transform);
+				if(slot != null)
 				{
-					cur.init(statsName);
+					slot.init(statsName);
 				}
 			}
 		}

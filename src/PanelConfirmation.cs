@@ -17,8 +17,7 @@ public class PanelConfirmation : BaseWindow {
       	base.init(prms);
         if (prms[0] != null)
         {
-            string text = prms[0].ToString();
-            message.text = text;
+            message.text = prms[0].ToString();
         }
         LocalizationManager localize = Singleton<GameManager>.Instance.localization;
         buttonOkText.text = localize.getText("OK");

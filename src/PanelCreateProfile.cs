@@ -28,11 +28,11 @@ public class PanelCreateProfile : BaseWindow {
 	public override void init(object[] prms)
 	{
 		base.init(prms);
-		LocalizationManager lm = Singleton<GameManager>.Instance.localization;
-		ButtonOkText.text = lm.getText("Yes");
-		ButtonCancelText.text = lm.getText("No");
-		HeaderText.text = lm.getText("CreateProfile");
-		InputText.text = lm.getText("ProfileInputText");
+		LocalizationManager localization = Singleton<GameManager>.Instance.localization;
+		ButtonOkText.text = localization.getText("Yes");
+		ButtonCancelText.text = localization.getText("No");
+		HeaderText.text = localization.getText("CreateProfile");
+		InputText.text = localization.getText("ProfileInputText");
 	}
 
     public void createProfile()
@@ -51,14 +51,14 @@ public class PanelCreateProfile : BaseWindow {
             popUpManager.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("ProfileNameLength"));
             return;
 		}
-        ProfileManager pM = Singleton<GameManager>.Instance.profileManager;
-        if(pM.exist(text))
+        ProfileManager profileManager = Singleton<GameManager>.Instance.profileManager;
+        if(profileManager.exist(text))
         {
             popUpManager.ShowOnly("PanelMessageBox", false, null, Singleton<GameManager>.Instance.localization.getText("ProfileExist"));
             return;
         }
 
-        pM.addNewProfile(text);
+        profileManager.addNewProfile(text);
         OnDeactivated(false);
     }
 

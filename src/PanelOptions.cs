@@ -7,7 +7,7 @@ public class PanelOptions : BaseWindow
     
 
 	[Inject]
-	private PopUpManager popupManager;
+	private PopUpManager popUpManager;
 	private bool SystemCursor;
 	public UnityEngine.UI.Image CheckBoxCursor;
 	private bool FullScreen;
@@ -229,6 +229,6 @@ public class PanelOptions : BaseWindow
     }
     public void openGameMode()
     {
-        popupManager.show("GameMode", false, null);
+        popUpManager.show("GameMode", false, null);
     }
 }

@@ -37,11 +37,11 @@ public class PanelProfiles : BaseWindow {
         profileSlots = new List<ProfileSlot>();
         List<ProfileData> profiles = Singleton<GameManager>.Instance.profileManager.profiles;
         CurrentProfile = Singleton<GameManager>.Instance.profileManager.currentProfile;
-        foreach (var pr in profiles)
+        foreach (var data in profiles)
         {
-            ProfileSlot profile = factoryPanel.create<ProfileSlot>("profileSlot", RootProfiles.transform);
-            profile.init(pr, this);
-            profileSlots.Add(profile);
+            ProfileSlot slot = factoryPanel.create<ProfileSlot>("profileSlot", RootProfiles.transform);
+            slot.init(data, this);
+            profileSlots.Add(slot);
         }
         SelectedCurrentProfile();
         // This listener is removed in OnDestroy; without that, a destroyed panel would still be
@@ -55,35 +55,35 @@ public class PanelProfiles : BaseWindow {
         // Iterating backwards lets entries be removed from the list during the loop.
         for (int i = profileSlots.Count - 1; i >= 0; i--)
         {
-            ProfileSlot profSlot = profileSlots[i];
+            ProfileSlot removed = profileSlots[i];
             profileSlots.Remove(profileSlots[i]);
-            Destroy(profSlot.gameObject);
+            Destroy(removed.gameObject);
         }
 
         List<ProfileData> profiles = Singleton<GameManager>.Instance.profileManager.profiles;
         CurrentProfile = Singleton<GameManager>.Instance.profileManager.currentProfile;
-        foreach (var pr in profiles)
+        foreach (var data in profiles)
         {
-            ProfileSlot profile = factoryPanel.create<ProfileSlot>("profileSlot", RootProfiles.transform);
-            profile.init(pr, this);
-            profileSlots.Add(profile);
+            ProfileSlot slot = factoryPanel.create<ProfileSlot>("profileSlot", RootProfiles.transform);
+            slot.init(data, this);
+            profileSlots.Add(slot);
         }
         SelectedCurrentProfile();
     }
 
-    public void changeCurrentProfile(ProfileData text)
+    public void changeCurrentProfile(ProfileData profile)
     {
-        CurrentProfile = text;
+        CurrentProfile = profile;
         SelectedCurrentProfile();
     }
 
     void SelectedCurrentProfile()
     {
-        foreach (var pr in profileSlots)
+        foreach (var slot in profileSlots)
         {
             // Slots are matched by their shown text against the profile name, so two profiles with
             // the same name would both be selected.
-            pr.Select(pr.profileText.text == CurrentProfile.profile);
+            slot.Select(slot.profileText.text == CurrentProfile.profile);
         }
     }
 
@@ -107,8 +107,8 @@ public class PanelProfiles : BaseWindow {
         if(!isPressButton && CurrentProfile != null)
         {
             
-            PanelConfirmation con =  popUpManager.ShowOnly("PanelConfirmation", false, null, Singleton<GameManager>.Instance.localization.getText("DeleteProfile")) as PanelConfirmation ;
-			con.onOKAction=deleteProfile;
+            PanelConfirmation confirmation =  popUpManager.ShowOnly("PanelConfirmation", false, null, Singleton<GameManager>.Instance.localization.getText("DeleteProfile")) as PanelConfirmation ;
+			confirmation.onOKAction=deleteProfile;
 
         }
     }

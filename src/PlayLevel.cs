@@ -9,7 +9,7 @@ public class PlayLevel : BaseWindow
     public Text message;
 
 	[Inject]
-	private PopUpManager popManager;
+	private PopUpManager popUpManager;
 
     public override void init(object[] prms)
     {
@@ -54,12 +54,12 @@ public class PlayLevel : BaseWindow
 
     public void ShowStartLevelPanel()
     {
-        GameManager cur = Singleton<GameManager>.Instance;
-        cur.type = GameManager.LEVEL_TYPE;
+        GameManager gameManager = Singleton<GameManager>.Instance;
+        gameManager.type = GameManager.LEVEL_TYPE;
         // Always starts episode 1, at the user's current level.
-        cur.gameCache.episode = 1;
-        cur.gameCache.level = Singleton<GameManager>.Instance.User.CurrentLevel;
-		popManager.LoadScene("InGame", true);
+        gameManager.gameCache.episode = 1;
+        gameManager.gameCache.level = Singleton<GameManager>.Instance.User.CurrentLevel;
+		popUpManager.LoadScene("InGame", true);
     }
     
 }

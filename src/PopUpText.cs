@@ -21,7 +21,7 @@ public class PopUpText : MonoBehaviour
         tween.onComplete = delegate (object[] param) {
 
             // Waits 0.5 s at full size before shrinking to zero, then destroys the object.
-            Singleton<GameManager>.Instance.juggler.delayCall((DelayedCall.CallDelegate)delegate () {
+            Singleton<GameManager>.Instance.juggler.delayCall(delegate () {
 
                 CustomTween tween2 = new CustomTween(this.transform, 0.5f, null);
                 tween2.ScaleTo(Vector3.zero);

@@ -47,7 +47,7 @@ public class ProfileManager
 	{
 		currentProfile = profile;
 		save();
-		GameManager.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.CHANGLE_CURRENT_PROFLE);
+		GameManager.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.CHANGE_CURRENT_PROFILE);
 	}
 
 	public void load()

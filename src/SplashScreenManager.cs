@@ -30,7 +30,7 @@ public class SplashScreenManager : MonoBehaviour, IPointerDownHandler
     /// Holds whichever tween or delayed call is running, so a tap can kill it before the next image
     /// starts.
     /// </summary>
-    public Tween currentTweeen;
+    public Tween currentTween;
     // Use this for initialization
     void Start()
     {
@@ -82,14 +82,11 @@ public class SplashScreenManager : MonoBehaviour, IPointerDownHandler
         }
         // The 2x2 size is only a placeholder; LoadImage resizes the texture to the decoded image.
         Texture2D texture = new Texture2D(2, 2);
-        byte[] byteArray;
-        byteArray = File.ReadAllBytes(fileURL);
+        byte[] byteArray = File.ReadAllBytes(fileURL);
         texture.LoadImage(byteArray);
         Vector2 pivot = new Vector2(.5f, .5f);
         // The sprite covers the whole texture, with its pivot centred and 100 pixels per unit.
-        Sprite image2 = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), pivot, 100);
-
-        return image2;
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), pivot, 100);
     }
 
 
@@ -103,10 +100,10 @@ public class SplashScreenManager : MonoBehaviour, IPointerDownHandler
         {
             back.sprite = splashs[currentIndex];
 
-            currentTweeen = back.DOFade(1, 1).OnComplete(() =>
+            currentTween = back.DOFade(1, 1).OnComplete(() =>
             {
                 // The final true argument makes the delay ignore Time.timeScale.
-                currentTweeen = DOVirtual.DelayedCall(2, () =>
+                currentTween = DOVirtual.DelayedCall(2, () =>
                 {
                     if (splashs.Count - 1 == currentIndex)
                     {
@@ -116,7 +113,7 @@ public class SplashScreenManager : MonoBehaviour, IPointerDownHandler
                     }
                     else
                     {
-                        currentTweeen = back.DOFade(0, 1).OnComplete(() =>
+                        currentTween = back.DOFade(0, 1).OnComplete(() =>
                        {
                            currentIndex++;
                            loadSplashScreen();
@@ -141,7 +138,7 @@ public class SplashScreenManager : MonoBehaviour, IPointerDownHandler
         if (!loadScene)
         {
             currentIndex++;
-            currentTweeen.Kill();
+            currentTween.Kill();
             // Reset to half alpha so the next image fades in from the same starting point as the
             // first one.
             GameObjectUtil.SetFade(back, 0.5f);

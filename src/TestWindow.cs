@@ -11,7 +11,7 @@ using Adic;
 public class TestWindow : BaseWindow
 {
     [Inject]
-    PopUpManager factory;
+    PopUpManager popUpManager;
 
     public TMP_Dropdown dropDown;
     public TMP_Dropdown dropDownBoosters;
@@ -35,7 +35,7 @@ public class TestWindow : BaseWindow
         // the achievement name.
         foreach (string achievment in Enum.GetNames(typeof(Achievements)))
         {
-            dropDown.options.Add(new TMP_Dropdown.OptionData(achievment.ToString()));
+            dropDown.options.Add(new TMP_Dropdown.OptionData(achievment));
         }
         // Preselects the second entry, so init needs at least two achievement names.
         dropDown.value = 1;
@@ -54,13 +54,13 @@ public class TestWindow : BaseWindow
 
     public void show()
     {
-        factory.ShowOnly("AchievmentsSmall", false, null, dropDown.captionText.text);
+        popUpManager.ShowOnly("AchievmentsSmall", false, null, dropDown.captionText.text);
     }
 
     public void showBooster()
     {
         // Always shows the unlock data for booster 7, whichever booster the dropdown selects.
         BoosterUnlockedData data = BaseBooster.getBoosterUnlocked(7);
-        factory.ShowOnly("BoosterUnlocked", false, null, data);
+        popUpManager.ShowOnly("BoosterUnlocked", false, null, data);
     }
 }

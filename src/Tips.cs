@@ -28,7 +28,7 @@ public class Tips : BaseWindow
     public Text headerText;
 
     [Inject]
-    PopUpManager factory;
+    PopUpManager popUpManager;
 
     public Tips()
     {
@@ -69,7 +69,7 @@ public class Tips : BaseWindow
 
     public void onCredits()
     {
-        factory.LoadScene("Credits", true);
+        popUpManager.LoadScene("Credits", true);
         OnDeactivated(false);
     }
 

@@ -36,10 +36,10 @@ public class TutorialStepMap : MonoBehaviour
         {
             // Finds the target by scene object name; if none matches, the mask keeps its previous
             // target.
-            GameObject gbutton = GameObject.Find(this.button);
-            if (gbutton != null)
+            GameObject target = GameObject.Find(this.button);
+            if (target != null)
             {
-                this.mask.pointeDownGameObject = gbutton;
+                this.mask.pointeDownGameObject = target;
             }
         }
 
