@@ -144,15 +144,15 @@ public class AnimationManager
         clip.SetNativeSize();
         clip.isSetNativeSize = true;
 
-        addToQueuqeOtherAnimation(clip.gameObject);
+        addToQueueOtherAnimation(clip.gameObject);
 
         if (clip != null)
         {
             clip.init(settings.fps);
-            clip.eventDispatcher.addEventListener("Complete",
+            clip.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE,
                 (GameEvent Ev) =>
                 {
-                    clip.eventDispatcher.removeEventListeners("Complete");
+                    clip.eventDispatcher.removeEventListeners(MovieClipLoop.COMPLETE);
                     GameManager.Instance.juggler.remove(clip);
                     onAnimateOtherEnd(clip.gameObject);
                     GameObject.Destroy(clip.gameObject);
@@ -191,15 +191,15 @@ public class AnimationManager
         clip.SetNativeSize();
         clip.isSetNativeSize = true;
 
-        addToQueuqeOtherAnimation(clip.gameObject);
+        addToQueueOtherAnimation(clip.gameObject);
 
         if (clip != null)
         {
             clip.init(settings.fps);
-            clip.eventDispatcher.addEventListener("Complete",
+            clip.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE,
                 (GameEvent Ev) =>
                 {
-                    clip.eventDispatcher.removeEventListeners("Complete");
+                    clip.eventDispatcher.removeEventListeners(MovieClipLoop.COMPLETE);
                     GameManager.Instance.juggler.remove(clip);
                     onAnimateOtherEnd(clip.gameObject);
                     GameObject.Destroy(clip.gameObject);
@@ -210,9 +210,9 @@ public class AnimationManager
             // against 1 in 5.
             string[] arrayTot = {"match_4_row", "match_4_col", "match_T", "match_5", "match_5"};
        
-            var param = new GameObjectFactoryData(gem.row, gem.col, ObjectUtil.RandomSelect(arrayTot), gem.color);
+            var data = new GameObjectFactoryData(gem.row, gem.col, ObjectUtil.RandomSelect(arrayTot), gem.color);
 
-            var newObject = _board.SelectBaseGem(param);
+            var newObject = _board.SelectBaseGem(data);
             newObject.transform.localPosition = gemPosition;
             newObject.transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);
             newObject.AddDissolve();        
@@ -285,7 +285,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     /// Ignores a GameObject that is already tracked, so one onAnimateOtherEnd call always releases
     /// it.
     /// </summary>
-    public void addToQueuqeOtherAnimation(GameObject go)
+    public void addToQueueOtherAnimation(GameObject go)
     {
         if (_playAnimationsOther.IndexOf(go) == -1)
             _playAnimationsOther.Add(go);
@@ -325,10 +325,10 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             .OnStart(() =>
             {
                 var clip = (o as UpElement).clip;
-                clip.eventDispatcher.addEventListener("Complete",
+                clip.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE,
                     (GameEvent Ev) =>
                     {
-                        clip.eventDispatcher.removeEventListeners("Complete");
+                        clip.eventDispatcher.removeEventListeners(MovieClipLoop.COMPLETE);
                         GameManager.Instance.juggler.remove(clip);
                         onAnimateSpriteEnd(o);
                     });
@@ -354,7 +354,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     }
     
     /// <summary>
-    /// Works recursively, one hop at a time. Entries that are null or have no baseObject are
+    /// Works recursively, one hop at from time. Entries that are null or have no baseObject are
     /// skipped, and every visited element is collected in destructors. The next hop starts only
     /// when the last bolt segment of this hop completes its loop.
     /// </summary>
@@ -370,7 +370,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
         // elements are destroyed and the source gem's animation ends.
         if (destroyedGems.Count <= 0)
         {
-            RemoveAllMOvieClips(movieClips, destructors, o);
+            RemoveAllMovieClips(movieClips, destructors, o);
             return;
         }
         
@@ -414,9 +414,9 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             return;
         }     
         
-        var a = current.transform.localPosition;
-        var e = next.transform.localPosition;
-        var distance = Vector3.Distance(a, e);
+        var from = current.transform.localPosition;
+        var to = next.transform.localPosition;
+        var distance = Vector3.Distance(from, to);
         // This is the number of bolt pieces, one per cell of distance. For example, 2.5 cells
         // gives 3 pieces, ending at 1/3, 2/3 and the full way to the next element.
         var count = Mathf.CeilToInt(distance / Const.GridSize);
@@ -429,26 +429,25 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             var percentNext = percent;
             for (var i = 0; i < count - 1; i++)
             {
-                var position = Vector3.Lerp(a, e, percentNext);
+                var position = Vector3.Lerp(from, to, percentNext);
                 positions.Add(position);
                 percentNext += percent;
             }
         }
 
-        positions.Add(e);
+        positions.Add(to);
 
         for (var i = 0; i < positions.Count; i++)
         {
             
-            // Each piece runs from the previous point a to its end point. Setting transform.up to
-            // a minus the end point turns the sprite along that segment.
-            var start = a - positions[i];
-            var firstPosition = a;
+            // Each piece runs from the previous point to its end point. Setting transform.up to the
+            // previous point minus the end point turns the sprite along that segment.
+            var direction = from - positions[i];
 
             var random = UnityEngine.Random.Range(1, 6);
 
 
-            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, firstPosition);
+            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>("MovieClipLoopLine", null, from);
 
             var explodeAnimFrames =
                 _board.spriteCollection.getSpritePrefix("GorLightning", "Match5_" + random, $"T{random}_", 35, 22, 5);
@@ -462,13 +461,13 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             ExplodeAnim.endloopFrame = 11;
             movieClips.Add(ExplodeAnim);
             
-            ExplodeAnim.transform.up = start;
+            ExplodeAnim.transform.up = direction;
 
             if (ExplodeAnim)
             {
                 ExplodeAnim.init(60);
                 // Only the last piece drives the recursion. Earlier pieces just loop until
-                // RemoveAllMOvieClips stops them.
+                // RemoveAllMovieClips stops them.
                 if (i == positions.Count - 1)
                 {
                     ExplodeAnim.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE_LOOP, (GameEvent Ev) =>
@@ -487,7 +486,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                 });
             }
 
-            a = positions[i];
+            from = positions[i];
         }
     }
     
@@ -495,7 +494,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     /// Turning Loop off lets each clip play to its COMPLETE event, where it is destroyed. The gem
     /// animation is reported finished at once, without waiting for those clips.
     /// </summary>
-    public void RemoveAllMOvieClips(List<MovieClipLoop> movieClips, List<GridElement> destructors, BaseGemObject source)
+    public void RemoveAllMovieClips(List<MovieClipLoop> movieClips, List<GridElement> destructors, BaseGemObject source)
     {
         foreach (var movie in movieClips)
         {
@@ -554,9 +553,9 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
                     });
                     // This is built at tween start, before the 0.4 s shrink updates o.row and
                     // o.col, so the new CloneBlocker takes the cell the blocker is leaving.
-                    var param = new GameObjectFactoryData(o.row, o.col, "CloneBlocker");
+                    var data = new GameObjectFactoryData(o.row, o.col, "CloneBlocker");
                  
-                    var newObject = _board.SelectBaseGem(param);
+                    var newObject = _board.SelectBaseGem(data);
                     
                     _board.AddToGemArray(newObject);
                     GameManager.Instance._soundManager.playSound(SoundManager.SOUND_CLONE_BLOCKER);
@@ -585,14 +584,14 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
             o.gameObject.SetActive(false);
         }
 
-        var setAnimationSetting = o.Animations[0].settings;
-        if (setAnimationSetting.animation)
+        var settings = o.Animations[0].settings;
+        if (settings.animation)
         {
-            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>(setAnimationSetting.PrefabName, null,
+            var ExplodeAnim = _board.factory.CreateAnimation<MovieClipLoop>(settings.PrefabName, null,
                 o.transform.localPosition);
 
             var explodeAnimFrames =
-                _board.spriteCollection.getSpritePrefix(setAnimationSetting);
+                _board.spriteCollection.getSpritePrefix(settings);
 
             ExplodeAnim.setTextures(explodeAnimFrames);
             ExplodeAnim.SetFirstFrame();
@@ -600,20 +599,20 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
 
             // Layer 0 goes behind and layer 1 in front. Any other layer value leaves the clip
             // unattached to either effect layer.
-            if (setAnimationSetting.layer == 0)
+            if (settings.layer == 0)
             {
                 _board.addEffect(ExplodeAnim.gameObject);
             }
 
-            if (setAnimationSetting.layer == 1)
+            if (settings.layer == 1)
             {
                 _board.addEffectFront(ExplodeAnim.gameObject);
             }
 
 
-            ExplodeAnim.init(setAnimationSetting.fps);
+            ExplodeAnim.init(settings.fps);
 
-            ExplodeAnim.eventDispatcher.addEventListener("Complete",
+            ExplodeAnim.eventDispatcher.addEventListener(MovieClipLoop.COMPLETE,
                 (GameEvent Ev) =>
                 {
                     GameManager.Instance.juggler.remove(ExplodeAnim);
@@ -689,22 +688,22 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     
         for (int i = 0; i < countPath; i++)
         {
-            var row = pathFall[i].y;
-            var col = pathFall[i].x;
+            var col = pathFall[i].y;
+            var row = pathFall[i].x;
 
-            float x = GridElement.positionCol(row);
-            float y = GridElement.positionRow(col);
+            float x = GridElement.positionCol(col);
+            float y = GridElement.positionRow(row);
 
             var distance = getDistance(startX, startY, x, y);
             duration += distance;
             
-            var f = new FallObject();
-            f.x = x;
-            f.y = y;
-            f.distance = distance;
-            f.PortalOut = pathFall[i].PortalOut;
-            f.PortalIn = pathFall[i].PortalIn;
-            fallPoints.Add(f);
+            var point = new FallObject();
+            point.x = x;
+            point.y = y;
+            point.distance = distance;
+            point.PortalOut = pathFall[i].PortalOut;
+            point.PortalIn = pathFall[i].PortalIn;
+            fallPoints.Add(point);
 
             startX = x;
             startY = y;
@@ -893,7 +892,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
 
         _board = board;
 
-        GameManager.Instance._GlobalEventDispatcher.addEventListener("ENTER_FRAME", onEnterFrame);
+        GameManager.Instance._GlobalEventDispatcher.addEventListener(GameEvents.ENTER_FRAME, onEnterFrame);
     }
 
 

@@ -16,7 +16,7 @@ public class BaseLayerObject : MonoBehaviour
         _elementsLayer = new List<GameObject>();
         _gridLayer = new List<GameObject>();
     }
-    public void addElemnent (GameObject _gameObject)
+    public void addElement (GameObject _gameObject)
     {
         // false keeps the local position, rotation and scale rather than the world ones.
         _gameObject.transform.SetParent(transform, false);

@@ -81,7 +81,7 @@ public class Board : MonoBehaviour
     public Timer hintTimer;
     public List<BaseGemObject> hintArray = new List<BaseGemObject>();
 
-    public BaseLayerObject[,] baseLyaerObjects;
+    public BaseLayerObject[,] baseLayerObjects;
     public GameObject prefabBaseLayerObject;
     public GameObject offset;
 
@@ -205,13 +205,13 @@ public class Board : MonoBehaviour
     /// </summary>
     public BaseLevel loadCurrentLevel()
     {
-        BaseLevel bonusLevel = null;
+        BaseLevel level = null;
         if (queueBonusLevel != null)
         {
-            bonusLevel = GameManager.Instance.levelManager.GetBonusLevel(queueBonusLevel.Dequeue(), gameManager.gameCache.episode);
-            if (bonusLevel != null)
+            level = GameManager.Instance.levelManager.GetBonusLevel(queueBonusLevel.Dequeue(), gameManager.gameCache.episode);
+            if (level != null)
             {
-                gameManager.gameCache.level = bonusLevel.LevelID;
+                gameManager.gameCache.level = level.LevelID;
             }
         }
         else if (gameManager.gameCache.type == BaseLevel.TYPE_BONUS)
@@ -219,17 +219,17 @@ public class Board : MonoBehaviour
             queueBonusLevel = new Queue<int>();
             List<BaseLevel> levels = GameManager.Instance.levelManager.getBonusLevels(gameManager.gameCache.episode);
 
-            foreach (BaseLevel bl in levels)
+            foreach (BaseLevel bonus in levels)
             {
-                queueBonusLevel.Enqueue(bl.LevelID);
+                queueBonusLevel.Enqueue(bonus.LevelID);
             }
-            bonusLevel = GameManager.Instance.levelManager.GetBonusLevel(queueBonusLevel.Dequeue(), gameManager.gameCache.episode);
+            level = GameManager.Instance.levelManager.GetBonusLevel(queueBonusLevel.Dequeue(), gameManager.gameCache.episode);
         }
         else
         {
-            bonusLevel = GameManager.Instance.CurrentLevel();
+            level = GameManager.Instance.CurrentLevel();
         }
-        return bonusLevel;
+        return level;
     }
 
     private void InitUserType()
@@ -373,8 +373,8 @@ public class Board : MonoBehaviour
         }
 
         // Removing the handler before adding it keeps a single handler even when shakes overlap.
-        GameManager.Instance._GlobalEventDispatcher.removeEventListener("ENTER_FRAME", onEnterFrame);
-        GameManager.Instance._GlobalEventDispatcher.addEventListener("ENTER_FRAME", onEnterFrame);
+        GameManager.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.ENTER_FRAME, onEnterFrame);
+        GameManager.Instance._GlobalEventDispatcher.addEventListener(GameEvents.ENTER_FRAME, onEnterFrame);
 
         shakeCount = 0;
         shakeCountMax = frames;
@@ -408,19 +408,19 @@ public class Board : MonoBehaviour
         shakeCount = 0;
         shakeCountMax = 0;
         this.transform.localPosition = new Vector3(shakeBasePosition.x, shakeBasePosition.y);
-        GameManager.Instance._GlobalEventDispatcher.removeEventListener("ENTER_FRAME", onEnterFrame);
+        GameManager.Instance._GlobalEventDispatcher.removeEventListener(GameEvents.ENTER_FRAME, onEnterFrame);
     }
 
     private void ShowBoard()
     {
-        for (int i = 0; i < baseLyaerObjects.GetLength(0); i++)
+        for (int i = 0; i < baseLayerObjects.GetLength(0); i++)
         {
-            for (int j = 0; j < baseLyaerObjects.GetLength(1); j++)
+            for (int j = 0; j < baseLayerObjects.GetLength(1); j++)
             {
                 // Rows fade and pop in staggered by 0.1 s each, starting after 1 s. onShowBoard
                 // waits 2.5 s before enabling play.
-                setAlphaShowBoard(baseLyaerObjects[i, j], 0.1f * i + 1);
-                baseLyaerObjects[i, j].transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 0.15f).SetDelay(0.1f * i + 1).SetLoops(2, LoopType.Yoyo);
+                setAlphaShowBoard(baseLayerObjects[i, j], 0.1f * i + 1);
+                baseLayerObjects[i, j].transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 0.15f).SetDelay(0.1f * i + 1).SetLoops(2, LoopType.Yoyo);
             }
         }
         DOVirtual.DelayedCall(2.5f, onShowBoard);
@@ -510,7 +510,7 @@ public class Board : MonoBehaviour
                 ObjectReplacement(gemArray[row, col].baseObject, Gem);
                 if (Gem != null)
                 {
-                    baseLyaerObjects[row, col].addElemnent(Gem.gameObject);
+                    baseLayerObjects[row, col].addElement(Gem.gameObject);
                 }
             }
         }
@@ -639,7 +639,7 @@ public class Board : MonoBehaviour
     void CreateGrids()
     {
         gemArray = new GridElement[CurrentLevel.Height, CurrentLevel.Width];
-        baseLyaerObjects = new BaseLayerObject[CurrentLevel.Height, CurrentLevel.Width];
+        baseLayerObjects = new BaseLayerObject[CurrentLevel.Height, CurrentLevel.Width];
         foreach (KeyValuePair<string, Grid> item in CurrentLevel.grid)
         {
             CreateGrid(item.Value);
@@ -679,67 +679,67 @@ public class Board : MonoBehaviour
                         Border _border = gemArray[i, j].border;
                         switch (item)
                         {
-                            case 1:
+                            case Border.TopLeft:
                                 _border.ShowTopLeft();
                                 break;
-                            case 2:
+                            case Border.TopRight:
                                 _border.ShowTopRight();
                                 break;
-                            case 3:
+                            case Border.BottomRight:
                                 _border.ShowBottomRight();
                                 break;
-                            case 4:
+                            case Border.BottomLeft:
                                 _border.ShowBottomLeft();
                                 break;
-                            case 5:
+                            case Border.verticalLeft:
                                 _border.ShowLeft();
                                 break;
 
-                            case 6:
+                            case Border.horizontalTop:
                                 _border.ShowTop();
                                 break;
 
-                            case 7:
+                            case Border.verticalRight:
                                 _border.ShowRight();
                                 break;
-                            case 8:
+                            case Border.horizontalBottom:
                                 _border.ShowBottom();
                                 break;
 
-                            case 9:
+                            case Border.InnerTopLeftCorner:
                                 _border.InnerTopLeft();
                                 break;
-                            case 10:
+                            case Border.InnerTopRightCorner:
                                 _border.InnerTopRight();
                                 break;
-                            case 11:
+                            case Border.InnerBottomLeftCorner:
                                 _border.InnerBottomLeft();
                                 break;
-                            case 12:
+                            case Border.InnerBottomRightCorner:
                                 _border.InnerBottomRight();
                                 break;
-                            case 23:
+                            case Border.isInnerBottomRightNeighbour:
                                 _border.isInnerBottomRight = true;
                                 break;
-                            case 21:
+                            case Border.isInnerTopLeftNeighbour:
                                 _border.isInnerTopLeft = true;
                                 break;
-                            case 24:
+                            case Border.isInnerBottomLeftNeighbour:
                                 _border.isInnerBottomLeft = true;
                                 break;
-                            case 22:
+                            case Border.isInnerTopRightNeighbour:
                                 _border.isInnerTopRight = true;
                                 break;
-                            case 25:
+                            case Border.isInnerTopRightTopLeft:
                                 _border.InnerTopRightTopLeft();
                                 break;
-                            case 26:
+                            case Border.isInnerBottomLeftBottomRight:
                                 _border.InnerBottomLeftBottomRight();
                                 break;
-                            case 27:
+                            case Border.isInnerTopLeftTopRight:
                                 _border.InnerTopLeftTopRight();
                                 break;
-                            case 28:
+                            case Border.isInnerBottomRightBottomLeft:
                                 _border.InnerBottomRightBottomLeft();
                                 break;
                         }
@@ -764,95 +764,95 @@ public class Board : MonoBehaviour
         // cells get borders facing outward.
         if (getElementArray(i, j - 1) == null && getElementArray(i - 1, j - 1) == null && getElementArray(i - 1, j) == null)
         {
-            borderType.Add(1);
+            borderType.Add(Border.TopLeft);
         }
 
         if (getElementArray(i - 1, j) == null && getElementArray(i - 1, j + 1) == null && getElementArray(i, j + 1) == null)
         {
-            borderType.Add(2);
+            borderType.Add(Border.TopRight);
         }
 
         if (getElementArray(i, j + 1) == null && getElementArray(i + 1, j + 1) == null && getElementArray(i + 1, j) == null)
         {
-            borderType.Add(3);
+            borderType.Add(Border.BottomRight);
         }
 
         if (getElementArray(i + 1, j) == null && getElementArray(i + 1, j - 1) == null && getElementArray(i, j - 1) == null)
         {
-            borderType.Add(4);
+            borderType.Add(Border.BottomLeft);
         }
 
         if (getElementArray(i - 1, j - 1) == null && getElementArray(i - 1, j) != null && getElementArray(i, j - 1) != null)
         {
-            borderType.Add(9);
+            borderType.Add(Border.InnerTopLeftCorner);
         }
 
         if (getElementArray(i - 1, j + 1) == null && getElementArray(i - 1, j) != null && getElementArray(i, j + 1) != null)
         {
-            borderType.Add(10);
+            borderType.Add(Border.InnerTopRightCorner);
         }
 
         if (getElementArray(i + 1, j - 1) == null && getElementArray(i + 1, j) != null && getElementArray(i, j - 1) != null)
         {
-            borderType.Add(11);
+            borderType.Add(Border.InnerBottomLeftCorner);
         }
 
         if (getElementArray(i + 1, j + 1) == null && getElementArray(i + 1, j) != null && getElementArray(i, j + 1) != null)
         {
-            borderType.Add(12);
+            borderType.Add(Border.InnerBottomRightCorner);
         }
 
         //------------------------------
         if ((getElementArray(i + 1, j) == null && getElementArray(i + 1, j + 1) != null) || (getElementArray(i, j + 1) == null && getElementArray(i + 1, j + 1) != null))
         {
-            borderType.Add(23);
+            borderType.Add(Border.isInnerBottomRightNeighbour);
         }
         if ((getElementArray(i, j - 1) == null && getElementArray(i - 1, j - 1) != null) || (getElementArray(i - 1, j) == null && getElementArray(i - 1, j - 1) != null))
         {
-            borderType.Add(21);
+            borderType.Add(Border.isInnerTopLeftNeighbour);
         }
         if ((getElementArray(i, j - 1) == null && getElementArray(i + 1, j - 1) != null) || (getElementArray(i + 1, j) == null && getElementArray(i + 1, j - 1) != null))
         {
-            borderType.Add(24);
+            borderType.Add(Border.isInnerBottomLeftNeighbour);
         }
         if ((getElementArray(i - 1, j) == null && getElementArray(i - 1, j + 1) != null) || (getElementArray(i, j + 1) == null && getElementArray(i - 1, j + 1) != null))
         {
-            borderType.Add(22);
+            borderType.Add(Border.isInnerTopRightNeighbour);
         }
 
         if (getElementArray(i, j - 1) == null && getElementArray(i - 1, j) == null && getElementArray(i - 1, j - 1) != null)
         {
-            borderType.Add(25);
+            borderType.Add(Border.isInnerTopRightTopLeft);
         }
         if (getElementArray(i, j + 1) == null && getElementArray(i + 1, j) == null && getElementArray(i + 1, j + 1) != null)
         {
-            borderType.Add(26);
+            borderType.Add(Border.isInnerBottomLeftBottomRight);
         }
 
         if (getElementArray(i, j + 1) == null && getElementArray(i - 1, j) == null && getElementArray(i - 1, j + 1) != null)
         {
-            borderType.Add(27);
+            borderType.Add(Border.isInnerTopLeftTopRight);
         }
         if (getElementArray(i + 1, j) == null && getElementArray(i, j - 1) == null && getElementArray(i + 1, j - 1) != null)
         {
-            borderType.Add(28);
+            borderType.Add(Border.isInnerBottomRightBottomLeft);
         }
         //------------------------------
         if (getElementArray(i, j - 1) == null)
         {
-            borderType.Add(5);
+            borderType.Add(Border.verticalLeft);
         }
         if (getElementArray(i - 1, j) == null)
         {
-            borderType.Add(6);
+            borderType.Add(Border.horizontalTop);
         }
         if (getElementArray(i, j + 1) == null)
         {
-            borderType.Add(7);
+            borderType.Add(Border.verticalRight);
         }
         if (getElementArray(i + 1, j) == null)
         {
-            borderType.Add(8);
+            borderType.Add(Border.horizontalBottom);
         }
         return borderType;
     }
@@ -886,7 +886,7 @@ public class Board : MonoBehaviour
                 {
                     foreach (KeyValuePair<string, Elem> item_layer in layerArray)
                     {
-                        RowColPoint rowcol = getRowColByKey(int.Parse(item_layer.Key.ToString()));
+                        RowColPoint rowcol = getRowColByKey(int.Parse(item_layer.Key));
                         GameObjectFactoryData data = new GameObjectFactoryData(rowcol.row, rowcol.col, item_layer.Value.name, null, item_layer.Value.data);
                         BaseGemObject Gem = SelectBaseGem(data);
                         gemArray[rowcol.row, rowcol.col].AddLayerGameObject(Gem);
@@ -901,25 +901,25 @@ public class Board : MonoBehaviour
         GameObject _BaseLayerGameObjectNode = factoryGameObject.create("BaseLayerObject", GridLayer.transform);
         GameObject _Node = factoryGameObject.create("GridElement", _BaseLayerGameObjectNode.transform);
         _Node.transform.localPosition = GridElement.position(grid.i, grid.j);
-        GridElement Space = _Node.GetComponent<GridElement>();
-        if (grid.obj.type == "rbNull" || grid.obj.type == "InvisibleHat")
+        GridElement gridElement = _Node.GetComponent<GridElement>();
+        if (grid.obj.type == BaseGemObjectType.NULL || grid.obj.type == BaseGemObjectType.INVISIBLE_HAT)
         {
-            Space.init(grid.i, grid.j, true);
+            gridElement.init(grid.i, grid.j, true);
         }
         else
         {
-            Space.init(grid.i, grid.j, false);
+            gridElement.init(grid.i, grid.j, false);
         }
 
-        gemArray[grid.i, grid.j] = Space;
+        gemArray[grid.i, grid.j] = gridElement;
         BaseLayerObject _BaseLayerObject = _BaseLayerGameObjectNode.GetComponent<BaseLayerObject>();
-        baseLyaerObjects[grid.i, grid.j] = _BaseLayerObject;
-        baseLyaerObjects[grid.i, grid.j].init(this);
-        baseLyaerObjects[grid.i, grid.j].addGrid(_Node);
+        baseLayerObjects[grid.i, grid.j] = _BaseLayerObject;
+        baseLayerObjects[grid.i, grid.j].init(this);
+        baseLayerObjects[grid.i, grid.j].addGrid(_Node);
         if(grid.Marker != null)
         {
-            GameObject _NodeMarker = factoryGameObject.create("GrassMarker", baseLyaerObjects[grid.i, grid.j].gameObject.transform);
-            baseLyaerObjects[grid.i, grid.j].addGrid(_NodeMarker);
+            GameObject _NodeMarker = factoryGameObject.create("GrassMarker", baseLayerObjects[grid.i, grid.j].gameObject.transform);
+            baseLayerObjects[grid.i, grid.j].addGrid(_NodeMarker);
             _NodeMarker.transform.localPosition = gemArray[grid.i, grid.j].transform.localPosition;
             _NodeMarker.GetComponent<Marker>().init(grid.i, grid.j,null,grid.Marker);
             gemArray[grid.i, grid.j].marker = _NodeMarker.GetComponent<Marker>();
@@ -945,7 +945,7 @@ public class Board : MonoBehaviour
                     (Gem as DropElement).id = _dropDownManager.FindId();
                 }
                 
-                baseLyaerObjects[item.Value.i, item.Value.j].addElemnent(Gem.gameObject);
+                baseLayerObjects[item.Value.i, item.Value.j].addElement(Gem.gameObject);
             }
             else
             {
@@ -955,7 +955,7 @@ public class Board : MonoBehaviour
 
                 if (Gem != null)
                 {
-                    baseLyaerObjects[item.Value.i, item.Value.j].addElemnent(Gem.gameObject);
+                    baseLayerObjects[item.Value.i, item.Value.j].addElement(Gem.gameObject);
                 }
             }
 
@@ -966,7 +966,7 @@ public class Board : MonoBehaviour
                 _Node.transform.localPosition = gemArray[item.Value.i, item.Value.j].transform.localPosition;
                 _Node.GetComponent<Liana>().init(item.Value.i, item.Value.j, null, null);
                 gemArray[item.Value.i, item.Value.j].liana = _Node.GetComponent<Liana>();
-                baseLyaerObjects[item.Value.i, item.Value.j].addElemnent(gemArray[item.Value.i, item.Value.j].liana.gameObject);
+                baseLayerObjects[item.Value.i, item.Value.j].addElement(gemArray[item.Value.i, item.Value.j].liana.gameObject);
             }
         }
     }
@@ -1233,9 +1233,9 @@ public class Board : MonoBehaviour
         {
             return null;
         }
-        BaseGemObject returnBaseGr = gemArray[x, y].baseObject;
+        BaseGemObject baseObject = gemArray[x, y].baseObject;
 
-        if (returnBaseGr.Type == "rbNull" || returnBaseGr.Type == "InvisibleHat")
+        if (baseObject.Type == BaseGemObjectType.NULL || baseObject.Type == BaseGemObjectType.INVISIBLE_HAT)
         {
             return null;
         }
@@ -1453,10 +1453,10 @@ public class Board : MonoBehaviour
     public void replaceOfMatchCombination()
     {
         int i = 0;
-        bool count;
+        bool found;
         while (i < 10)
         {
-            count = false;
+            found = false;
             GridElement element;
             GridElement[,] grid = gemArray;
             int xLen = grid.GetLength(0);
@@ -1474,17 +1474,13 @@ public class Board : MonoBehaviour
                         {
                             element.baseObject.ChangeColorRandom();
                         }
-                        count = true;
+                        found = true;
                     }
                 }
             }
             i++;
 
-            if (count)
-            {
-
-            }
-            else
+            if (!found)
             {
                 break;
             }
@@ -1504,7 +1500,7 @@ public class Board : MonoBehaviour
                 return false;
             }
         }
-        return (true);
+        return true;
     }
 
     public void onTimerHintComplete(GameEvent e)
@@ -1558,7 +1554,7 @@ public class Board : MonoBehaviour
     private void onNoMoreMoves(GameEvent Event)
     {
        
-        bool Flag;
+        bool shuffled;
         ShuffleFlag = true;
         gameManager._soundManager.playSound(SoundManager.SOUND_SHUFFLE);
         PopUpImage popup = factory.create<PopUpImage>("PopUpImage", EffectContainerFront.transform);
@@ -1568,8 +1564,8 @@ public class Board : MonoBehaviour
         popup.show();
         // ShuffleFlag stays true during the shuffle, so the hint and input checks see the board as
         // busy.
-        Flag = _shuffleManager.UpdateBoard();
-        if (Flag)
+        shuffled = _shuffleManager.UpdateBoard();
+        if (shuffled)
         {
             ShuffleFlag = false;
             UpdateNeighbor();
@@ -1674,7 +1670,7 @@ public class Board : MonoBehaviour
                     {
                         SelectedGem1 = null;
                         SelectedGem2 = null;
-                        if (_postManager.levelState == "levelPlay")
+                        if (_postManager.levelState == BoardState.LEVEL_PLAY)
                         {
                             // A move is counted only for a swap that matched, and only while the
                             // level is in the "levelPlay" state.
@@ -1769,13 +1765,10 @@ public class Board : MonoBehaviour
     public void swapObject(BaseGemObject gem1, BaseGemObject gem2)
     {
 
-        BaseGemObject temp = gem1;
-        // Both motions read positions before swapPosition changes row and col. temp and gem1 are
-        // the same reference, so temp does not keep the old position once the logical swap has
-        // run.
+        // Both motions read positions before swapPosition changes row and col.
         gem1.Motion(gem2.GetPosition().x, gem2.GetPosition().y);
-        gem2.Motion(temp.GetPosition().x, temp.GetPosition().y);
-        swapPosition(temp, gem2);
+        gem2.Motion(gem1.GetPosition().x, gem1.GetPosition().y);
+        swapPosition(gem1, gem2);
 
 
     }
@@ -1783,9 +1776,8 @@ public class Board : MonoBehaviour
     public void swapObject2(BaseGemObject gem1, BaseGemObject gem2)
     {
 
-        BaseGemObject temp = gem1;
-        gem2.Motion(temp.GetPosition().x, temp.GetPosition().y);
-        swapPosition(temp, gem2);
+        gem2.Motion(gem1.GetPosition().x, gem1.GetPosition().y);
+        swapPosition(gem1, gem2);
 
 
     }
@@ -1827,7 +1819,7 @@ public class Board : MonoBehaviour
 
     private void ShowSplashAnimation(int matchTier)
     {
-        if (_postManager.levelState == "levelCompelete" || _postManager.levelState == "levelFailed")
+        if (_postManager.levelState == BoardState.LEVEL_COMPLETE || _postManager.levelState == BoardState.LEVEL_FAILED)
         {
             return;
         }
@@ -1847,10 +1839,6 @@ public class Board : MonoBehaviour
         else if (matchTier == 9)
         {
             splashAnimation.playSplash(4);
-        }
-        else
-        {
-            return;
         }
     }
 
@@ -2042,7 +2030,7 @@ public class Board : MonoBehaviour
         {
             return true;
         }
-        if (_postManager.levelState == "levelCompelete" || _postManager.levelState == "levelFailed")
+        if (_postManager.levelState == BoardState.LEVEL_COMPLETE || _postManager.levelState == BoardState.LEVEL_FAILED)
         {
             return true;
         }

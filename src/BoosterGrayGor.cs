@@ -187,7 +187,7 @@ public class BoosterGrayGor : BaseBooster
         // finish.
         if (destroyedGems.Count <= 0)
         {
-            RemoveAllMOvieClips();
+            RemoveAllMovieClips();
             current.Destructor(0f);
             return;
         }
@@ -295,7 +295,7 @@ public class BoosterGrayGor : BaseBooster
     /// <summary>
     /// Clips stop looping and destroy themselves once their current play-through ends.
     /// </summary>
-    public void RemoveAllMOvieClips()
+    public void RemoveAllMovieClips()
     {
         foreach (var movie in movieClips)
         {

@@ -83,17 +83,14 @@ public class Border : MonoBehaviour
             GameObject borderObject = Instantiate(prefabBorderHorizontal);
             top = borderObject.GetComponent<BorderStick>();
             borderObject.transform.SetParent(transform, false);
-            float reducing = 0f;
             // Either an existing top-left image or the isInnerTopLeft flag makes the left end of
             // the stick get cropped by BORDER_OFFSET.
             if (topLeft || isInnerTopLeft)
             {
-                reducing += BORDER_OFFSET;
                 top.cropLeftOrTop(BORDER_OFFSET);
             }
             if (topRight || isInnerTopRight)
             {
-                reducing -= BORDER_OFFSET;
                 top.cropRightOrBottom(BORDER_OFFSET);
             }
             // A pivot at the bottom edge keeps the stick sitting on top of the cell once it is
@@ -110,15 +107,12 @@ public class Border : MonoBehaviour
             GameObject borderObject = Instantiate(prefabBorderVertical);
             left = borderObject.GetComponent<BorderStick>();
             borderObject.transform.SetParent(transform, false);
-            float reducing = 0f;
             if (topLeft || isInnerTopLeft)
             {
-                reducing += BORDER_OFFSET;
                 left.cropLeftOrTop(BORDER_OFFSET);
             }
             if (bottomLeft || isInnerBottomLeft)
             {
-                reducing -= BORDER_OFFSET;
                 left.cropRightOrBottom(BORDER_OFFSET);
             }
             // Pivot on the right edge makes the stick grow outward to the left of the cell edge.
@@ -134,17 +128,14 @@ public class Border : MonoBehaviour
             GameObject borderObject = Instantiate(prefabBorderVertical);
             right = borderObject.GetComponent<BorderStick>();
             borderObject.transform.SetParent(transform, false);
-            float reducing = 0f;
             // Crops are applied through fill amounts on the stick's two end images, not by
             // resizing the stick.
             if (bottomRight || isInnerBottomRight)
             {
-                reducing -= BORDER_OFFSET;
                 right.cropRightOrBottom(BORDER_OFFSET);
             }
             if (topRight || isInnerTopRight)
             {
-                reducing += BORDER_OFFSET;
                 right.cropLeftOrTop(BORDER_OFFSET);
             }
             right.GetComponent<RectTransform>().pivot = new Vector2(0, 0.5f);
@@ -166,12 +157,12 @@ public class Border : MonoBehaviour
             if (bottomLeft || isInnerBottomLeft)
             {
                 reducing += BORDER_OFFSET;
-                bottom.GetComponent<BorderStick>().cropLeftOrTop(BORDER_OFFSET);
+                bottom.cropLeftOrTop(BORDER_OFFSET);
             }
             if (bottomRight || isInnerBottomRight)
             {
                 reducing -= BORDER_OFFSET;
-                bottom.GetComponent<BorderStick>().cropRightOrBottom(BORDER_OFFSET);
+                bottom.cropRightOrBottom(BORDER_OFFSET);
             }
             bottom.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 1);
             // With only the left end cropped, the stick moves right by 0.47 units; with only the

@@ -41,10 +41,9 @@ public class CartesianSwipeGestureRecognizer : GestureRecognizer {
     }
 
     private bool canRecognizeAsSwipe(Vector3 move) {
-        float ratio = 0;
         // With a zero y the division gives infinity, or NaN when both are zero; then the plain
         // minimum applies, and a zero move fails it.
-        ratio = Mathf.Abs(move.x/move.y);
+        float ratio = Mathf.Abs(move.x/move.y);
         if(ratio > 0.5 && ratio < 2) {
             // The limits are squared lengths: 50 is about 7 units on the diagonal, 5 about 2.2
             // elsewhere.

@@ -23,7 +23,7 @@ public class CloneBlockerManager
 
 	private void onValidMoveComplete(GameEvent Event)
 	{
-		if (this._board._postManager.levelState == "levelFailed")
+		if (this._board._postManager.levelState == BoardState.LEVEL_FAILED)
 		{
 			return;
 		}

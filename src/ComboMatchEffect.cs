@@ -70,7 +70,7 @@ public class ComboMatchEffect
 
         // Runs once all lines are built. It switches every clip off looping so each one plays out
         // and removes itself.
-        RemoveAllMOvieClips(movies);
+        RemoveAllMovieClips(movies);
     }
 
     /// <summary>
@@ -119,7 +119,7 @@ public class ComboMatchEffect
             }
         }
 
-        RemoveAllMOvieClips(movies);
+        RemoveAllMovieClips(movies);
     }
 
     /// <summary>
@@ -208,7 +208,7 @@ public class ComboMatchEffect
             }
         }
 
-        RemoveAllMOvieClips(movies);
+        RemoveAllMovieClips(movies);
     }
 
     /// <summary>
@@ -427,7 +427,7 @@ public class ComboMatchEffect
     /// Relies on each clip raising COMPLETE once it stops looping. The handler drops its own
     /// listener, leaves the juggler and destroys the clip's GameObject.
     /// </summary>
-    public static void RemoveAllMOvieClips(List<MovieClipLoop> movieClips)
+    public static void RemoveAllMovieClips(List<MovieClipLoop> movieClips)
     {
         foreach (MovieClipLoop movie in movieClips)
         {

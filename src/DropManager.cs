@@ -37,7 +37,7 @@ public class DropManager
             return false;
         }
 
-        List<PathFallPoint> path = new List<PathFallPoint>();
+        List<PathFallPoint> path;
         int col = 0;
         int row = 0;
         bool added = false;
@@ -106,8 +106,7 @@ public class DropManager
     private BaseGemObject spawnTestObject(int x, int y)
     {
         GameObjectFactoryData factoryData = new GameObjectFactoryData(x, y, "Gem", null);
-        var testObject = _board.SelectBaseGem(factoryData);
-        return testObject;
+        return _board.SelectBaseGem(factoryData);
     }
 
     /// <summary>
@@ -185,7 +184,6 @@ public class DropManager
                         }
 
                         index++;
-                        continue;
                     }
                 } while (dropped);
 
@@ -236,8 +234,7 @@ public class DropManager
             factoryData.data = chance.data;
         }
 
-        var spawned = _board.SelectBaseGem(factoryData);
-        return spawned;
+        return _board.SelectBaseGem(factoryData);
     }
 
     /// <summary>
@@ -273,12 +270,11 @@ public class DropManager
     private bool dropObject(int row, int col, int mode, int index, int[] indexGameObjects, bool hasPortal,
         bool hasSpawnPoint, bool hasCollector)
     {
-        var path = new List<PathFallPoint>();
         bool dropped = false;
         BaseGemObject gem = _board.getObject(row, col);
         if (gem != null && gem.canMove)
         {
-            path = determinePathFall(row, col, mode, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
+            var path = determinePathFall(row, col, mode, index, indexGameObjects, hasPortal, hasSpawnPoint, hasCollector);
             if (path != null)
             {
                 if (gem.col == 9)
@@ -301,8 +297,7 @@ public class DropManager
     private bool checkOnEmpty(int row, int col)
     {
         BaseGemObject gem = _board.getObject(row, col);
-        var isEmpty = _board.isTypeOf(gem, "rbNull");
-        return isEmpty;
+        return _board.isTypeOf(gem, BaseGemObjectType.NULL);
     }
 
     /**
@@ -517,11 +512,11 @@ public class DropManager
                 if (checkPortal)
                 {
                     BaseGemObject baseObject = _board.getObject(_row, _col);
-                    var index3 = _board.CurrentLevel.getIndex(row, col);
+                    var portalCellIndex = _board.CurrentLevel.getIndex(row, col);
                     // A cell reached twice in one search, or one this piece already visited during
                     // this move, means a portal loop. The path found so far is returned, or null
                     // if it is empty.
-                    if (visitedPortals.ContainsKey(row * 1000 + col) || isObjectTracked(baseObject, index3))
+                    if (visitedPortals.ContainsKey(row * 1000 + col) || isObjectTracked(baseObject, portalCellIndex))
                     {
                         if (path.Count > 0 && path[0].y < _board.Height)
                         {
@@ -533,7 +528,7 @@ public class DropManager
                     {
                         // Row*1000+col is unique while the board has fewer than 1000 columns.
                         visitedPortals[row * 1000 + col] = 1;
-                        trackObject(baseObject, index3);
+                        trackObject(baseObject, portalCellIndex);
                     }
                 }
 
@@ -596,8 +591,7 @@ public class DropManager
 
     private void createAnimationFromPath(BaseGemObject gem, List<PathFallPoint> path, int spawnRow)
     {
-        var fallPath = path;
-        gem.Drop(fallPath, spawnRow);
+        gem.Drop(path, spawnRow);
     }
 
     private List<SpawnPoint> getSpawnPoints()
@@ -882,19 +876,19 @@ public class AltitudePosition
 
     public bool overCollector;
 
-    public AltitudePosition(int _altitude, int _x, int _y)
+    public AltitudePosition(int _altitude, int _row, int _col)
     {
         altitude = _altitude;
-        row = _x;
-        col = _y;
+        row = _row;
+        col = _col;
     }
 
 
-    public AltitudePosition(int _altitude, int _x, int _y, bool _overCollector)
+    public AltitudePosition(int _altitude, int _row, int _col, bool _overCollector)
     {
         altitude = _altitude;
-        row = _x;
-        col = _y;
+        row = _row;
+        col = _col;
         overCollector = _overCollector;
     }
 }

@@ -90,10 +90,10 @@ public class FactoryPanel : MonoBehaviour
 
 	public List<GameObject> mapObjects;
 
-	public T create<T>(string p, Transform parent, params object[] prms)
+	public T create<T>(string name, Transform parent, params object[] prms)
 	{
-		GameObject p2 = create(p, parent, prms);
-		return p2.GetComponent<T>();
+		GameObject instance = create(name, parent, prms);
+		return instance.GetComponent<T>();
 	}
 
 	/// <summary>
@@ -113,12 +113,12 @@ public class FactoryPanel : MonoBehaviour
 		return null;
 	}
 
-	public T CreateAnimation<T>(string p, Transform parent, Vector3 pos)
+	public T CreateAnimation<T>(string name, Transform parent, Vector3 pos)
 	{
-		GameObject prefab = CreateAnimation(p, parent, pos);
-		if (prefab != null)
+		GameObject instance = CreateAnimation(name, parent, pos);
+		if (instance != null)
 		{
-			return prefab.GetComponent<T>();
+			return instance.GetComponent<T>();
 		}
 		return default(T);
 	}

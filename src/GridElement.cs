@@ -90,21 +90,21 @@ public class GridElement : MonoBehaviour
     /// Portal markers are moved 0.7 of a cell below the cell for "PortalIn" and above it for
     /// "PortalOut".
     /// </summary>
-    public void AddLayerGameObject(BaseGemObject gameObject)
+    public void AddLayerGameObject(BaseGemObject layerObject)
     {
-        this.LayerGameObject = gameObject;
-        var layer = GameManager.Instance.board.baseLyaerObjects[row, col];
-        layer.addCollector(gameObject.gameObject);
+        this.LayerGameObject = layerObject;
+        var layer = GameManager.Instance.board.baseLayerObjects[row, col];
+        layer.addCollector(layerObject.gameObject);
 
-        if (gameObject.Type == "PortalIn")
-            LayerGameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y - Const.GridSize * 0.7f);
-        else if (gameObject.Type == "PortalOut")
-            LayerGameObject.transform.localPosition = new Vector3(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + Const.GridSize * 0.7f);
+        if (layerObject.Type == "PortalIn")
+            LayerGameObject.transform.localPosition = new Vector3(layerObject.transform.localPosition.x, layerObject.transform.localPosition.y - Const.GridSize * 0.7f);
+        else if (layerObject.Type == "PortalOut")
+            LayerGameObject.transform.localPosition = new Vector3(layerObject.transform.localPosition.x, layerObject.transform.localPosition.y + Const.GridSize * 0.7f);
     }
 
     public void AddCollector()
     {
-        var layer = GameManager.Instance.board.baseLyaerObjects[row, col];
+        var layer = GameManager.Instance.board.baseLayerObjects[row, col];
         CollectorImage = GameManager.Instance.board.factoryGameObject.create("Collector", layer.transform);
         layer.addCollector(CollectorImage);
         // The collector is placed 0.8 of a cell below the cell's own position, inside the layer's
@@ -115,12 +115,12 @@ public class GridElement : MonoBehaviour
 
     private bool checkOnEmpty()
     {
-        return _board.isTypeOf(baseObject, "rbNull");
+        return _board.isTypeOf(baseObject, BaseGemObjectType.NULL);
     }
 
-    private bool checkINVISIBLE_HAT()
+    private bool checkInvisibleHat()
     {
-        return _board.isTypeOf(baseObject, "InvisibleHat");
+        return _board.isTypeOf(baseObject, BaseGemObjectType.INVISIBLE_HAT);
     }
 
     private bool checkOnNull()
@@ -133,7 +133,7 @@ public class GridElement : MonoBehaviour
     /// </summary>
     public bool isClear()
     {
-        return checkOnEmpty() || checkOnNull() || checkINVISIBLE_HAT();
+        return checkOnEmpty() || checkOnNull() || checkInvisibleHat();
     }
 
     public static Vector3 position(int row, int col)

@@ -56,24 +56,24 @@ public class LevelManager
                 fsSerializer fsLevelSerializer = new fsSerializer();
                 fsData fsLevelData = fsJsonParser.Parse(data.text);
 
-                LevelData databasic = new LevelData();
-                fsLevelSerializer.TryDeserialize(fsLevelData, ref databasic);
+                LevelData episodeData = new LevelData();
+                fsLevelSerializer.TryDeserialize(fsLevelData, ref episodeData);
 
                 // Fairs and fair levels are not merged here, so GetFair and GetFairLevel only see
                 // entries added some other way.
-                listLevels.episodes.AddRange(databasic.episodes);
-                listLevels.Levels.AddRange(databasic.Levels);
-                listLevels.tutorials.AddRange(databasic.tutorials);
+                listLevels.episodes.AddRange(episodeData.episodes);
+                listLevels.Levels.AddRange(episodeData.Levels);
+                listLevels.tutorials.AddRange(episodeData.tutorials);
 
-                listLevels.bonusLevel.AddRange(databasic.bonusLevel);
+                listLevels.bonusLevel.AddRange(episodeData.bonusLevel);
                 
-                foreach (var element in databasic.episodes)
+                foreach (var element in episodeData.episodes)
                 {
                     loadEpisode.Add(element.id);
                 }
 
                 // The tutorial system is re-initialised with only this file's tutorials.
-                Singleton<GameManager>.Instance._tutorial.init(databasic.tutorials);
+                Singleton<GameManager>.Instance._tutorial.init(episodeData.tutorials);
 
                 return true;
             }
@@ -173,20 +173,13 @@ public class LevelManager
             return true;
         }
         string nameEpisode = episodeID.ToString();
-        bool isForGame = Singleton<GameManager>.Instance.profileManager.profile.UserModeGame == GameMode.Relax;
-        if (isForGame)
+        bool isRelax = Singleton<GameManager>.Instance.profileManager.profile.UserModeGame == GameMode.Relax;
+        if (isRelax)
         {
             nameEpisode += GameMode.Relax;
         }
 
-        bool addIt = addLevels(nameEpisode);
-
-        if (addIt)
-        {
-            return true;
-        }
-
-        return false;
+        return addLevels(nameEpisode);
     }
 
     public List<BaseLevel> getBonusLevels(int episode)

@@ -15,7 +15,7 @@ public class MaskGameObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
             // Sends a fresh event data object instead of the overlay's, so the target does not get
             // the overlay's raycast state.
             eventData = new PointerEventData(EventSystem.current);
-            ExecuteEvents.Execute(pointeDownGameObject.gameObject, eventData, ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(pointeDownGameObject, eventData, ExecuteEvents.beginDragHandler);
         }
     }
 
@@ -24,7 +24,7 @@ public class MaskGameObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (pointeDownGameObject != null)
         {
             // Drag passes the original data through, keeping its position and delta.
-            ExecuteEvents.Execute(pointeDownGameObject.gameObject, eventData, ExecuteEvents.dragHandler);
+            ExecuteEvents.Execute(pointeDownGameObject, eventData, ExecuteEvents.dragHandler);
         }
     }
 
@@ -33,7 +33,7 @@ public class MaskGameObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (pointeDownGameObject != null)
         {
             eventData = new PointerEventData(EventSystem.current);
-            ExecuteEvents.Execute(pointeDownGameObject.gameObject, eventData, ExecuteEvents.endDragHandler);
+            ExecuteEvents.Execute(pointeDownGameObject, eventData, ExecuteEvents.endDragHandler);
         }
     }
 
@@ -42,7 +42,7 @@ public class MaskGameObject : MonoBehaviour, IBeginDragHandler, IDragHandler, IE
         if (pointeDownGameObject != null)
         {
             eventData = new PointerEventData(EventSystem.current);
-            ExecuteEvents.Execute(pointeDownGameObject.gameObject, eventData, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(pointeDownGameObject, eventData, ExecuteEvents.pointerDownHandler);
         }
     }
 }

@@ -30,7 +30,7 @@ public class MatchManager
         
         // After a win, the board adds one object at a time to explode. Once the destruction queue
         // is empty, the win popup is shown and matching stops.
-        if (_board._postManager.levelState == "levelCompelete")
+        if (_board._postManager.levelState == BoardState.LEVEL_COMPLETE)
         {
             _board.addOneObjectsToExplode();
             if (_board.destructionQueue.Count <= 0)
@@ -60,13 +60,11 @@ public class MatchManager
 
         {
             // match from 3+ gem
-            List<ComboMatches> matchList = new List<ComboMatches>();
             // Each combo can create one special gem at its MainGem position, chosen by match type.
-            matchList = getAllMatches();
+            List<ComboMatches> matchList = getAllMatches();
             foreach (ComboMatches combo in matchList)
             {
-                List<BaseGemObject> matchedItems = new List<BaseGemObject>();
-                matchedItems = combo.matches;
+                List<BaseGemObject> matchedItems = combo.matches;
 
                 BaseGemObject gem = CreateGemCombo(combo);
                 if (gem)
@@ -139,8 +137,7 @@ public class MatchManager
     public void BoardDestructionQueue(Queue<BaseGemObject> ArrayForDestruction)
     {
         BaseGemObject gem;
-        Queue<BaseGemObject> items = new Queue<BaseGemObject>();
-        items = _board.destructionQueue;
+        Queue<BaseGemObject> items = _board.destructionQueue;
         while (items.Count > 0)
         {
             gem = items.Dequeue();
@@ -159,30 +156,26 @@ public class MatchManager
     {
         string MatchType = combo.MatchType;
         BaseGemObject gem = null;
-        if (MatchType == "match_4_col")
+        if (MatchType == ComboMatches.MATCH4_COL)
         {
-            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, "match_4_col",
+            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, BaseGemObjectType.GEM_MATCH4_COL,
                 combo.MainGem.color));
         }
-        else if (MatchType == "match_4_row")
+        else if (MatchType == ComboMatches.MATCH4_ROW)
         {
-            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, "match_4_row",combo.MainGem.color));
+            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, BaseGemObjectType.GEM_MATCH4_ROW,combo.MainGem.color));
         }
-        else if (MatchType == "match_T")
+        else if (MatchType == ComboMatches.MATCH_T)
         {
-            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, "match_T", combo.MainGem.color));
+            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, BaseGemObjectType.GEM_MATCH_T, combo.MainGem.color));
         }
-        else if (MatchType == "match_L")
+        else if (MatchType == ComboMatches.MATCH_L)
         {
-            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, "match_L",combo.MainGem.color));
+            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, BaseGemObjectType.GEM_MATCH_L,combo.MainGem.color));
         }
-        else if (MatchType == "Combo_Match_5")
+        else if (MatchType == ComboMatches.MATCH5)
         {
-            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, "match_5",combo.MainGem.color));
-        }
-        else
-        {
-            gem = null;
+            gem = _board.SelectBaseGem(new GameObjectFactoryData(combo.MainGem.row, combo.MainGem.col, BaseGemObjectType.GEM_MATCH5,combo.MainGem.color));
         }
 
         return gem;
@@ -355,7 +348,7 @@ public class MatchManager
         else
         {
             matchCombo = new ComboMatches();
-            matchCombo.MatchType = "match3";
+            matchCombo.MatchType = ComboMatches.MATCH3;
         }
 
         // Passing vMatch first means the vertical list is extended in place with the horizontal
@@ -520,18 +513,26 @@ public class MatchManager
     {
         int row = gameObject.row;
         int col = gameObject.col;
-        BaseGemObject left1 = _board.getObject(row - 1, col);
-        BaseGemObject right1 = _board.getObject(row + 1, col);
-        BaseGemObject left2 = _board.getObject(row - 2, col);
-        BaseGemObject right2 = _board.getObject(row + 2, col);
-        BaseGemObject up1 = _board.getObject(row, col + 1);
-        BaseGemObject down1 = _board.getObject(row, col - 1);
-        BaseGemObject up2 = _board.getObject(row, col + 2);
-        BaseGemObject down2 = _board.getObject(row, col - 2);
+        BaseGemObject above1 = _board.getObject(row - 1, col);
+        BaseGemObject below1 = _board.getObject(row + 1, col);
+        BaseGemObject above2 = _board.getObject(row - 2, col);
+        BaseGemObject below2 = _board.getObject(row + 2, col);
+        BaseGemObject right1 = _board.getObject(row, col + 1);
+        BaseGemObject left1 = _board.getObject(row, col - 1);
+        BaseGemObject right2 = _board.getObject(row, col + 2);
+        BaseGemObject left2 = _board.getObject(row, col - 2);
 
-        if (canMatchByColor(gameObject, left1))
+        if (canMatchByColor(gameObject, above1))
         {
-            if (canMatchByColor(gameObject, left2) || canMatchByColor(gameObject, right1))
+            if (canMatchByColor(gameObject, above2) || canMatchByColor(gameObject, below1))
+            {
+                return true;
+            }
+        }
+
+        if (canMatchByColor(gameObject, below1))
+        {
+            if (canMatchByColor(gameObject, below2) || canMatchByColor(gameObject, above1))
             {
                 return true;
             }
@@ -545,17 +546,9 @@ public class MatchManager
             }
         }
 
-        if (canMatchByColor(gameObject, up1))
+        if (canMatchByColor(gameObject, left1))
         {
-            if (canMatchByColor(gameObject, up2) || canMatchByColor(gameObject, down1))
-            {
-                return true;
-            }
-        }
-
-        if (canMatchByColor(gameObject, down1))
-        {
-            if (canMatchByColor(gameObject, down2) || canMatchByColor(gameObject, up1))
+            if (canMatchByColor(gameObject, left2) || canMatchByColor(gameObject, right1))
             {
                 return true;
             }

@@ -51,7 +51,7 @@ public class PostManager
         _board.eventDispatcher.addEventListener(BoardEvent.DESTRUCTION, onDestruction);
         _board.eventDispatcher.addEventListener(GameEvents.SHUFFLE_FAIL, onShuffleFail);
         countOutOfMoves = 0;
-        levelState = "levelPlay";
+        levelState = BoardState.LEVEL_PLAY;
     }
 
 
@@ -75,7 +75,7 @@ public class PostManager
     public void addStepOutOfMoves()
     {
         _board._limitManager.Step -= 5;
-        levelState = "levelPlay";
+        levelState = BoardState.LEVEL_PLAY;
         _checkResult = false;
         Swap = false;
         countOutOfMoves++;
@@ -106,7 +106,7 @@ public class PostManager
             }
         }
 
-        levelState = "levelPlay";
+        levelState = BoardState.LEVEL_PLAY;
         Swap = false;
         _checkResult = false;
 
@@ -115,7 +115,7 @@ public class PostManager
 
     private void onShuffleFail(GameEvent Event)
     {
-        levelState = "levelFailed";
+        levelState = BoardState.LEVEL_FAILED;
         _checkResult = true;
         Singleton<GameManager>.Instance._GlobalEventDispatcher.dispatchEventWith(GameEvents.FAIL_GAME);
         Singleton<GameManager>.Instance.profileManager.saveCurrentProfile();
@@ -193,7 +193,7 @@ public class PostManager
     private void onMovePostComplete(GameEvent Event)
     {
         _multiplier = 1;
-        if (levelState == "levelCompelete")
+        if (levelState == BoardState.LEVEL_COMPLETE)
         {
             return;
         }
@@ -216,7 +216,7 @@ public class PostManager
             if (Swap)
             {
                 Swap = false;
-                if (this.levelState == "levelPlay")
+                if (this.levelState == BoardState.LEVEL_PLAY)
                 {
                     ValidMoveComplete = false;
                     // A listener may set ValidMoveComplete to true. If none does,
@@ -233,7 +233,7 @@ public class PostManager
             {
                 ValidMoveComplete = false;
                 // Dispatch Event for One swap
-                if (levelState == "levelPlay")
+                if (levelState == BoardState.LEVEL_PLAY)
                 {
                     _board.eventDispatcher.dispatchEventWith(BoardEvent.VALID_MOVE_COMPLETE_FIRST);
                 }
@@ -247,7 +247,7 @@ public class PostManager
     }
     public bool isGameComplete()
     {
-        return this.levelState == "levelCompelete" || this.levelState == "levelFailed";
+        return this.levelState == BoardState.LEVEL_COMPLETE || this.levelState == BoardState.LEVEL_FAILED;
     }
 
     /// <summary>
@@ -256,7 +256,7 @@ public class PostManager
     /// </summary>
     protected bool CheckLookForPossible()
     {
-        if (levelState != "levelCompelete" && _board._animationManager.isComplete() &&
+        if (levelState != BoardState.LEVEL_COMPLETE && _board._animationManager.isComplete() &&
             !_board._shuffleManager.lookForPossibles())
         {
             _board.eventDispatcher.dispatchEventWith(BoardEvent.NO_MORE_MOVES);
@@ -313,7 +313,7 @@ public class PostManager
         if (win)
         {
             _checkResult = true;
-            levelState = "levelCompelete";
+            levelState = BoardState.LEVEL_COMPLETE;
             _board.eventDispatcher.dispatchEventWith(BoardEvent.LEVEL_WIN);
             WinLevelSaveResult();
             _board.WinAnim();
@@ -324,77 +324,77 @@ public class PostManager
 
     private void WinLevelSaveResult()
     {
-        GameManager app = _board.gameManager;
+        GameManager gameManager = _board.gameManager;
 
         // On a bonus level with a non-empty bonus queue, nothing is saved yet.
-        if (app.gameCache.type == BaseLevel.TYPE_BONUS && _board.NotEmptyQueueBonusLevel())
+        if (gameManager.gameCache.type == BaseLevel.TYPE_BONUS && _board.NotEmptyQueueBonusLevel())
         {
             return;
         }
 
         _board.statisticsLevel.setStatistics();
 
-        int WinCount = app.User.levelProgress.getCountWinLevel(app.gameCache);
+        int winCount = gameManager.User.levelProgress.getCountWinLevel(gameManager.gameCache);
 
         // The reward is paid only on the first win of this level.
-        if (WinCount == 0) // first time change Level
+        if (winCount == 0) // first time change Level
         {
-            LevelReward levelReward = app.levelManager.levelsReward.GetExperience(app.gameCache);
+            LevelReward levelReward = gameManager.levelManager.levelsReward.GetExperience(gameManager.gameCache);
             if (levelReward != null)
             {
-                app.gameCache.reward = levelReward.reward;
-                app.User.UserBalance += levelReward.reward;
+                gameManager.gameCache.reward = levelReward.reward;
+                gameManager.User.UserBalance += levelReward.reward;
             }
         }
         
         if (_board.gameMode == GameMode.Expert)
         {
-            app.gameCache.stars = _board.PanelTimer.stars;
+            gameManager.gameCache.stars = _board.PanelTimer.stars;
         }
 
-        app.User.levelProgress.setWinLevel(app.gameCache);
+        gameManager.User.levelProgress.setWinLevel(gameManager.gameCache);
 
         // Progress is recorded before moving to the next level, and the profile is saved last so
         // it includes both.
-        app.NextLevel();
+        gameManager.NextLevel();
 
-        app.profileManager.saveCurrentProfile();
+        gameManager.profileManager.saveCurrentProfile();
     }
 
     private bool checkLevelFailed()
     {
-        bool LevelFailed = false;
+        bool failed = false;
         //Failed because bonus window have not more matches
         if (_board.LevelType == BaseLevel.TYPE_BONUS && !_board._shuffleManager.lookForPossibles())
         {
-            levelState = "levelFailed";
+            levelState = BoardState.LEVEL_FAILED;
             _checkResult = true;
-            LevelFailed = true;
+            failed = true;
         }
 
         if (CheckAlarm())
         {
-            levelState = "levelFailed";
+            levelState = BoardState.LEVEL_FAILED;
             _checkResult = true;
-            LevelFailed = true;
+            failed = true;
         }
 
         // if limit of moves is out 
         if (_board._limitManager.isLevelFail())
         {
             UnityEngine.Debug.Log("ChecklevelFaild");
-            LevelFailed = true;
-            levelState = "levelFailed";
+            failed = true;
+            levelState = BoardState.LEVEL_FAILED;
         }
 
-        if (LevelFailed)
+        if (failed)
         {
             _checkResult = true;
             _board.eventDispatcher.dispatchEventWith(BoardEvent.LEVEL_FAILED);
             _board.popUpManager.show("LevelFailed", false, UnityEngine.GameObject.Find("CanvasWindow").transform);
         }
 
-        return LevelFailed;
+        return failed;
     }
 
     private bool CheckAlarm()
@@ -427,25 +427,25 @@ public class PostManager
     private void onMatch(GameEvent ev)
     {
         ComboMatches matches = ev.data() as ComboMatches;
-        int vScore = 0;
+        int matchScore = 0;
         foreach (BaseGemObject gem in matches.matches)
         {
             if (gem && !gem.alreadyScored)
             {
-                vScore += gem.ObjectScore * _multiplier;
+                matchScore += gem.ObjectScore * _multiplier;
                 gem.alreadyScored = true;
             }
         }
 
         // Any type other than "match3" is counted as a combo in statistics.
-        if (matches.MatchType != "match3")
+        if (matches.MatchType != ComboMatches.MATCH3)
         {
             _board.statisticsLevel.combo();
         }
 
         checkGoalCombo(matches);
 
-        score += vScore;
+        score += matchScore;
         UpdateScore();
 
         _multiplier++;

@@ -13,7 +13,7 @@ public class PostManagerTime : PostManager
         if (Swap)
         {
             Swap = false;
-            if (levelState == "levelPlay")
+            if (levelState == BoardState.LEVEL_PLAY)
             {
                 ValidMoveComplete = false;
                 _board.eventDispatcher.dispatchEventWith(BoardEvent.VALID_MOVE_COMPLETE);
@@ -26,13 +26,13 @@ public class PostManagerTime : PostManager
         else if (ValidMoveComplete)
         {
             ValidMoveComplete = false;
-            if (this.levelState == "levelPlay")
+            if (this.levelState == BoardState.LEVEL_PLAY)
             {
                 _board.eventDispatcher.dispatchEventWith(BoardEvent.VALID_MOVE_COMPLETE_FIRST);
             }
         }
 
-        if (this.levelState == "levelPlay")
+        if (this.levelState == BoardState.LEVEL_PLAY)
         {
             CheckLookForPossible();
         }

@@ -143,17 +143,12 @@ public class ShuffleManager
         string color = _board.gemArray[row, col].baseObject.color;
         // A colourless origin can never start a match.
         if (string.IsNullOrEmpty(color)) return false;
-        int i = 0;
+        int i;
 
-        // The unconditional break makes this an if on whiteDot[0]. Only the first gap cell is ever
-        // checked.
-        while (i < whiteDot.GetLength(0))
+        // Only the first gap cell is checked.
+        if (whiteDot.GetLength(0) > 0 && !matchSwap(row + whiteDot[0, 0], col + whiteDot[0, 1]))
         {
-            if (!matchSwap(row + whiteDot[i, 0], col + whiteDot[i, 1]))
-            {
-                return false;
-            }
-            break;
+            return false;
         }
 
         for (i = 0; i < mustHave.GetLength(0); i++)
@@ -190,24 +185,14 @@ public class ShuffleManager
     public bool matchType(int row, int col, string type)
     {
         BaseGemObject gameObject = _board.getObject(row, col);
-        if (gameObject && gameObject.canMatch && !string.IsNullOrEmpty(gameObject.color) && gameObject.color == type)
-        {
-            return true;
-        }
-
-        else return false;
+        return gameObject && gameObject.canMatch && !string.IsNullOrEmpty(gameObject.color) && gameObject.color == type;
     }
 
     public bool matchSwap(int row, int col)
     {
         BaseGemObject gameObject = _board.getObject(row, col);
 
-        if (gameObject && gameObject.canMove)
-        {
-            return true;
-        }
-
-        return false;
+        return gameObject && gameObject.canMove;
     }
 
     /// <summary>
@@ -223,7 +208,7 @@ public class ShuffleManager
         // Runs before the shuffle loop so that at least three gems share a colour when some layout
         // succeeds.
         cheatColor();
-        for (float fTime = Time.fixedDeltaTime; fTime < 1f; fTime += Time.fixedDeltaTime)
+        for (float elapsed = Time.fixedDeltaTime; elapsed < 1f; elapsed += Time.fixedDeltaTime)
         {
             list = ObjectUtil.Shuffle<BaseGemObject>(_shuffleObjects, true);
 
@@ -245,15 +230,15 @@ public class ShuffleManager
     public void cheatColor()
     {
 
-        Dictionary<string, int> _dict = new Dictionary<string, int>();
-        foreach (var ob in _shuffleObjects)
+        Dictionary<string, int> counts = new Dictionary<string, int>();
+        foreach (var gem in _shuffleObjects)
         {
-            if (_dict.ContainsKey(ob.color))
-                _dict[ob.color]++;
+            if (counts.ContainsKey(gem.color))
+                counts[gem.color]++;
             else
-                _dict.Add(ob.color, 1);
+                counts.Add(gem.color, 1);
 
-            if (_dict[ob.color] >= 3)
+            if (counts[gem.color] >= 3)
                 return;
         }
         if (_shuffleObjects.Count >= 3)
@@ -265,13 +250,13 @@ public class ShuffleManager
     }
     private void startAnimation()
     {
-        Vector3 v = _board.offset.transform.localPosition;
-        foreach (BaseGemObject gameOb in _shuffleObjects)
+        Vector3 center = _board.offset.transform.localPosition;
+        foreach (BaseGemObject gem in _shuffleObjects)
         {
 
-            DOTween.To(() => gameOb.transform.localPosition,
-                x => gameOb.transform.localPosition = x,
-                new Vector3(v.x + Random.Range(-100, 100), v.y + Random.Range(-100, 100))
+            DOTween.To(() => gem.transform.localPosition,
+                x => gem.transform.localPosition = x,
+                new Vector3(center.x + Random.Range(-100, 100), center.y + Random.Range(-100, 100))
                , 1f);
         }
 
@@ -306,10 +291,10 @@ public class ShuffleManager
 
     private void ReturnToPlace()
     {
-        foreach (BaseGemObject gameOb in _shuffleObjects)
+        foreach (BaseGemObject gem in _shuffleObjects)
         {
-            Vector3 pos = _board.gemArray[gameOb.row, gameOb.col].transform.localPosition;
-            gameOb.Motion(pos.x, pos.y);
+            Vector3 pos = _board.gemArray[gem.row, gem.col].transform.localPosition;
+            gem.Motion(pos.x, pos.y);
         }
     }
     /// <summary>
@@ -318,19 +303,19 @@ public class ShuffleManager
     private List<BaseGemObject> ShuffleObjects()
     {
         List<BaseGemObject> list = new List<BaseGemObject>();
-        GridElement _ob;
-        GridElement[,] oArray = gemArray;
+        GridElement element;
+        GridElement[,] grid = gemArray;
 
-        var iLen = oArray.GetLength(0);
-        var jLen = oArray.GetLength(1);
+        var iLen = grid.GetLength(0);
+        var jLen = grid.GetLength(1);
         for (int i = 0; i < iLen; i++)
         {
             for (int j = 0; j < jLen; j++)
             {
-                _ob = oArray[i, j];
-                if (_ob != null && _ob.baseObject != null && _ob.baseObject.Type == "Gem" && _ob.liana == null)
+                element = grid[i, j];
+                if (element != null && element.baseObject != null && element.baseObject.Type == "Gem" && element.liana == null)
                 {
-                    list.Add(_ob.baseObject);
+                    list.Add(element.baseObject);
                 }
 
             }

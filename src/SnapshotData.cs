@@ -25,9 +25,9 @@ public class SnapshotData
         int maxY = grid.GetLength(1);
         for (int i = 0; i < maxX; i++)
         {
-            for (int r = 0; r < maxY; r++)
+            for (int j = 0; j < maxY; j++)
             {
-                element = grid[i, r];
+                element = grid[i, j];
                 // Cells that are null, destroyed, or hold no base object are skipped, so an empty
                 // board gives an empty list.
                 if (element && element.baseObject != null)

@@ -88,7 +88,7 @@ public class UpElement : BaseGemObject
     void onValidMoveComplete(GameEvent Event)
     {
         // Moves that are made while the level is not in play must not make the element climb.
-        if(_board._postManager.levelState == "levelPlay")
+        if(_board._postManager.levelState == BoardState.LEVEL_PLAY)
         {
             if(!_destroyed)
             {

@@ -64,13 +64,13 @@ public class UpManager
         GridElement[,] oArray = _board.gemArray;
         var iLen = oArray.GetLength(0);
         var jLen = oArray.GetLength(1);
-        GridElement _ob;
+        GridElement element;
         for (int i = 0; i < iLen; i++)
         {
             for (int j = 0; j < jLen; j++)
             {
-                _ob = oArray[i, j];
-                if (_ob != null && _ob.baseObject != null && _ob.baseObject.Type == "UpElement")
+                element = oArray[i, j];
+                if (element != null && element.baseObject != null && element.baseObject.Type == "UpElement")
                 {
                     count++;
                 }
