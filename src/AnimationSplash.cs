@@ -87,7 +87,7 @@ public class AnimationSplash
     {
         if (_animation != null)
         {
-            GameObject.Destroy(_animation.gameObject);
+            GameObject.Destroy(_animation);
             // Cleared so that the next play creates a fresh object.
             _animation = null;
         }

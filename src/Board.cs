@@ -1969,7 +1969,7 @@ public class Board : MonoBehaviour
                 sprite.transform.Rotate(sprite.transform.rotation.x, sprite.transform.rotation.y, sprite.transform.rotation.z + helper.r);
             }).OnComplete(()=> {
                 sprite.transform.DOScale(0f, 0.2f).OnComplete(()=> {
-                    Destroy(sprite.gameObject);
+                    Destroy(sprite);
                     // The goal panel is notified only after the flying sprite is destroyed.
                     goalSlotPanel.collectObjectComplete();
                 });
@@ -2063,7 +2063,7 @@ public class Board : MonoBehaviour
                     Destroy(child.gameObject);
                 }
             }
-            Destroy(EffectContainerFront.gameObject);
+            Destroy(EffectContainerFront);
         }
         if (gemArray != null)
         {
@@ -2136,23 +2136,23 @@ public class Board : MonoBehaviour
 
         if (ElementLayers != null)
         {
-            Destroy(ElementLayers.gameObject);
+            Destroy(ElementLayers);
         }
         if (CollectorLayer != null)
         {
-            Destroy(CollectorLayer.gameObject);
+            Destroy(CollectorLayer);
         }
         if (GridLayer != null)
         {
-            Destroy(GridLayer.gameObject);
+            Destroy(GridLayer);
         }
         if (BorderLayer != null)
         {
-            Destroy(BorderLayer.gameObject);
+            Destroy(BorderLayer);
         }
         if (EffectContainer != null)
         {
-            Destroy(EffectContainer.gameObject);
+            Destroy(EffectContainer);
         }
     }
 

@@ -31,7 +31,7 @@ public class BoosterHint : MonoBehaviour
         hollow.transform.SetParent(rootForMask.transform, false);
         hollow.transform.localPosition = baseGameObject.transform.localPosition;
         // With touch set, a press on the cut-out is forwarded to the gem beneath it.
-        if (touch) hollow.GetComponent<MaskGameObject>().pointeDownGameObject = baseGameObject.gameObject;
+        if (touch) hollow.GetComponent<MaskGameObject>().pointeDownGameObject = baseGameObject;
         _hollows.Add(hollow);
     }
 

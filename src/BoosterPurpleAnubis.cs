@@ -83,7 +83,7 @@ public class BoosterPurpleAnubis : BaseBooster
     /// </summary>
     public void onComplete(GameObject fireBall, GridElement grid, Color color)
     {
-        Object.Destroy(fireBall.gameObject);
+        Object.Destroy(fireBall);
         GameObject burst = _board.factory.CreateObject("FireBallDestroyed");
         burst.GetComponent<ParticleChangeColor>().changeColor(color);
         burst.transform.localPosition = grid.transform.localPosition;

@@ -568,8 +568,8 @@ public class GameRoomManager : MonoBehaviour {
 	public void bossFightClick() {
 		isMotion = true;
 		ButtonBossFight.gameObject.SetActive(false);
-		prevButton.gameObject.SetActive(false);
-		nextButton.gameObject.SetActive(false);
+		prevButton.SetActive(false);
+		nextButton.SetActive(false);
 
 		transform.DOShakePosition(6f, 5, 20, 90, false, false);
 

@@ -37,8 +37,8 @@ public class MapBottomPanel : MonoBehaviour
         buttonMenuText.text = localization.getText("MapMenu");
         buttonContinueText.text = localization.getText("MapContinue");
         // Starts in play mode until a statue is selected.
-        buttonContinue.gameObject.SetActive(true);
-        buttonRestore.gameObject.SetActive(false);
+        buttonContinue.SetActive(true);
+        buttonRestore.SetActive(false);
     }
 
     public void onClickShowShop()
@@ -54,20 +54,20 @@ public class MapBottomPanel : MonoBehaviour
     public void showButtonUpdate()
     {
         buttonRestoreText.text = Singleton<GameManager>.Instance.localization.getText("MapUpdate");
-        buttonContinue.gameObject.SetActive(false);
-        buttonRestore.gameObject.SetActive(true);
+        buttonContinue.SetActive(false);
+        buttonRestore.SetActive(true);
     }
     public void showButtonRestore()
     {
         buttonRestoreText.text = Singleton<GameManager>.Instance.localization.getText("MapRestore");
-        buttonContinue.gameObject.SetActive(false);
-        buttonRestore.gameObject.SetActive(true);
+        buttonContinue.SetActive(false);
+        buttonRestore.SetActive(true);
     }
     public void showButtonPlay()
     {
         information.text = informationText;
-        buttonContinue.gameObject.SetActive(true);
-        buttonRestore.gameObject.SetActive(false);
+        buttonContinue.SetActive(true);
+        buttonRestore.SetActive(false);
     }
 
     public void onContinue()

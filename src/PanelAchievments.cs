@@ -76,13 +76,13 @@ public class PanelAchievments : BaseWindow {
 		}
 
 		// The awards view is the one visible after opening.
-		statisticsGameObject.gameObject.SetActive(false);
+		statisticsGameObject.SetActive(false);
 	}
 
 	public void onClickAchivment()
 	{
-		AwardsGameObject.gameObject.SetActive(true);
-		statisticsGameObject.gameObject.SetActive(false);
+		AwardsGameObject.SetActive(true);
+		statisticsGameObject.SetActive(false);
 	}
 
 	public void onClickStatistics()
@@ -103,7 +103,7 @@ public class PanelAchievments : BaseWindow {
 			}
 		}
 
-		AwardsGameObject.gameObject.SetActive(false);
-		statisticsGameObject.gameObject.SetActive(true);
+		AwardsGameObject.SetActive(false);
+		statisticsGameObject.SetActive(true);
 	}
 }

@@ -35,7 +35,7 @@ public class PanelBonus : MonoBehaviour
         snapshots.Push(new SnapshotData(board));
         board.eventDispatcher.addEventListener(BoardEvent.VALID_MOVE_COMPLETE, createSnapshot);
         
-        ButtonNext.gameObject.SetActive(false);
+        ButtonNext.SetActive(false);
 
         // translations:
         LocalizationManager localization = Singleton<GameManager>.Instance.localization;

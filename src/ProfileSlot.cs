@@ -18,7 +18,7 @@ public class ProfileSlot : MonoBehaviour, IPointerDownHandler {
     }
 
     public void Select(bool selected) {
-        selector.gameObject.SetActive(selected);
+        selector.SetActive(selected);
     }
 
     /// <summary>

@@ -58,7 +58,7 @@ public class TutorialStepMap : MonoBehaviour
 
     public void startHand()
     {
-        Hand.gameObject.SetActive(true);
+        Hand.SetActive(true);
         DOTween.Kill(Hand.transform, false);
     
         Vector3 from = Hand.transform.localPosition;
