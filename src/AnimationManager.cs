@@ -354,7 +354,7 @@ public void RaMotion(BaseGemObject from,Vector3 end, bool Main)
     }
     
     /// <summary>
-    /// Works recursively, one hop at from time. Entries that are null or have no baseObject are
+    /// Works recursively, one hop at a time. Entries that are null or have no baseObject are
     /// skipped, and every visited element is collected in destructors. The next hop starts only
     /// when the last bolt segment of this hop completes its loop.
     /// </summary>

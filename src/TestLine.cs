@@ -245,12 +245,12 @@ public class TestLine : MonoBehaviour
             var direction = from - points[i];
             var ExplodeAnim = board.factory.CreateAnimation<MovieClip>("Molnyi2", board.EffectContainer.transform, from);
             ExplodeAnim.transform.localScale = new Vector3(1, 1, 1);
-            // The clip'to up axis points from the segment'to target back to its start.
+            // The clip's up axis points from the segment's target back to its start.
             ExplodeAnim.transform.up = direction;
             if (ExplodeAnim != null) {
                 ExplodeAnim.init(16);
                 // The next link starts when the second-to-last segment finishes, not the last one;
-                // with direction single entry (steps 0 or 1), when that one does.
+                // with a single entry (steps 0 or 1), when that one does.
                 if (i == Mathf.Max(points.Count - 2, 0)) {
                     ExplodeAnim.eventDispatcher.addEventListener("Complete", delegate(GameEvent Ev)
                     {
@@ -267,7 +267,7 @@ public class TestLine : MonoBehaviour
                         ExplodeAnim = null;
                     });
                 }
-                // Segments are added 0.2 to apart, so they appear in order along the path.
+                // Segments are added 0.2 s apart, so they appear in order along the path.
                 Singleton<GameManager>.Instance.juggler.delayCall(delegate
                 {
                     Singleton<GameManager>.Instance.juggler.add(ExplodeAnim);
